@@ -1,0 +1,7 @@
+public class Globe
+{
+	/// <summary>
+	/// Static, so the value survives scene loads.
+	/// </summary>
+	public static string loadName;
+}

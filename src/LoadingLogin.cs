@@ -1,0 +1,31 @@
+using UnityEngine;
+public class LoadingLogin : MonoBehaviour
+{
+	public GameObject m_ugoTip;
+	private ConnectServer connectServer;
+	private LoadData loadData = new LoadData();
+	private void Start()
+	{
+		GameObject gameObject = GameObject.Find("DontDestory");
+		this.loadData = gameObject.GetComponent<LoadData>();
+		this.connectServer = gameObject.GetComponent<ConnectServer>();
+	}
+	private void Update()
+	{
+		// Hides the waiting tip as soon as server info arrives.
+		if (this.m_ugoTip.activeSelf && this.loadData.m_bIsGetServerInfo)
+		{
+			this.m_ugoTip.SetActive(false);
+		}
+	}
+	public void LoadLogin()
+	{
+		// Does nothing until server info has arrived and a login address is obtained. The select
+		// type is initialised before the login scene loads.
+		if (this.loadData.m_bIsGetServerInfo && this.connectServer.GetLoginAddress())
+		{
+			SelectType.GetInstance().InitSelectType();
+			Application.LoadLevel("denglu");
+		}
+	}
+}
