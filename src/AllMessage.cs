@@ -335,7 +335,7 @@ public class AllMessage : MonoBehaviour
                 Regex Account = new Regex(RegAccount);
                 if (!Account.IsMatch(accountInfo))
                 {
-                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.ZhangHaoFrame].Content);
+                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.ZhangHaoFrame].Content);
                     return false;
                 }
                 else
@@ -344,7 +344,7 @@ public class AllMessage : MonoBehaviour
                     {
                         if (common != null && common.msgBoxCtr != null)
                         {
-                            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.NameWrong].Content);
+                            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NameWrong].Content);
                         }
                         return false;
                     }
@@ -354,7 +354,7 @@ public class AllMessage : MonoBehaviour
                         {
                             if (common != null && common.msgBoxCtr != null)
                             {
-                                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.NameDaYu6].Content);
+                                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NameDaYu6].Content);
                             }
                             return false;
                         }
@@ -364,7 +364,7 @@ public class AllMessage : MonoBehaviour
                             {
                                 if (common != null && common.msgBoxCtr != null)
                                 {
-                                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.NameXiaoYu16].Content);
+                                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NameXiaoYu16].Content);
                                 }
                                 return false;
                             }
@@ -379,7 +379,7 @@ public class AllMessage : MonoBehaviour
                 Regex pwd = new Regex(RegPassword);
                 if (!pwd.IsMatch(Password))
                 {
-                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.MiMaFrame].Content);
+                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MiMaFrame].Content);
                     return false;
                 }
                 else
@@ -388,7 +388,7 @@ public class AllMessage : MonoBehaviour
                     {
                         if (common != null && common.msgBoxCtr != null)
                         {
-                            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.MiMaWrong].Content);
+                            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MiMaWrong].Content);
                         }
                         return false;
                     }
@@ -398,7 +398,7 @@ public class AllMessage : MonoBehaviour
                         {
                             if (common != null && common.msgBoxCtr != null)
                             {
-                                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.MiMaDaYu6].Content);
+                                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MiMaDaYu6].Content);
                             }
                             return false;
                         }
@@ -408,7 +408,7 @@ public class AllMessage : MonoBehaviour
                             {
                                 if (common != null && common.msgBoxCtr != null)
                                 {
-                                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.MiMaXiaoYu12].Content);
+                                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MiMaXiaoYu12].Content);
                                 }
                                 return false;
                             }
@@ -423,7 +423,7 @@ public class AllMessage : MonoBehaviour
                 {
                     if (common != null && common.msgBoxCtr != null)
                     {
-                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.MiMaWrong].Content);
+                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MiMaWrong].Content);
                     }
                     return false;
                 }
@@ -435,7 +435,7 @@ public class AllMessage : MonoBehaviour
         {
             if (common != null && common.msgBoxCtr != null)
             {
-                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.TwoTimesNotSame].Content);
+                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.TwoTimesNotSame].Content);
             }
             return false;
         }
@@ -558,7 +558,7 @@ public class AllMessage : MonoBehaviour
                 case ResultState.loginR:
                     if (common != null && common.msgBoxCtr != null)
                     {
-                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.NameOrMiMaWrong].Content);
+                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NameOrMiMaWrong].Content);
                     }
                     break;
                 case ResultState.havePlayer:
@@ -584,13 +584,13 @@ public class AllMessage : MonoBehaviour
                 case ResultState.sameName:
                     if (common != null && common.msgBoxCtr != null)
                     {
-                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PlayerNameIsHave].Content);
+                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PlayerNameIsHave].Content);
                     }
                     break;
                 case ResultState.CD_KeyError:
                     if (common != null && common.msgBoxCtr != null)
                     {
-                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.YQMWrong].Content);
+                        common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.YQMWrong].Content);
                     }
                     break;	
 			case ResultState.Login_Succes:
@@ -599,13 +599,13 @@ public class AllMessage : MonoBehaviour
 			case ResultState.Login_Fail:
 				if (common.msgBoxCtr != null)
 				{						
-					common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.CreateFail].Content);
+					common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.CreateFail].Content);
 				}
 					break;
 			case ResultState.Login_Same:
 				if (common != null && common.msgBoxCtr != null)
 				{
-					common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.NameIsHave].Content);
+					common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NameIsHave].Content);
 					
 				}
 				break;				
@@ -624,12 +624,12 @@ public class AllMessage : MonoBehaviour
         int i = System.Text.Encoding.Default.GetBytes(name.ToCharArray()).Length;
         if (i < 2)
         {
-            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PlayerNameDaYu2].Content);
+            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PlayerNameDaYu2].Content);
             return false;
         }
         if (name == "请输入您的角色名称")
         {
-            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PutPlayerName].Content);
+            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PutPlayerName].Content);
             return false;
         }
         if (name.Contains(" "))
@@ -638,7 +638,7 @@ public class AllMessage : MonoBehaviour
             {
                 if (common != null && common.msgBoxCtr != null)
                 {
-                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.SpaceNoInPlayerName].Content);
+                    common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.SpaceNoInPlayerName].Content);
                     return false;
                 }
 
@@ -659,7 +659,7 @@ public class AllMessage : MonoBehaviour
             Regex pwd = new Regex(RegPassword);
 			if (!Chinese.IsMatch (par_temp.ToString()) && !pwd.IsMatch(par_temp.ToString()) && par_temp.ToString() != " ")
 			{
-				common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PlayerNameFrame].Content);
+				common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PlayerNameFrame].Content);
 				return false;
 			}
         }
@@ -678,14 +678,14 @@ public class AllMessage : MonoBehaviour
         int cdKeyLength = System.Text.Encoding.Default.GetBytes(cd_key.ToCharArray()).Length;
         if (cdKeyLength > 0 && cdKeyLength < 7)
         {
-            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.YQMXiaoYu7].Content);
+            common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.YQMXiaoYu7].Content);
             return false;
         }
         if (cd_key.Contains(" "))
         {
             if (common != null && common.msgBoxCtr != null)
             {
-                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PutRightYQM].Content);
+                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PutRightYQM].Content);
                 return false;
             }
 
@@ -700,7 +700,7 @@ public class AllMessage : MonoBehaviour
             Regex Num = new Regex(RegNum);
             if (!Num.IsMatch(par_temp.ToString()))
             {
-                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[(int)MsgBoxInfo.PutRightYQM].Content);
+                common.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PutRightYQM].Content);
                 return false;
             }
         }

@@ -360,6 +360,11 @@ public class MessageBoxCtr : MonoBehaviour
         LevelInfoMsgBox.Set(list,_icon, nStrength, strInfo, Tar, strFun,strFun1,leftTimes);
     }
 
+    public void ShowMessageBox(MessageBoxEnum nType, string strInfo)
+    {
+        ShowMessageBox(nType, strInfo, null, null);
+    }
+
     public void ShowMessageBox(MessageBoxEnum nType, string strInfo, GameObject Tar, string strFun)
     {
         ExitClick();

@@ -235,4 +235,9 @@ public enum MsgBoxInfo
     /// because the values have gaps.
     /// </summary>
     _count,
+
+    ConfirmGetChaKan1Card, //确认查看一张卡
+    ConfirmGetBuKan1Card, //确认不看直接得一张卡
+    ConfirmGetChaKanCards, //确认查看全部卡
+    ConfirmGetBuKanCards, //确认不看直接得全部卡
 }

@@ -32,6 +32,7 @@ public enum ResultState
     QuickLogin_Ack,
     Login_Return,
     NewPlayer,
+    Login_Free,
 
 }
 
@@ -88,7 +89,8 @@ public enum SchoolState
     SearchSchoolSuccess = 2,
     SearchSchoolFail = 3,
     ApplySchoolSuccess = 4,
-    ApplySchoolFail = 5
+    ApplySchoolFail = 5,
+    Free = 6
 
 
 }
@@ -101,4 +103,67 @@ public enum SchoolJobEnum
     FuMenZhu = 1,
     ZhangLao = 2,
     ChengYuan = 3,
+}
+
+/// <summary>
+/// Player attribute types in Player_Value_Change_S2C's Changed list; numbers as the server sends them.
+/// </summary>
+public enum ChangeAtt
+{
+    Att_Lv = 1,
+    Att_Exp,
+    Att_FullExp,
+    Att_Money,
+    Att_Jewel,
+    Att_NowStr,
+    Att_FullStr,
+    Att_CardMax,
+    Att_ItemMax,
+    Att_Power,
+    Att_Leader,
+    Att_FullLeader,
+    Att_FriendMax,
+    Att_EquipMax,
+    Att_VipLv,
+    Att_JQEnrowNum,
+    Att_JQEnrolNum,
+    Att_AvoidFight,
+    Att_AvoidTime,
+}
+
+/// <summary>
+/// A dungeon's state in the dungeon list.
+/// </summary>
+public enum eFBstatus
+{
+    eLocked,    //未开启
+    eInit,      //已开启未进入
+    eDone,      //进行中
+    eComplete,  //已通关
+}
+
+/// <summary>
+/// Story line of the dungeon list: SelectStory starts at 1 (main story).
+/// </summary>
+public enum eStory
+{
+    OutBook = 0,    //外传
+    Story = 1,      //正传
+}
+
+/// <summary>
+/// Request codes; each is the MessageAll code of the same request.
+/// </summary>
+public enum TCPTYPE
+{
+    C2S_Battle_Request = MessageAll.Battle_C2S,
+    C2S_Battle_ShaoDang = MessageAll.Battle_ShaoDang,
+    C2S_Battle_Req_Teamer = MessageAll.Battle_Req_Teamer,
+    C2S_Achievement_Reward = MessageAll.Achievement_Reward_C2S,
+    C2S_FB_Load = MessageAll.FB_Load,
+    C2S_Chat = MessageAll.Chat_Send,
+    C2S_Chat_Recv = MessageAll.Chat_Begin,
+    C2S_Chat_Stop = MessageAll.Chat_End,
+    C2S_DreamInfo = MessageAll.Dream_Enter_C2S,
+    C2S_GiftBag = MessageAll.GetReward_C2S,
 }

@@ -1,0 +1,75 @@
+// Test helper: boots the game as host/ does, against the stand-in game server on loopback, and
+// runs frames until a condition holds.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Game : IDisposable
+{
+	public static readonly string Root = FindRoot();
+	/// <summary>The server-list port that data/txt_PayInterface.json's listUrl names.</summary>
+	public const int ListPort = 18080;
+
+	public readonly GameServer Server;
+	public GameObject DontDestory;
+
+	public Game(bool boot = true)
+	{
+		Player.Reset();
+		Server = GameServer.FromFiles(Path.Combine(Root, "stubs/GameServer/replies.json"), Path.Combine(Root, "stubs/GameServer/serverlist.json"));
+		Server.Start(0, ListPort);
+		if (boot) DontDestory = GameHost.Boot(Path.Combine(Root, "data"));
+	}
+
+	public T Get<T>() where T : class { return DontDestory.GetComponent<T>(); }
+
+	/// <summary>Runs frames of 0.05 s until the condition holds; fails after timeoutSeconds of real time.</summary>
+	public void RunUntil(Func<bool> condition, double timeoutSeconds = 10)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (clock.Elapsed.TotalSeconds > timeoutSeconds) throw new TimeoutException("condition not reached");
+			Player.Frame(0.05f);
+			Thread.Sleep(5);
+		}
+	}
+
+	/// <summary>Runs the given number of seconds of game time in frames of 0.05 s.</summary>
+	public void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.05f) { Player.Frame(0.05f); Thread.Sleep(1); }
+	}
+
+	/// <summary>Connects ConnectServer to the stand-in server, as the server pick does.</summary>
+	public ConnectServer Connect()
+	{
+		ConnectServer con = Get<ConnectServer>();
+		con.IP = "127.0.0.1";
+		con.Port = Server.TcpPort;
+		con.ChangeServerInfo();
+		RunUntil(() => con.IsConnected);
+		return con;
+	}
+
+	public void Dispose()
+	{
+		ConnectServer con = DontDestory ? DontDestory.GetComponent<ConnectServer>() : null;
+		if (con != null && con.mySock != null) con.mySock.Close();
+		Server.Stop();
+		Thread.Sleep(50);
+		Player.Reset();
+	}
+
+	static string FindRoot()
+	{
+		for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+			if (File.Exists(Path.Combine(dir.FullName, "Assembly-CSharp.csproj"))) return dir.FullName;
+		throw new DirectoryNotFoundException("project root");
+	}
+}
