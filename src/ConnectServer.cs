@@ -318,8 +318,11 @@ public class ConnectServer : MonoBehaviour, IDisposable
 				myString = myString + str;//追加到之前的
 				MsgResolve(ref myString);
 			}
-			// A zero-byte read (peer closed) still falls through to this check rather than being
-			// treated as an error.
+			// A zero-byte read means the server closed the link: it is handled as a receive error.
+			if (recv == 0)
+			{
+				throw new SocketException((int)SocketError.ConnectionReset);
+			}
 			if (client != null && client.Connected)
 			{
 				client.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, new AsyncCallback(receiveCallback), client); //异步接收服务端发来的消息  

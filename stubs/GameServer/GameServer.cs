@@ -10,8 +10,8 @@
 // - replies.json: {"<Type>": [ {reply}, ... ], ...}. The sample takes a player from login to the
 //   main page: 1 (login) -> 3 CheckPlayer (the whole login snapshot, with every key MsgReceipt
 //   reads), 8 (quick login) -> 9 (a generated account), 6 (register) -> 7 Result 0.
-//   Card ids 1001-1006, item ids 40001-40003, equip ids 30001-30004, head 102 and FB 60000 must
-//   exist in data/; they are placeholders until the tables are reconciled.
+//   Its card, item and equipment ids are rows of data/ (cards 10001-10008, items 30001-30302,
+//   equipment 20001-20006, head 102, FB 60000).
 // - serverlist.json: [{"ip":"127.0.0.1","port":0,"name":"Local","svrId":1}].
 // Run: GameServer.exe <replies.json> <serverlist.json> <tcpPort> <httpPort> (0 = a free port);
 // it prints its ports and runs until stdin closes or it is killed (so keep stdin open when run in

@@ -34,3 +34,27 @@ public class ConnectionTests
 		}
 	}
 }
+
+public class LinkTests
+{
+	[Fact]
+	public void ConnectSendsFramedMessagesGetsRepliesBeatsAndShowsDisconnectBox()
+	{
+		using (Game game = new Game())
+		{
+			LocatValue player = game.Login();
+			Assert.Contains("\"Name\":\"tester\"", game.Server.WaitFor((int)MessageAll.Login_C2S, 1000));
+			Assert.Equal("Tester", player.myName);
+			Assert.NotNull(game.Server.WaitFor(m => m == "/mm", 5000));
+			MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
+			Application.LoadLevel("zhuye");
+			Player.Frame(0.05f);
+			GameObject main = Game.Make("MessageMain");
+			game.Server.Stop();
+			game.RunUntil(() => boxes.ConnectNetMsgBox.MsgBoxMainObj.activeSelf, 15);
+			Assert.Equal("ReLoadDengLu", boxes.ConnectNetMsgBox.Btn[0].functionName);
+			Assert.Same(main, boxes.ConnectNetMsgBox.Btn[0].target);
+			Assert.False(game.Get<ConnectServer>().IsConnected);
+		}
+	}
+}

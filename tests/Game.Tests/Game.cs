@@ -57,6 +57,29 @@ public sealed class Game : IDisposable
 		return con;
 	}
 
+	/// <summary>Connects and logs in with Tx 1 as the login screen sends it; the stand-in's Rx 3 fills LocatValue.</summary>
+	public LocatValue Login(string name = "tester", string password = "secret")
+	{
+		ConnectServer con = Connect();
+		LitJson.JsonData login = new LitJson.JsonData();
+		login["Type"] = (int)MessageAll.Login_C2S;
+		login["Name"] = name;
+		login["Password"] = password;
+		con.AsyncSend(login);
+		LocatValue player = Get<LocatValue>();
+		RunUntil(() => player.PId != 0);
+		return player;
+	}
+
+	/// <summary>Makes an active scene object with the given components, under parent when one is given.</summary>
+	public static GameObject Make(string name, GameObject parent = null, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
 	public void Dispose()
 	{
 		ConnectServer con = DontDestory ? DontDestory.GetComponent<ConnectServer>() : null;
