@@ -12,8 +12,10 @@ using Xunit;
 public sealed class Game : IDisposable
 {
 	public static readonly string Root = FindRoot();
-	/// <summary>The server-list port that data/txt_PayInterface.json's listUrl names.</summary>
-	public const int ListPort = 18080;
+	/// <summary>A free port for the server list, so test runs do not meet on the port the README's start uses.</summary>
+	public static readonly int ListPort = FreePort();
+	/// <summary>data/, with the Pay table's listUrl pointed at ListPort.</summary>
+	public static readonly string DataDir = CopyData();
 
 	public readonly GameServer Server;
 	public GameObject DontDestory;
@@ -23,7 +25,7 @@ public sealed class Game : IDisposable
 		Player.Reset();
 		Server = GameServer.FromFiles(Path.Combine(Root, "stubs/GameServer/replies.json"), Path.Combine(Root, "stubs/GameServer/serverlist.json"));
 		Server.Start(0, ListPort);
-		if (boot) DontDestory = GameHost.Boot(Path.Combine(Root, "data"));
+		if (boot) DontDestory = GameHost.Boot(DataDir);
 	}
 
 	public T Get<T>() where T : class { return DontDestory.GetComponent<T>(); }
@@ -87,6 +89,24 @@ public sealed class Game : IDisposable
 		Server.Stop();
 		Thread.Sleep(50);
 		Player.Reset();
+	}
+
+	static int FreePort()
+	{
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static string CopyData()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-data-" + ListPort);
+		Directory.CreateDirectory(dir);
+		foreach (string file in Directory.GetFiles(Path.Combine(Root, "data")))
+			File.WriteAllText(Path.Combine(dir, Path.GetFileName(file)), File.ReadAllText(file).Replace("127.0.0.1:18080", "127.0.0.1:" + ListPort));
+		return dir;
 	}
 
 	static string FindRoot()
