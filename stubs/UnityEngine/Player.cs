@@ -192,13 +192,16 @@ namespace UnityEngine
 			public Coroutine handle;
 			public bool done;
 			bool started;
+			int frame;
 
+			/// <summary>Resumes the routine at most once a frame, when what it waits for is ready.</summary>
 			public void Step()
 			{
-				if (done) return;
+				if (done || (started && frame == Time.frameCount)) return;
 				if (owner.destroyed || !owner.gameObject.activeInHierarchy) { Finish(); return; }
 				if (started && !Ready(body.Current)) return;
 				started = true;
+				frame = Time.frameCount;
 				try
 				{
 					if (!body.MoveNext()) Finish();
