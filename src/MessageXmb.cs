@@ -393,9 +393,8 @@ public class MessageXmb : MonoBehaviour {
 
     void RefreshPageShow(int nMax)
     {
-        // Always adds one page, so an exact multiple gets a trailing empty page: capacity 40 gives
-        // 3 pages, 39 gives 2.
-        nTotalPage = nMax / 20 +1;
+        // Pages of 20 over the capacity, rounded up: capacity 40 gives 2 pages, 41 gives 3.
+        nTotalPage = (nMax + 19) / 20;
 
         string show = string.Empty;
         show = show + nCurPage + "/" + nTotalPage;
