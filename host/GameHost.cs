@@ -71,7 +71,10 @@ public static class GameHost
 		return box;
 	}
 
-	/// <summary>The bottom button bar that ButtonControl copies under DontDestory as "UI_Button".</summary>
+	/// <summary>
+	/// The bottom button bar that ButtonControl copies under DontDestory as "UI_Button": its buttons
+	/// send SetButtonChange (CommonButton) to the scene's MessageMain, and Jiemiantu shows the stamina.
+	/// </summary>
 	static GameObject ButtonBar()
 	{
 		GameObject bar = new GameObject("UI_Button_Prefab");
@@ -88,8 +91,16 @@ public static class GameHost
 			GameObject button = new GameObject(name);
 			button.transform.parent = buttons.transform;
 			button.AddComponent<BoxCollider>();
-			button.AddComponent<UIButtonMessage>();
+			button.AddComponent<UIButtonMessage>().functionName = "SetButtonChange";
 		}
+		GameObject stamina = new GameObject("Jiemiantu");
+		stamina.transform.parent = buttons.transform;
+		GameObject essence = new GameObject("Essence");
+		essence.transform.parent = stamina.transform;
+		essence.AddComponent<UIFilledSprite>();
+		GameObject label = new GameObject("Label_jingyan");
+		label.transform.parent = stamina.transform;
+		label.AddComponent<UILabel>();
 		return bar;
 	}
 

@@ -25,6 +25,13 @@ namespace UnityEngine
 		/// <summary>What TextEditor.Copy put on the clipboard.</summary>
 		public static string Clipboard;
 
+		/// <summary>
+		/// Builds the objects of the level being loaded (scenes are not written here), called once the
+		/// old level's objects are gone and before OnLevelWasLoaded, as a level's own objects are there by
+		/// then in Unity. Tests set it.
+		/// </summary>
+		public static Action<string> LevelContent;
+
 		/// <summary>Holds a key down for the next frame, as the keyboard would.</summary>
 		public static void PressKey(KeyCode key) { lock (sync) keysDown.Add(key); }
 
@@ -35,6 +42,7 @@ namespace UnityEngine
 			lock (sync) { routines.Clear(); doomed.Clear(); keysDown.Clear(); Errors.Clear(); }
 			PlayerPrefs.DeleteAll();
 			pendingLevel = null;
+			LevelContent = null;
 			Application.loadedLevelName = null;
 			Time.timeScale = 1f;
 		}
@@ -79,6 +87,7 @@ namespace UnityEngine
 			foreach (GameObject go in Objects())
 				if (go.transform.parent == null && !go.persistent) DestroyNow(go);
 			Application.loadedLevelName = level;
+			if (LevelContent != null) LevelContent(level);
 			foreach (GameObject go in Objects())
 				foreach (Component c in go.Components()) Call(c, "OnLevelWasLoaded", Application.LevelIndex(level));
 		}
