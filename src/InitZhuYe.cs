@@ -10,6 +10,7 @@ public class InitZhuYe : MonoBehaviour
 	private GameObject Power;
 	private GameObject Exp;
 	public GameObject lblExp;
+	public GameObject vipLevel;
 	private List<GameObject> HeroList = new List<GameObject>();
 	ComChainingDate ComDate;
 	
@@ -45,9 +46,16 @@ public class InitZhuYe : MonoBehaviour
 	LocatValue playerValue = null;
 	LoadData cardData = null;
 
+	/// <summary>
+	/// Shows the VIP tier badge as the VIP page does: "vip" + tier, with tiers outside 1-7 as "vip0".
+	/// </summary>
 	public void RefreshVip()
 	{
-
+		if (vipLevel)
+		{
+			int tier = playerValue.gVipLv >= 1 && playerValue.gVipLv <= 7 ? playerValue.gVipLv : 0;
+			vipLevel.GetComponent<UISprite>().spriteName = "vip" + tier;
+		}
 	}
 	/// <summary>
 	/// Cards are packed to the front. Empty positions (-1) and unknown cards are skipped, and the

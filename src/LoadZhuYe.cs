@@ -59,6 +59,7 @@ public class Loadzhuye : MonoBehaviour
 		if(obj) comDate = obj.GetComponent<ComChainingDate>();
 		msg_main = GameObject.Find("MessageMain");
 		this.sendMsg = this.gameObject.GetComponent<SendMsgInZY>();
+		Rob_msg = new RobberySendMsg();
 		// Prefab for the short "not yet open" notice, instantiated by ShowMessage and HideMessage.
 		temp = (GameObject)Resources.Load("changjing/dengjitishi/dengjitishi"); 
 	}
@@ -257,7 +258,6 @@ public class Loadzhuye : MonoBehaviour
 	//确定退出免战
 	void OnSure()
 	{
-		// Rob_msg is never assigned in this class.
 		Rob_msg.SendToServer(MessageAll.Exit_Avoid );
 		msgBox.SetActive (false);
 	}

@@ -301,7 +301,7 @@ public class SystemSetting : MonoBehaviour
     //检查是否开启了新手引导
     private void CheckLead()
     {
-        if (PlayerPrefs.GetInt("XinShouYinDao") == 1)
+        if (PlayerPrefs.GetString("XinShouYinDao") == "true")
         {
             LeadBox.isChecked = true;
         }
@@ -316,14 +316,14 @@ public class SystemSetting : MonoBehaviour
     {
         if (b)
         {
-            PlayerPrefs.SetInt("XinShouYinDao", 1);
+            PlayerPrefs.SetString("XinShouYinDao", "true");
 
             Destorygameobj.GetComponent<XinShouYinDao>().WizardInitialize();
         }
         else
         {
 
-            PlayerPrefs.SetInt("XinShouYinDao", 0);
+            PlayerPrefs.SetString("XinShouYinDao", "false");
 
             Destorygameobj.GetComponent<XinShouYinDao>().CloseWizard();
         }
