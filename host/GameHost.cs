@@ -81,6 +81,7 @@ public static class GameHost
 		bar.SetActive(false);
 		GameObject camera = new GameObject("Buttons_Camera");
 		camera.transform.parent = bar.transform;
+		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
 		GameObject anchor = new GameObject("Anchor");
 		anchor.transform.parent = camera.transform;

@@ -20,6 +20,10 @@ public class NavigationTests
 			Assert.False(bar.gameObject.activeSelf);
 			shell.Load("zhuye");
 			Assert.True(bar.gameObject.activeSelf);
+			GameObject ui = Game.Make("Stretch", shell.Anchor, typeof(UIStretch), typeof(FindCamera), typeof(Press), typeof(MessageTarget));
+			Player.Frame(0.05f);
+			Assert.Equal("Buttons_Camera", ui.GetComponent<UIStretch>().uiCamera.name);
+			Assert.Same(game.DontDestory, ui.GetComponent<Press>().target);
 			Click(buttons, "Button_FB");
 			Assert.True(LoadFX.Instance.m_collider.enabled);
 			game.RunUntil(() => Application.loadedLevelName == "fb");
