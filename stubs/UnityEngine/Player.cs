@@ -34,12 +34,19 @@ namespace UnityEngine
 			foreach (GameObject go in Objects()) if (go.transform.parent == null) DestroyNow(go);
 			lock (sync) { routines.Clear(); doomed.Clear(); keysDown.Clear(); Errors.Clear(); }
 			PlayerPrefs.DeleteAll();
+			Resources.Clear();
 			pendingLevel = null;
 			Application.loadedLevelName = null;
 			Time.timeScale = 1f;
 		}
 
 		internal static void Register(GameObject go) { lock (sync) objects.Add(go); }
+
+		/// <summary>Takes an object tree out of the scene, as an asset.</summary>
+		internal static void Unregister(GameObject go)
+		{
+			lock (sync) foreach (Transform t in go.transform.SelfAndDescendants()) objects.Remove(t.gameObject);
+		}
 
 		internal static GameObject[] Objects() { lock (sync) return objects.Where(g => !g.destroyed).ToArray(); }
 

@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine's runtime services: Application (levels), Time, Debug (standard
-// output), PlayerPrefs (in memory for the run), Resources (no assets: blank placeholders), WWW (a
-// real HTTP GET), the yield instructions, Input (a stand-in keyboard) and Screen.
+// output), PlayerPrefs (in memory for the run), Resources (no assets written: blank placeholders and
+// the prefabs a test adds), WWW (a real HTTP GET), the yield instructions, Input (a stand-in keyboard) and Screen.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 
@@ -103,8 +104,26 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>No prefabs here: a GameObject asked for is null.</summary>
-		public static Object Load(string path) { return null; }
+		static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+
+		/// <summary>
+		/// For the host and tests, which build the editor-made prefabs: makes prefab the asset at
+		/// Resources/path, out of the scene as a prefab is, until Player.Reset.
+		/// </summary>
+		public static void Add(string path, GameObject prefab)
+		{
+			Player.Unregister(prefab);
+			lock (prefabs) prefabs[path] = prefab;
+		}
+
+		internal static void Clear() { lock (prefabs) prefabs.Clear(); }
+
+		/// <summary>The prefab added at path; none is written, so otherwise null.</summary>
+		public static Object Load(string path)
+		{
+			Object o;
+			lock (prefabs) return prefabs.TryGetValue(path, out o) ? o : null;
+		}
 
 		/// <summary>Missing art: a blank placeholder of the component type asked for.</summary>
 		public static Object Load(string path, Type systemTypeInstance)
@@ -114,7 +133,11 @@ namespace UnityEngine
 			return asset.AddComponent(systemTypeInstance);
 		}
 
-		public static Object[] LoadAll(string path) { return new Object[0]; }
+		/// <summary>The prefabs added in the folder path.</summary>
+		public static Object[] LoadAll(string path)
+		{
+			lock (prefabs) return prefabs.Where(p => Path.GetDirectoryName(p.Key) == path).Select(p => p.Value).ToArray();
+		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
