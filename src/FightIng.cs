@@ -227,9 +227,6 @@ public class FightIng : MonoBehaviour
 
                 GameObject Member;
                 contrl.GetMemberById(Passive.nOwnerID, out Member);
-                // Member ends up as whatever GetMemberById returns for 2, so every passive effect
-                // is placed on that card, while PassiveList is still keyed by Passive.nOwnerID.
-                contrl.GetMemberById(2, out Member);
 
                 if (Member == null)
                 {

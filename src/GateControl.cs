@@ -120,6 +120,11 @@ public class GateControl : MonoBehaviour
 		stringEndTime = "剩余时间0:00";
 	}
 
+	void Start()
+	{
+		ShowDialogueOnStart();
+	}
+
 	int nClickcount = 0;
 
 	bool bFight = true;
@@ -932,7 +937,6 @@ public class GateControl : MonoBehaviour
 		msgObj.transform.localScale = new Vector3(2.0f, 2.0f, 1.0f);
 		msgObj.SetActive(true);
 		msgObj.transform.FindChild("Sprite_kaifang").GetComponent<UISprite>().spriteName = "zanweikaifang"; 
-		msgObj.SetActive(false);
 		Destroy(msgObj, 0.5f);
 		
 	}

@@ -285,12 +285,12 @@ public class MsgReceipt : MonoBehaviour
                         commondata.GetRobMoney(dataMoney);
                         //获得装备
                         JsonData dataEquips = jdCounduct["Equips"];
-                        if (jdRobberyResult != null)
+                        if (dataEquips != null)
                         {
+                            System.Collections.ArrayList equIDs = new System.Collections.ArrayList();
                             for (int i = 0; i < dataEquips.Count; i++)
                             {
                                 int equID = int.Parse(dataEquips[i].ToString());
-                                System.Collections.ArrayList equIDs = new System.Collections.ArrayList();
                                 equIDs.Add(equID);
                                 int[] robEquips = equIDs.ToArray(typeof(int)) as int[];
                                 commondata.GetRobEquips(robEquips);

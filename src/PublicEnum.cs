@@ -143,11 +143,11 @@ public enum eFBstatus
 }
 
 /// <summary>
-/// Story line of the dungeon list: SelectStory starts at 1 (main story).
+/// Story line of the dungeon list: SelectStory starts at 1 (main story); SetStory's cases are 1 and 2.
 /// </summary>
 public enum eStory
 {
-    OutBook = 0,    //外传
+    OutBook = 2,    //外传
     Story = 1,      //正传
 }
 
