@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's runtime services: Application (levels), Time, Debug (standard
-// output), PlayerPrefs (in memory for the run), Resources (no assets written: blank placeholders and
-// the prefabs a test adds), WWW (a real HTTP GET), the yield instructions, Input (a stand-in keyboard) and Screen.
+// output), PlayerPrefs (in memory for the run), Resources (no assets written: blank placeholders, and
+// the prefabs a test adds), WWW (a real HTTP GET), the yield instructions, Input (a stand-in
+// keyboard) and Screen.
 using System;
 using System.Collections.Generic;
 using System.IO;

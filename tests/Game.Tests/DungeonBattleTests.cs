@@ -245,12 +245,13 @@ public class DungeonBattleTests
 		return FightScene();
 	}
 
-	// Round 1: slot 0 hits the enemy in slot 10 for 60 (40% left) and gives it status 1; round 2: slot 1 kills it.
+	// Round 1: slot 0 hits the enemy in slot 10 for 60 (40% left) and gives it status 1; round 2: slot 1 kills it
+	// (and slot 7, empty, is skipped).
 	static string Rx101(int win, string passive)
 	{
 		return "{'Type':101,'isOk':0,'Win':" + win + ",'Passive':[" + passive + "],'Drops':[],'Respones':["
 			+ "{'Buffer':[],'Actions':[{'AId':0,'SId':1,'HP':0,'tar':[{'DId':10,'Miss':0,'Per':40,'HP':-60,'Die':0,'DB':[],'AB':[1]}]}]},"
-			+ "{'Buffer':[],'Actions':[{'AId':1,'SId':1,'HP':0,'tar':[{'DId':10,'Miss':0,'Per':0,'HP':-40,'Die':1,'DB':[],'AB':[]}]}]}]}";
+			+ "{'Buffer':[],'Actions':[{'AId':1,'SId':1,'HP':0,'tar':[{'DId':10,'Miss':0,'Per':0,'HP':-40,'Die':1,'DB':[],'AB':[]}]},{'AId':7,'SId':1,'HP':0,'tar':[]}]}]}";
 	}
 
 	// 14 dungeon select
@@ -443,6 +444,8 @@ public class DungeonBattleTests
 		{
 			FightControl f = ToFight(g, 1, Rx101(1, ""));
 			FightIng fi = f.GetComponent<FightIng>();
+			f.SendMessage("FightSpeedUp", f.goSpeedSprite.gameObject);
+			Assert.Equal("X2", Sprite(f.goSpeedSprite, "Background"));
 			GameObject enemy;
 			f.GetMemberById(10, out enemy);
 			g.RunUntil(() => GameObject.Find("hitinfo") != null, 20);
