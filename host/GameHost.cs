@@ -4,6 +4,7 @@
 // LoadingLogin, and runs the frame loop; once the server list is in, it presses LoadingLogin's
 // start as the LOGO2 button would. No game logic lives here.
 using System;
+using System.Collections.Generic;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
 using System.Reflection;
@@ -45,10 +46,18 @@ public static class GameHost
 		return root;
 	}
 
+	/// <summary>Scene names the scripts look up: the stage box "Messagebox/guankashuoming" and its buttons.</summary>
+	static readonly Dictionary<string, string> sceneNames = new Dictionary<string, string>
+	{
+		{ "LevelInfoMsgBox", "guankashuoming" }, { "FightBtn", "Button_zhandou" }, { "MopUpBtn", "Button_saodang" },
+	};
+
+	static string SceneName(string field) { return sceneNames.ContainsKey(field) ? sceneNames[field] : field; }
+
 	/// <summary>One box of MessageBoxCtr: its root, and a child for each label, sprite and button it names.</summary>
 	static object BuildBox(GameObject parent, string name, Type type)
 	{
-		GameObject main = new GameObject(name);
+		GameObject main = new GameObject(SceneName(name));
 		main.transform.parent = parent.transform;
 		object box = Activator.CreateInstance(type);
 		type.GetField("Name").SetValue(box, name);
@@ -61,13 +70,14 @@ public static class GameHost
 			Array parts = Array.CreateInstance(part, count);
 			for (int i = 0; i < count; i++)
 			{
-				GameObject child = new GameObject(f.Name + (f.FieldType.IsArray ? i.ToString() : ""));
+				GameObject child = new GameObject(SceneName(f.Name) + (f.FieldType.IsArray ? i.ToString() : ""));
 				child.transform.parent = main.transform;
 				if (part == typeof(UIButtonMessage)) child.AddComponent<BoxCollider>();
 				parts.SetValue(child.AddComponent(part), i);
 			}
 			f.SetValue(box, f.FieldType.IsArray ? (object)parts : parts.GetValue(0));
 		}
+		if (name == "LevelInfoMsgBox") new GameObject("Button_guanbi").AddComponent<BoxCollider>().transform.parent = main.transform;
 		return box;
 	}
 

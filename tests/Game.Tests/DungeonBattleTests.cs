@@ -362,8 +362,6 @@ public class DungeonBattleTests
 			Click(stages, "2");
 			Click(fight);
 			Says(g, MsgBoxInfo.MoreJingLi, true);
-			foreach (string b in new[] { "guanbi", "saodang", "zhandou" }) // the level box's buttons CloseWizard unlocks
-				Kid(GameObject.Find("Messagebox"), "guankashuoming/Button_" + b, typeof(BoxCollider));
 			Change(g, 8, 6);
 			Click(stages, "0");
 			Click(fight);

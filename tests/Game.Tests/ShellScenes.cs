@@ -33,8 +33,6 @@ public class Shell
 		Button(wizard.dialog, "Button_skip", null, null);
 		TipPrefab = Path(prefabs, "dengjitishi");
 		Path(TipPrefab, "Sprite_kaifang").AddComponent<UISprite>();
-		foreach (string b in new[] { "Button_guanbi", "Button_saodang", "Button_zhandou" })
-			Path(GameObject.Find("Messagebox"), "guankashuoming/" + b).AddComponent<BoxCollider>();
 
 		GameObject curtain = new GameObject("LoadFX");
 		curtain.SetActive(false);
