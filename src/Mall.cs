@@ -331,9 +331,8 @@ public class Mall : MonoBehaviour
         if (playerValue.GoodsIDs.Count > 0 && playerValue.GoodsIDs.Contains(send_msg.GoodsToBuyID))
         {
             int count = playerValue.Goods_data[send_msg.GoodsToBuyID];
-            // This checks against the first price times the purchase count, not the price step.
-            // With a count of 0 it always passes, and the check after it still applies.
-            if (playerValue.jewel < load_data.GoodsList[send_msg.GoodsToBuyID].Ingot[0] * count)
+            // The next purchase costs the step for the times already bought, the price its row shows.
+            if (playerValue.jewel < load_data.GoodsList[send_msg.GoodsToBuyID].Ingot[count])
             {
                 if (msgctr != null)
                 {
