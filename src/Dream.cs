@@ -131,8 +131,7 @@ public class Dream : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing while the task panel is hidden. BackBtn calls it again after that panel is
-    /// shown.
+    /// Writes the points on whichever panel is showing, as RefreshJingQi does.
     /// </summary>
     void RefreshDreamPoint()
     {
@@ -148,6 +147,10 @@ public class Dream : MonoBehaviour
                 // "Label_xinyuandianshu" child.
                 objDreamTask.transform.FindChild("Label_xinyuandianshu").GetComponent<UILabel>().text = nAllDreamPoint.ToString();
             }
+        }
+        else if (dreamPointLblSelect != null)
+        {
+            dreamPointLblSelect.transform.GetComponent<UILabel>().text = nAllDreamPoint.ToString();
         }
     }
 
@@ -180,6 +183,11 @@ public class Dream : MonoBehaviour
 
     void XuXinYuan()
     {
+        objDreamTask.SetActive(false);
+        objDreamSelect.SetActive(true);
+
+        RefreshJingQi();
+        RefreshDreamPoint();
     }
 
     /// <summary>
@@ -197,8 +205,8 @@ public class Dream : MonoBehaviour
 
     void QianDaoItem(GameObject objGame)
     {
-        // This value goes out as the request's "QDType" field.
-        msgSendDream.nSignItemType = 1202;
+        // The clicked slot is named by its number 0-4, which goes out as the request's "QDType".
+        msgSendDream.nSignItemType = int.Parse(objGame.name);
         msgSendDream.MsgSendToSever(MessageAll.Dream_SignItem_C2S);
         Debug.Log("QianDao");
     }
