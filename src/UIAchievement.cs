@@ -91,13 +91,12 @@ public class UIAchievement : MonoBehaviour
                 {
                     if (AchievementMsg != null)
                     {
-                        for (int i = 0; i < Data.GetAchievementIDs.Length; i++)
+                        AchievementData clicked;
+                        MyData.GetAchievement(nID, out clicked);
+                        for (int i = 0; i < clicked.GetAchievementIDs.Length; i++)
                         {
-                            if (Data.GetAchievementIDs[i] == nID)
+                            if (clicked.GetAchievementIDs[i] == nID)
                             {
-                                // Data holds whatever entry ReFreshAchievement loaded last, so
-                                // this check reads that entry's claim list, not necessarily the
-                                // one for nID.
                                 return;
                             }
                         }
