@@ -160,8 +160,6 @@ public class CheckPackage : MonoBehaviour
 		string tip = string.Format(loadData.MsgBoxInfoList[MsgBoxInfo.TipJingqi].Content, ingot);
 
 		commonDate.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Buy, tip, this.gameObject, "BuyJingqi");
-		// Starts polling the receipt in Update. It stays on until a server reply arrives.
-		message_IsCom = true;
 	}
 	
 	void BuyCardAsk ()
@@ -173,7 +171,6 @@ public class CheckPackage : MonoBehaviour
 		// size under 20 gives index -1 and throws.
 		int ingot = tmp.Ingot[(cardBagMax/20)-1];
 		commonDate.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Buy, "是否要花费"+ingot+"元宝吗？", this.gameObject, "BuyCardBag");
-		message_IsCom = true;
 	}
 	
 	void BuyItemAsk ()
@@ -183,7 +180,6 @@ public class CheckPackage : MonoBehaviour
 		loadData.GetGoods (71104, out tmp);
 		int ingot = tmp.Ingot[(itemBagMax/20)-1];
 		commonDate.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Buy, "是否要花费"+ingot+"元宝吗？", this.gameObject, "BuyItemBag");
-		message_IsCom = true;
 	}
 	
 	void BuyEquipAsk()
@@ -194,7 +190,6 @@ public class CheckPackage : MonoBehaviour
 		loadData.GetGoods (71105, out tmp);
 		int ingot = tmp.Ingot[(equipBagMax/20)-1];
 		commonDate.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Buy, "是否要花费"+ingot+"元宝吗？", this.gameObject, "BuyEquipBag");
-		message_IsCom = true;
 	}
 
 	void BuyJingqi ()
@@ -218,6 +213,9 @@ public class CheckPackage : MonoBehaviour
 		send_msg.enabled = true;
 		send_msg.GoodsToBuyID = 71100;
 		send_msg.SendMsg(MessageAll.Shop_Buy_C2S);
+		// Starts polling the receipt in Update once a purchase is sent. It stays on until a server
+		// reply arrives.
+		message_IsCom = true;
 		
 	}
 
@@ -242,6 +240,7 @@ public class CheckPackage : MonoBehaviour
 		send_msg.enabled = true;
 		send_msg.GoodsToBuyID = 71103;
 		send_msg.SendMsg(MessageAll.Shop_Buy_C2S);
+		message_IsCom = true;
 	}
 	
 	void BuyItemBag()
@@ -262,6 +261,7 @@ public class CheckPackage : MonoBehaviour
 		send_msg.enabled = true;
 		send_msg.GoodsToBuyID = 71104;
 		send_msg.SendMsg(MessageAll.Shop_Buy_C2S);
+		message_IsCom = true;
 	}
 	
 	void BuyEquipBag()
@@ -282,6 +282,7 @@ public class CheckPackage : MonoBehaviour
 		send_msg.enabled = true;
 		send_msg.GoodsToBuyID = 71105;
 		send_msg.SendMsg(MessageAll.Shop_Buy_C2S);
+		message_IsCom = true;
 	}
 
 	/// <summary>
@@ -316,8 +317,6 @@ public class CheckPackage : MonoBehaviour
 			
 			myReceipt.isComing = false;
 			message_IsCom = false;
-			// send_msg is set only in the Buy* methods, so this relies on a purchase having been
-			// sent before a reply arrives.
 			send_msg.enabled = false;
 		}
 	}
