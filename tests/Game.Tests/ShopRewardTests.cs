@@ -210,7 +210,7 @@ public class ShopRewardTests
 	}
 
 	[Fact]
-	public void ExpansionIsRefusedWithoutYuanbaoAndNotOfferedAtTheCap()
+	public void RefusedExpansionLeavesLaterRepliesAloneAndNoOfferAtTheCap()
 	{
 		using (Game game = new Game())
 		{
@@ -224,6 +224,10 @@ public class ShopRewardTests
 			Assert.True(check.CheckedPackage());
 			ClickBuyBox(game);
 			ClickBuyBox(game);
+			Assert.Equal(Text(game, MsgBoxInfo.NoYuanBao), boxes.ErrorMsgBox.Content.text);
+			game.Server.Send("{\"Type\":903,\"Result\":1}");
+			game.Run(0.3f);
+			Assert.True(game.Get<MsgReceipt>().isComing);
 			Assert.Equal(Text(game, MsgBoxInfo.NoYuanBao), boxes.ErrorMsgBox.Content.text);
 			Change(game, (int)ChangeAtt.Att_EquipMax, 100);
 			AddEquips(game, 80, 400);
@@ -271,10 +275,9 @@ public class ShopRewardTests
 			game.Server.SetReplies(1206, "{\"Type\":1207,\"Result\":1,\"XYPoint\":25}");
 			Dream dream = DreamScene(game);
 			Assert.NotNull(game.Server.WaitFor(1200, 2000));
-			game.RunUntil(() => Label(dream.dreamPointLbl) == "25");
-			Assert.Equal("60/60", Label(dream.lblJingQiNum));
 			UIButton sign = dream.objDreamTask.transform.Find("baoxiangjiangli/Button_lingqu").GetComponent<UIButton>();
-			Assert.True(sign.isEnabled);
+			game.RunUntil(() => Label(dream.dreamPointLbl) == "25" && sign.isEnabled);
+			Assert.Equal("60/60", Label(dream.lblJingQiNum));
 			dream.gameObject.SendMessage("QianDao", sign.gameObject);
 			Assert.False(sign.isEnabled);
 			Assert.NotNull(game.Server.WaitFor(1204, 2000));
@@ -289,8 +292,7 @@ public class ShopRewardTests
 			Assert.Equal("60/60", Label(dream.lblJingQiNum2));
 			dream.gameObject.SendMessage("JingQiBtn");
 			Assert.Contains("\"CJType\":5", game.Server.WaitFor(1206, 2000));
-			game.RunUntil(() => Boxes(game).ErrorMsgBox.Content.text == Text(game, MsgBoxInfo.DreamOK));
-			Assert.Equal("25", Label(dream.dreamPointLblSelect));
+			game.RunUntil(() => Boxes(game).ErrorMsgBox.Content.text == Text(game, MsgBoxInfo.DreamOK) && Label(dream.dreamPointLblSelect) == "25");
 			dream.gameObject.SendMessage("KaPaiBtn");
 			Assert.Equal(Text(game, MsgBoxInfo.DreamNoPoint), Boxes(game).ErrorMsgBox.Content.text);
 			dream.gameObject.SendMessage("JiNengBtn");
