@@ -25,13 +25,6 @@ public class ShopRewardTests
 		return main;
 	}
 
-	/// <summary>The stage box of the Messagebox prefab, whose buttons XinShouYinDao.CloseWizard re-enables.</summary>
-	static void StageBox()
-	{
-		GameObject box = Game.Make("guankashuoming", GameObject.Find("Messagebox"));
-		foreach (string button in new[] { "Button_guanbi", "Button_saodang", "Button_zhandou" }) Game.Make(button, box, typeof(BoxCollider));
-	}
-
 	static MessageBoxCtr Boxes(Game game) { return game.Get<CommonData>().msgBoxCtr; }
 
 	static string Text(Game game, MsgBoxInfo id) { return game.Get<LoadData>().MsgBoxInfoList[id].Content; }
@@ -217,7 +210,6 @@ public class ShopRewardTests
 			LocatValue player = game.Login();
 			CheckPackage check = game.Get<CheckPackage>();
 			MessageBoxCtr boxes = Boxes(game);
-			StageBox();
 			Change(game, (int)ChangeAtt.Att_EquipMax, 20, (int)ChangeAtt.Att_Jewel, 30);
 			AddEquips(game, 16, 300);
 			game.RunUntil(() => player.myEquips.Count == 20 && player.jewel == 30);
