@@ -142,6 +142,7 @@ public class BagControl : MonoBehaviour
 		comDateMsgBox = gameMain.GetComponent<CommonData>();
 		MessageBox = comDateMsgBox.msgBox;
 		msgCtr = MessageBox.GetComponent<MessageBoxCtr>();
+		rob_send_msg = new RobberySendMsg();
 		Bagparent = GameObject.Find("UI Root (2D)/Camera/Anchor/PanelXMB/Bag");
 		Transform transform = Bagparent.transform.FindChild("xiaobiaoqian");
 		BagTopPanel = Bagparent.transform.FindChild("TopPanel").gameObject;
@@ -169,8 +170,8 @@ public class BagControl : MonoBehaviour
 	{
 		gameMain.GetComponent<CheckPackage>().CheckedPackage("hero");
 		SelectType.GetInstance().InitSelectCard(m_ucSelectCard);
-		SelectType.GetInstance().InitSelectCard(m_ucSelectEquip);
-		SelectType.GetInstance().InitSelectCard(m_ucSelectItem);
+		SelectType.GetInstance().InitSelectEquip(m_ucSelectEquip);
+		SelectType.GetInstance().InitSelectItem(m_ucSelectItem);
 		ReFreshBag();
 	}
 
@@ -2010,10 +2011,6 @@ public class BagControl : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// rob_send_msg is never assigned in this class, so this call depends on it being set
-	/// elsewhere.
-	/// </summary>
 	private void OnSure()
 	{
 		rob_send_msg.SendToServer(MessageAll.Exit_Avoid);
