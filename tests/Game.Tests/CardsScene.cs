@@ -2,6 +2,7 @@
 // "path|Component,Component>function", "!" first makes the object inactive; the components are the real ones.
 using System;
 using UnityEngine;
+using Xunit;
 
 static class Scene
 {
@@ -92,4 +93,14 @@ static class Scene
 
 	/// <summary>Presses the sure box's button.</summary>
 	public static void Sure(Game game) { game.Get<CommonData>().msgBoxCtr.SureMsgBox.Btn[0].gameObject.SendMessage("OnClick"); }
+
+	/// <summary>JSON written with ' for ".</summary>
+	public static string J(string s) { return s.Replace('\'', '"'); }
+
+	/// <summary>Asserts the client sent a message of that Type holding the fragment (written with ').</summary>
+	public static void Sent(Game game, int type, string fragment) { Assert.Contains(J(fragment), game.Server.WaitFor(type, 2000) ?? "none"); }
+
+	public static void Reply(Game game, int type, string json) { game.Server.SetReplies(type, J(json)); }
+
+	public static void Push(Game game, string json) { game.Server.Send(J(json)); }
 }
