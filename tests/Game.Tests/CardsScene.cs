@@ -1,6 +1,7 @@
 // Scene objects for the cards-and-bag jobs (issue 7), built as the editor made them: each spec is
 // "path|Component,Component>function", "!" first makes the object inactive; the components are the real ones.
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,21 @@ static class Scene
 		}
 		if (off) go.SetActive(false);
 		return go;
+	}
+
+	/// <summary>Gives each unset inspector field of c (objects, transforms, widgets, parts) a child object of its own, as the editor did.</summary>
+	public static T Fill<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields())
+		{
+			Type t = f.FieldType;
+			if (f.GetValue(c) as UnityEngine.Object != null || t.IsAbstract || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
+			GameObject go = At(c.gameObject, f.Name);
+			object v = t == typeof(GameObject) ? go : t == typeof(Transform) ? (object)go.transform : go.AddComponent(t);
+			f.SetValue(c, v);
+			if (v is MonoBehaviour && !(v is UIWidget)) Fill((Component)v);
+		}
+		return c;
 	}
 
 	/// <summary>A new object (inactive when name starts with "!") with the specs under it.</summary>
@@ -100,7 +116,7 @@ static class Scene
 	/// <summary>Asserts the client sent a message of that Type holding the fragment (written with ').</summary>
 	public static void Sent(Game game, int type, string fragment) { Assert.Contains(J(fragment), game.Server.WaitFor(type, 2000) ?? "none"); }
 
-	public static void Reply(Game game, int type, string json) { game.Server.SetReplies(type, J(json)); }
+	public static void Reply(Game game, int type, params string[] json) { game.Server.SetReplies(type, Array.ConvertAll(json, J)); }
 
 	public static void Push(Game game, string json) { game.Server.Send(J(json)); }
 }
