@@ -1975,6 +1975,7 @@ public class BagControl : MonoBehaviour
 		comDate.gHdeployReturnState = 2;
 		comDate.gCurHdeployState = 2;
 		comDate.gCurrBagClickCardSeverId = int.Parse(objGame.transform.parent.name);
+		comDate.nCrBCardSeverId = comDate.gCurrBagClickCardSeverId;
 		CardValue result = new CardValue();
 		if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref result))
 		{

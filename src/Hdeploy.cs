@@ -405,12 +405,13 @@ public class Hdeploy : MonoBehaviour
 
         // When returning from the bag after picking gear, the weapon and armour icons are redrawn
         // from the card that the bag screen edited.
-        if (comDate.gCurrBagState == 2 && comDate.gCurrBagClickZhuangBeiId != -1)//从背包界面返回
+        CardValue bagCard = null;
+        if (comDate.gCurrBagState == 2 && comDate.gCurrBagClickZhuangBeiId != -1 && playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref bagCard))//从背包界面返回
         {
             EquipData equipData = new EquipData();
-            for (int i = 0; i < playerValue.myCards[comDate.gCurrBagClickCardSeverId].equips.Length; i++)
+            for (int i = 0; i < bagCard.equips.Length; i++)
             {
-                int bagEquipId = playerValue.myCards[comDate.gCurrBagClickCardSeverId].equips[i];           
+                int bagEquipId = bagCard.equips[i];           
                 if (bagEquipId != 0)
                 {
                     int quality = loadData.EquipList[bagEquipId].nQuality;

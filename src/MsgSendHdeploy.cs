@@ -78,7 +78,9 @@ public class MsgSendHdeploy : MonoBehaviour {
 			infoData1["Type"]    = (int)MessageAll.Skill_NeedCardToLevelUp_C2S;
 			infoData1["CardSvrId"]  = ComCD.gCurrBagClickCardSeverId;
 			infoData1["SkillIndex"] = ComCD.gCurClickSkillIndexOfCard;
-			int nCardId = ComCD.gCurrBagClickCardId;
+			CardValue clickCard = new CardValue();
+			playerValue.GetCardBySeverID(ComCD.gCurrBagClickCardSeverId, ref clickCard);
+			int nCardId = clickCard.id;
 			//一、先检查此专长是否已经觉醒 二、没有则读取卡牌初始的第[0-9]个专长
 			int nSkillId = playerValue.SkillAwakeUpList[ComCD.gCurrBagClickCardSeverId][ComCD.gCurClickSkillIndexOfCard];
 			if ( nSkillId == 0 )

@@ -12,6 +12,8 @@ public class HinfoTests
 			"Sprite (biankuang)|UISprite,Press", "Sprite (suotou)|UISprite", "chuzhan/Sprite (chuzhanzhong)|UISprite", "Checkbox|UICheckbox>OnActivate" };
 		h.HinfoZhuJiangPrefab = Scene.Tree("!zhujiang", row);
 		h.HinfoDuiYuanPrefab = Scene.Tree("!duiyuan", row);
+		Scene.At(h.HinfoZhuJiangPrefab, "Sprite (biankuang)|>ClickFaceZhuJiang");
+		Scene.At(h.HinfoDuiYuanPrefab, "Sprite (biankuang)|>ClickFaceDuiYuan");
 		foreach (string s in Scene.Stars("xingxing", "Sprite_")) { Scene.At(h.HinfoZhuJiangPrefab, s); Scene.At(h.HinfoDuiYuanPrefab, s); }
 		h.hinfoZhuJiangparent = Scene.Tree("ZhuJiang", "TopPanel/Label_tongshuaili|UILabel");
 		h.hinfoDuiYuanparent = Scene.Tree("DuiYuan", "TopPanel/Label_tongshuaili|UILabel", "TopPanel/Label_chengyuan|UILabel");
