@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>Job 25: hero detail (Hdeploy, Hdeploy2): stats, equipment change and removal, skill activation.</summary>
 public class HdeployTests
 {
-	static Hdeploy Open()
+	internal static Hdeploy Open()
 	{
 		GameObject main = Scene.Level("Hdeploy", typeof(Hdeploy), typeof(MsgSendHdeploy));
 		Hdeploy h = main.GetComponent<Hdeploy>();
