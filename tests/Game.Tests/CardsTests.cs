@@ -141,7 +141,6 @@ public class HdeployTests : CardsTest
 	[Fact]
 	public void FromBagStatsEquipUnequip()
 	{
-		At(game.DontDestory, "UI_Button/Buttons_Camera/Anchor/Buttons/Jiemiantu/Essence|UIFilledSprite;UI_Button/Buttons_Camera/Anchor/Buttons/Jiemiantu/Label_jingyan");
 		Click(Bag().CardFather.gameObject, "6/ditu");
 		Hdeploy h = Detail();
 		Assert.Equal("Water Sage", h.CardName.text);
