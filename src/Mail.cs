@@ -92,7 +92,7 @@ public class Mail : MonoBehaviour {
 		// Waits for the server's read reply: the content list grows after Mail_ReadMail_C2S is
 		// sent, and clickReadMailId is still set until RefrushMailContent consumes it.
 		if (currMailContentCounter != playerValue.myMailContent.Count && clickReadMailId != null && objMailContent.activeSelf) {
-			currMailCounter = playerValue.myMailContent.Count;
+			currMailContentCounter = playerValue.myMailContent.Count;
 			RefrushMailContent(clickReadMailId);
 		}
 		// -1 means no send result is pending; resetting it after the box is shown makes each
@@ -237,9 +237,8 @@ public class Mail : MonoBehaviour {
 				UILabel lable1 = obj4.GetComponent<UILabel>();
 				UILabel lable2 = obj5.GetComponent<UILabel>();
 				UILabel lable3 = obj6.GetComponent<UILabel>();
-				// Slots with id 0 are empty. Each slot sets the claim button, so the last slot's
-				// state wins: a filled slot 0 followed by an empty slot 2 leaves the button
-				// hidden.
+				// Slots with id 0 are empty. The claim button shows when any slot is filled.
+				lingquButton.SetActive (false);
 				for(int i=0;i<3;i++)
 				{
 					eType[i] = playerValue.myMailContent[0].mailItem[i].type;
@@ -297,7 +296,6 @@ public class Mail : MonoBehaviour {
 					}
 					else
 					{
-						lingquButton.SetActive (false);
 						switch(i)
 						{
 						case 0:

@@ -242,6 +242,141 @@ public class FriendTests
 	}
 }
 
+public class MailTests
+{
+	[Fact]
+	public void MailListsDeletesReadsRepliesWritesAndTakesAttachments()
+	{
+		using (Game game = new Game())
+		{
+			LocatValue player = game.Login();
+			game.Server.Send(Ui.J("{'Type':500,'Mail':[{" + Row("m1", "", 1) + "},{" + Row("m2", "Friend", 21) + "}]}"));
+			game.RunUntil(() => player.myMailValue.Count == 2);
+			Mail mail = OpenMail(game);
+			UILabel box = game.Get<CommonData>().msgBoxCtr.ErrorMsgBox.Content;
+			GameObject sys = Ui.Row(mail.allMails, "Label_neirong", "Battle reward");
+			Assert.Equal(new[] { "m1", "西游斗创世系统" }, new[] { sys.name, Ui.Text(sys, "Label_name") });
+			Assert.Equal(Ui.Icon(game, 10002), Ui.Sprite(Ui.Row(mail.allMails, "Label_name", "Friend"), "Sprite_touxiang"));
+			game.Server.Send(Ui.J("{'Type':503," + Row("m3", "Bob", 21) + "}"));
+			game.RunUntil(() => Ui.Names(mail.allMails).Length == 3);
+			game.Server.SetReplies(504, Ui.J("{'Type':505,'ID':['m3']}"));
+			Ui.Click(Ui.Row(mail.allMails, "Label_name", "Bob"), "Button_delete");
+			Assert.Contains("\"ID\":[\"m3\"]", game.Server.WaitFor(504, 2000));
+			game.RunUntil(() => Ui.Names(mail.allMails).Length == 2);
+			game.Server.SetReplies(506, Read("m2", 10002, 21, 0, 0));
+			Ui.Click(Ui.Row(mail.allMails, "Label_name", "Friend"));
+			Assert.Contains("\"ID\":\"m2\"", game.Server.WaitFor(506, 2000));
+			game.RunUntil(() => Ui.Text(mail.mailContent, "Label(neirong)") == "hello");
+			Assert.True(mail.huifuButton.activeSelf && !mail.lingquButton.activeSelf);
+			mail.gameObject.SendMessage("MailContentReply");
+			Assert.Equal("Friend", Ui.Text(mail.mailReply, "Input_shoujianren"));
+			game.Server.SetReplies(501, Ui.J("{'Type':509,'Result':0}"));
+			Write(mail, null, "Re: Hi", "thanks");
+			Assert.Contains("\"ReceiverPID\":\"10002\",\"Title\":\"Re: Hi\",\"Content\":\"thanks\"", game.Server.WaitFor(501, 2000));
+			game.RunUntil(() => box.text == Ui.Info(game, MsgBoxInfo.MailSendOK));
+			mail.gameObject.SendMessage("WriteMail");
+			game.Server.SetReplies(508, Ui.J("{'Type':509,'Result':2}"));
+			Write(mail, "Bob", "Hi", "there");
+			Assert.Contains("\"Name\":\"Bob\"", game.Server.WaitFor(508, 2000));
+			game.RunUntil(() => box.text == Ui.Info(game, MsgBoxInfo.NoZhangHao));
+			game.Server.SetReplies(506, Read("m1", 0, 1, 30001, 2));
+			Ui.Click(Ui.Row(mail.allMails, "Label_name", "西游斗创世系统"));
+			game.RunUntil(() => mail.wupin1.activeSelf);
+			Assert.Equal(new[] { "Your battle reward is attached.", "X2" }, new[] { Ui.Text(mail.mailContent, "Label(neirong)"), Ui.Text(mail.wupin1, "Label(zhuliang)") });
+			Assert.True(mail.lingquButton.activeSelf && !mail.wupin2.activeSelf);
+			game.Server.SetReplies(510, Ui.J("{'Type':513,'ID':['m1']}"));
+			mail.gameObject.SendMessage("GetMailItem");
+			Assert.Contains("\"ID\":\"m1\"", game.Server.WaitFor(510, 2000));
+			game.RunUntil(() => player.myMailValue.Count == 1);
+			mail.gameObject.SendMessage("MailContentReturn");
+			game.Run(0.1f);
+			Assert.Equal(new[] { "m2" }, Ui.Names(mail.allMails));
+			Assert.Empty(Player.Errors);
+		}
+	}
+
+	[Fact]
+	public void MailChecksEmptyFieldsAndBagSpaceBeforeSending()
+	{
+		using (Game game = new Game())
+		{
+			game.Login();
+			game.Server.Send(Ui.J("{'Type':500,'Mail':[{" + Row("m1", "", 4) + "}]}"));
+			game.RunUntil(() => game.Get<LocatValue>().myMailValue.Count == 1);
+			ComChainingDate com = game.Get<ComChainingDate>();
+			com.gMailState = 2;   // as the friend's mail button leaves it
+			com.gMailReplyId = 10002;
+			com.gMailReplyName = "Friend";
+			Mail mail = OpenMail(game);
+			MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
+			Assert.True(mail.objReplyMail.activeSelf);
+			Assert.Equal("Friend", Ui.Text(mail.mailReply, "Input_shoujianren"));
+			Func<string, string, string, string> send = (to, title, body) => { Write(mail, to, title, body); return boxes.ErrorMsgBox.Content.text; };
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.TitleEmpty), send(null, "", "body"));
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.ContentEmpty), send(null, "Hi", ""));
+			Write(mail, null, "Hi", "body");
+			Assert.Contains("\"ReceiverPID\":\"10002\"", game.Server.WaitFor(501, 2000));
+			mail.gameObject.SendMessage("WriteMail");
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.ReceiverEmpty), send("", "Hi", "body"));
+			Assert.Equal("自己不能发给自己", send("Tester", "Hi", "body"));
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.TitleEmpty), send("Bob", "", "body"));
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.ContentEmpty), send("Bob", "Hi", ""));
+			Assert.Null(game.Server.WaitFor(508, 300));
+			game.Server.SetReplies(506, Read("m1", 0, 4, 30001, 60));
+			Ui.Click(Ui.Row(mail.allMails, "Label_name", "西游斗创世系统"));
+			game.RunUntil(() => mail.lingquButton.activeSelf);
+			mail.gameObject.SendMessage("GetMailItem");
+			Assert.Equal(Ui.Info(game, MsgBoxInfo.MoreItem2HourDelete), boxes.BuyMsgBox.Content.text);
+			Assert.Contains("\"Result\":1", game.Server.WaitFor(511, 2000));
+			Assert.Null(game.Server.WaitFor(510, 300));
+			Assert.Empty(Player.Errors);
+		}
+	}
+
+	static string Row(string id, string sender, int sign)
+	{
+		return Ui.J("'ID':'" + id + "','IfRead':0,'SenderName':'" + sender + "','Title':'Hi','Sign':" + sign);
+	}
+
+	/// <summary>Rx 507 with one attachment (type 2 = item, none when id is 0) and two empty slots.</summary>
+	static string Read(string id, long sender, int sign, int item, int num)
+	{
+		string empty = "{'Type':0,'ID':0,'Num':0}";
+		return Ui.J("{'Type':507,'ID':'" + id + "','SenderPID':" + sender + ",'Sign':" + sign + ",'Content':'hello','Item':[{'Type':2,'ID':" + item + ",'Num':" + num + "}," + empty + "," + empty + "]}");
+	}
+
+	/// <summary>Fills the form (the receiver only when given) and presses send.</summary>
+	static void Write(Mail mail, string to, string title, string body)
+	{
+		if (to != null) Ui.SetInput(mail.mailReply, "Input_shoujianren", to);
+		Ui.SetInput(mail.mailReply, "Input_zhuti", title);
+		Ui.SetInput(mail.mailReply, "Input_neirong", body);
+		mail.gameObject.SendMessage("FaSongMail");
+	}
+
+	static Mail OpenMail(Game game)
+	{
+		GameObject main = Ui.Open("mail", typeof(Mail), typeof(MsgSendMail));
+		Mail mail = main.GetComponent<Mail>();
+		mail.mailPrefab = Ui.Prefab("=ReadCurrMail", "Label_name", "Label_neirong", "Sprite_touxiang", "Button_delete=DelMailBtn", "Sprite (tuodongtiao)");
+		mail.itemMailFather = Ui.Grid(main);
+		mail.objGetMail = Ui.Node(main, "List");
+		mail.objMailContent = Ui.Node(main, "Read");
+		mail.objReplyMail = Ui.Node(main, "Write");
+		mail.objTip = Ui.Node(main, "Tip");
+		mail.mailContent = Ui.Tree(mail.objMailContent, "Content", "Label(fajianren)", "Label(zhuti)", "Label(neirong)");
+		mail.mailReply = Ui.Tree(mail.objReplyMail, "Reply", "Input_zhuti", "Input_neirong", "Input_shoujianren");
+		mail.lingquButton = Ui.Node(mail.objMailContent, "Take");
+		mail.huifuButton = Ui.Node(mail.objMailContent, "Reply");
+		mail.wupin1 = Ui.Tree(mail.objMailContent, "Item1", "Sprite (wuping)", "Label(zhuliang)");
+		mail.wupin2 = Ui.Tree(mail.objMailContent, "Item2", "Sprite (wuping)", "Label(zhuliang)");
+		mail.wupin3 = Ui.Tree(mail.objMailContent, "Item3", "Sprite (wuping)", "Label(zhuliang)");
+		Ui.Lists(mail);
+		game.Run(0.1f);
+		return mail;
+	}
+}
+
 /// <summary>Builds the screen objects the scripts look up and the replies the stand-in server sends.</summary>
 public static class Ui
 {
