@@ -447,6 +447,9 @@ public class School : MonoBehaviour
 
         com_data = dsObject.GetComponent<CommonData>();
         loadData = dsObject.GetComponent<LoadData>();
+        playerValue = dsObject.GetComponent<LocatValue>();
+        MessageBox = com_data.msgBox;
+        msgCtr = MessageBox.GetComponent<MessageBoxCtr>();
         // SchoolSendMsg is created with new rather than added as a component, so its Awake and
         // Update do not run. SendMsgToServer finds the "DontDestory" object and the socket itself
         // on the first call.
@@ -525,6 +528,8 @@ public class School : MonoBehaviour
             RefreshSchoolDekaron();
             com_data.SetUpdateSchoolDekaron(false);
         }
+
+        RefreshFunction();
         #endregion
     }
 
@@ -609,6 +614,7 @@ public class School : MonoBehaviour
     //门派战面板
     void OnClickSchoolFight()
     {
+        com_data.SetUpdateSchoolDekaron(true);
         SchoolMainPanel.SetActive(false);
         SchoolDekaronPanel.SetActive(true);
     }
@@ -616,6 +622,7 @@ public class School : MonoBehaviour
     //门派商店面板
     void OnClickSchoolShop()
     {
+        com_data.SetUpdateSchoolShop(true);
         SchoolMainPanel.SetActive(false);
         SchoolShopPanel.SetActive(true);
     }
@@ -678,6 +685,7 @@ public class School : MonoBehaviour
 
                     #endregion
             }
+            msg_rec.isComing = false;
         }
     }
 

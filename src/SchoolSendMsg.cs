@@ -3,8 +3,8 @@ using LitJson;
 using System.Net.Sockets;
 
 /// <summary>
-/// Turns a MessageAll value and the public fields set beforehand into a JSON request. Each case has
-/// its own numeric Type code.
+/// Turns a MessageAll value and the public fields set beforehand into a JSON request and sends it
+/// through ConnectServer. Each case has its own numeric Type code.
 /// </summary>
 public class SchoolSendMsg : MonoBehaviour {
 
@@ -215,6 +215,12 @@ public class SchoolSendMsg : MonoBehaviour {
                 sendMsg = JsonMapper.ToJson(jsonFightInfo) + "\r";
                 break;
             }
+
+		if (sendMsg == null)
+		{
+			return;
+		}
+		msgManager.GetComponent<ConnectServer>().AsyncSend(sendMsg);
 	}
 
 	#endregion

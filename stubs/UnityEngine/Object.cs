@@ -324,10 +324,11 @@ namespace UnityEngine
 			localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 		}
 
-		/// <summary>Finds a child by name or by a path of names, active or not.</summary>
+		/// <summary>Finds a child by name or by a path of names, active or not; an empty path is this transform, as in Unity.</summary>
 		public Transform Find(string name)
 		{
 			Transform t = this;
+			if (name.Length == 0) return t;
 			foreach (string part in name.Split('/'))
 			{
 				Transform next = null;
