@@ -419,7 +419,8 @@ public abstract class Screens : IDisposable
 
 	protected Screens()
 	{
-		player = game.Login();
+		try { player = game.Login(); }
+		catch { game.Dispose(); throw; }
 		Boxes = game.Get<CommonData>().msgBoxCtr;
 	}
 
