@@ -216,10 +216,6 @@ public class SchoolSendMsg : MonoBehaviour {
                 break;
             }
 
-		if (sendMsg == null)
-		{
-			return;
-		}
 		msgManager.GetComponent<ConnectServer>().AsyncSend(sendMsg);
 	}
 
