@@ -1,0 +1,143 @@
+// Jobs 3-5 and the relogin of job 2: login, register, quick login, server pick, create role,
+// relogin and the attribute change, each through the real scripts and the stand-in server.
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The objects of denglu that AllMessage reads: the Start panels, their inputs and the server items.</summary>
+public class Denglu
+{
+	public readonly GameObject Target, MainStart, Server, Login, Landing;
+	public readonly GameObject[] Items;
+
+	public Denglu(Game game)
+	{
+		GameObject logoStart = GameHost.LogoScene();
+		LoadData data = game.Get<LoadData>();
+		game.RunUntil(() => data.m_bIsGetServerInfo);
+		logoStart.SendMessage("OnClick");
+		Player.Frame(0.05f);
+		GameObject start = Game.Make("Start", Game.Make("Panel", Game.Make("Anchor", Game.Make("Main Camera", Game.Make("UIRoot(2D)")))));
+		MainStart = Panel(start, "MainStart", true);
+		Server = Panel(start, "Server", false);
+		Login = Panel(start, "Login", false);
+		Landing = Panel(start, "Landing", false);
+		Game.Make("Button_ZhuCe", MainStart).SetActive(false);
+		Game.Make("LandingButton", MainStart).SetActive(false);
+		foreach (string name in new[] { "Input_userName", "Input_passWord" }) Input(Landing, name, "Untagged");
+		foreach (string name in new[] { "Input_userName", "Input_passWord", "Input_ensurePassWord" }) Input(Login, name, "LoginInfo");
+		Items = new GameObject[data.AddressList.Count];
+		for (int i = 0; i < Items.Length; i++)
+		{
+			Items[i] = Game.Make("Item" + i, Server);
+			Game.Make("Label", Items[i], typeof(UILabel));
+			Items[i].SetActive(false);
+		}
+		Target = new GameObject("MessageTaget");
+		Target.SetActive(false);
+		AllMessage msg = Target.AddComponent<AllMessage>();
+		msg.start = MainStart;
+		msg.accountInput = Landing.transform.Find("Input_userName").gameObject;
+		msg.passwordInput = Landing.transform.Find("Input_passWord").gameObject;
+		msg.m_goServer = Items;
+		msg.m_ulServerName = Game.Make("ServerName", MainStart, typeof(UILabel)).GetComponent<UILabel>();
+		Target.SetActive(true);
+		Player.Frame(0.05f);
+	}
+
+	static GameObject Panel(GameObject start, string name, bool active)
+	{
+		GameObject panel = Game.Make(name, start);
+		panel.tag = "GameStart";
+		panel.SetActive(active);
+		return panel;
+	}
+
+	static void Input(GameObject panel, string name, string tag)
+	{
+		GameObject input = Game.Make(name, panel);
+		input.tag = tag;
+		Game.Make("Label", input, typeof(UILabel));
+	}
+
+	public void Type(GameObject panel, string input, string text)
+	{
+		panel.transform.Find(input + "/Label").GetComponent<UILabel>().text = text;
+	}
+
+	/// <summary>A click of the named button, sending function to MessageTaget as its UIButtonMessage does.</summary>
+	public void Click(string function, string button)
+	{
+		Click(function, Game.Make(button, MainStart));
+	}
+
+	public void Click(string function, GameObject button)
+	{
+		UIButtonMessage press = button.GetComponent<UIButtonMessage>() ?? button.AddComponent<UIButtonMessage>();
+		press.target = Target;
+		press.functionName = function;
+		button.SendMessage("OnClick");
+	}
+
+	public string BoxText(Game game)
+	{
+		MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
+		return boxes.ErrorMsgBox.MsgBoxMainObj.activeSelf ? boxes.ErrorMsgBox.Content.text : null;
+	}
+}
+
+public class LoginTests
+{
+	static string Box(Game game, MsgBoxInfo id) { return game.Get<LoadData>().MsgBoxInfoList[id].Content; }
+
+	const string NoPlayer = "{\"Type\":3,\"HavePlayer\":0}";
+
+	[Fact]
+	public void LoginSendsTypedPairAndLoadsMainPageOrSelectRole()
+	{
+		foreach (string[] run in new[] { new[] { "tester", "secret", "zhuye" }, new[] { "newbie", "pass02", "SelectRole" } })
+			using (Game game = new Game())
+			{
+				Denglu scene = new Denglu(game);
+				scene.Click("Landing", "LandingButton");
+				ConnectServer con = game.Get<ConnectServer>();
+				game.RunUntil(() => con.IsConnected);
+				Assert.True(scene.Landing.activeSelf);
+				Assert.False(scene.MainStart.activeSelf);
+				scene.Type(scene.Landing, "Input_userName", run[0]);
+				game.Server.SetReplies(1, "{\"Type\":2,\"Result\":1}");
+				scene.Click("StartSkip", "Button_denglu");
+				Assert.Contains("\"Password\":\"\"", game.Server.WaitFor(1, 2000));
+				game.RunUntil(() => scene.BoxText(game) == Box(game, MsgBoxInfo.NameOrMiMaWrong));
+				Assert.Equal("denglu", Application.loadedLevelName);
+
+				scene.Type(scene.Landing, "Input_passWord", run[1]);
+				game.Server.SetReplies(1, run[2] == "zhuye" ? GameServerReply(1) : NoPlayer);
+				scene.Click("StartSkip", "Button_denglu");
+				Assert.Equal("{\"Type\":1,\"Name\":\"" + run[0] + "\",\"Password\":\"" + run[1] + "\"}", game.Server.WaitFor(1, 2000));
+				game.RunUntil(() => Application.loadedLevelName == run[2]);
+				Assert.Equal(run[0], PlayerPrefs.GetString("username"));
+				Assert.Equal(run[1], con.UserPassword);
+				LocatValue player = game.Get<LocatValue>();
+				if (run[2] == "zhuye")
+				{
+					Assert.Equal(10001, player.PId);
+					Assert.Equal(6, player.myCards.Count);
+					Assert.Equal(3, player.myItems.Count);
+					Assert.Equal(4, player.myEquips.Count);
+					Assert.Single(player.myFriends);
+					Assert.True(((FBInfoFormSever)player.FBList[60000]).bComplete);
+				}
+				else Assert.Equal(0, player.PId);
+				Assert.Empty(Player.Errors);
+			}
+	}
+
+	static string sample;
+	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
+	static string GameServerReply(int type)
+	{
+		if (sample == null) sample = System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Root, "stubs/GameServer/replies.json"));
+		return LitJson.JsonMapper.ToObject(sample)[type.ToString()][0].ToJson();
+	}
+}
