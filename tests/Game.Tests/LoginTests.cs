@@ -133,6 +133,79 @@ public class LoginTests
 			}
 	}
 
+	static void Register(Denglu scene, string name, string password, string ensure)
+	{
+		scene.Type(scene.Login, "Input_userName", name);
+		scene.Type(scene.Login, "Input_passWord", password);
+		scene.Type(scene.Login, "Input_ensurePassWord", ensure);
+		scene.Click("ButtonLoginOnClick", "Button_zhuce");
+	}
+
+	[Fact]
+	public void RegisterSendsSixSavesPairAndLogsInOnResultZero()
+	{
+		using (Game game = new Game())
+		{
+			Denglu scene = new Denglu(game);
+			scene.Click("NormalLogin", "Button_ZhuCe");
+			game.RunUntil(() => game.Get<ConnectServer>().IsConnected);
+			Assert.True(scene.Login.activeSelf);
+			game.Server.SetReplies(6, "{\"Type\":7,\"Result\":2}");
+			Register(scene, "player_01", "abc123", "abc123");
+			Assert.Equal("{\"Type\":6,\"AccName\":\"player_01\",\"Password\":\"abc123\"}", game.Server.WaitFor(6, 2000));
+			game.RunUntil(() => scene.BoxText(game) == Box(game, MsgBoxInfo.NameIsHave));
+			game.Server.SetReplies(6, "{\"Type\":7,\"Result\":1}");
+			Register(scene, "player_01", "abc123", "abc123");
+			Assert.NotNull(game.Server.WaitFor(6, 2000));
+			game.RunUntil(() => scene.BoxText(game) == Box(game, MsgBoxInfo.CreateFail));
+			Assert.Null(game.Server.WaitFor(1, 200));
+
+			game.Server.SetReplies(6, "{\"Type\":7,\"Result\":0}");
+			Register(scene, "Player02", "xyz789", "xyz789");
+			Assert.Contains("\"AccName\":\"Player02\"", game.Server.WaitFor(6, 2000));
+			Assert.Equal("Player02", PlayerPrefs.GetString("username"));
+			Assert.Equal("xyz789", PlayerPrefs.GetString("userPassWord"));
+			game.RunUntil(() => Application.loadedLevelName == "zhuye");
+			Assert.Equal("{\"Type\":1,\"Name\":\"Player02\",\"Password\":\"xyz789\"}", game.Server.WaitFor(1, 0));
+			Assert.Empty(Player.Errors);
+		}
+	}
+
+	[Fact]
+	public void RegisterRulesShowTheirBoxAndSendNothing()
+	{
+		using (Game game = new Game())
+		{
+			Denglu scene = new Denglu(game);
+			scene.Click("NormalLogin", "Button_ZhuCe");
+			game.RunUntil(() => game.Get<ConnectServer>().IsConnected);
+			object[][] cases =
+			{
+				new object[] { "", "abc123", "abc123", MsgBoxInfo.ZhangHaoFrame },
+				new object[] { "abc-def", "abc123", "abc123", MsgBoxInfo.ZhangHaoFrame },
+				new object[] { "abcde", "abc123", "abc123", MsgBoxInfo.NameDaYu6 },
+				new object[] { "abcdefghijklmnopq", "abc123", "abc123", MsgBoxInfo.NameXiaoYu16 },
+				new object[] { "abcdef", "", "", MsgBoxInfo.MiMaFrame },
+				new object[] { "abcdef", "abc_12", "abc_12", MsgBoxInfo.MiMaFrame },
+				new object[] { "abcdef", "abc12", "abc12", MsgBoxInfo.MiMaDaYu6 },
+				new object[] { "abcdef", "abcdefghijklm", "abcdefghijklm", MsgBoxInfo.MiMaXiaoYu12 },
+				new object[] { "abcdef", "abc123", "", MsgBoxInfo.MiMaWrong },
+				new object[] { "abcdef", "abc123", "abc124", MsgBoxInfo.TwoTimesNotSame },
+			};
+			foreach (object[] c in cases)
+			{
+				Register(scene, (string)c[0], (string)c[1], (string)c[2]);
+				Assert.Equal(Box(game, (MsgBoxInfo)c[3]), scene.BoxText(game));
+			}
+			Assert.Null(game.Server.WaitFor(6, 300));
+			game.Server.SetReplies(6);
+			Register(scene, "abcdef", "abc123", "abc123");
+			Register(scene, "abcdefghijklmnop", "abcdefghijkl", "abcdefghijkl");
+			Assert.Contains("\"AccName\":\"abcdef\"", game.Server.WaitFor(6, 2000));
+			Assert.Contains("\"AccName\":\"abcdefghijklmnop\"", game.Server.WaitFor(6, 2000));
+		}
+	}
+
 	static string sample;
 	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
 	static string GameServerReply(int type)
