@@ -139,7 +139,7 @@ public class AllMessage : MonoBehaviour
 
         ReceiptFunction();
 
-        if (bShowQuickLogin && null != connectServer.mySock)
+        if (bShowQuickLogin && connectServer.IsConnected)
         {
             OnQuickLogin();
             bShowQuickLogin = false;
@@ -206,22 +206,22 @@ public class AllMessage : MonoBehaviour
     }
     void OnQuickLogin()
     {
-        if (PlayerPrefs.HasKey("username"))
+        if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(password))
         {
             account = PlayerPrefs.GetString("username"); 
             password = PlayerPrefs.GetString("userPassWord");
-            msgManager.GetComponent<ConnectServer>().UserName = account;
-            msgManager.GetComponent<ConnectServer>().UserPassword = password;
-            Debug.Log("account   "+PlayerPrefs.HasKey("username") + PlayerPrefs.GetString("username") + "     userPassWord  " + PlayerPrefs.HasKey("userPassWord"));
+        }
+        msgManager.GetComponent<ConnectServer>().UserName = account;
+        msgManager.GetComponent<ConnectServer>().UserPassword = password;
+        Debug.Log("account   "+PlayerPrefs.HasKey("username") + PlayerPrefs.GetString("username") + "     userPassWord  " + PlayerPrefs.HasKey("userPassWord"));
 
-            if (!string.IsNullOrEmpty(account) && !string.IsNullOrEmpty(password))
-            {
-                MsgPass(MessageAll.Login_C2S);
-            }
-            else
-            {
-                MsgPass(MessageAll.Login_Quick_Req);
-            }
+        if (!string.IsNullOrEmpty(account) && !string.IsNullOrEmpty(password))
+        {
+            MsgPass(MessageAll.Login_C2S);
+        }
+        else
+        {
+            MsgPass(MessageAll.Login_Quick_Req);
         }
     }
 

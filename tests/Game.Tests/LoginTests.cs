@@ -206,6 +206,33 @@ public class LoginTests
 		}
 	}
 
+	[Fact]
+	public void QuickLoginAsksForAnAccountOnceAndLogsInWithIt()
+	{
+		string[][] runs =
+		{
+			new[] { null, null, "guest10001", "g10001" },
+			new[] { null, null, "guest20002", "g20002" },
+			new[] { "saved01", "", "guest30003", "g30003" },
+			new[] { "saved02", "pass02", "saved02", "pass02" },
+		};
+		foreach (string[] run in runs)
+			using (Game game = new Game())
+			{
+				Denglu scene = new Denglu(game);
+				if (run[0] != null) { PlayerPrefs.SetString("username", run[0]); PlayerPrefs.SetString("userPassWord", run[1]); }
+				if (run[2] != "guest10001") game.Server.SetReplies(8, "{\"Type\":9,\"AccName\":\"" + run[2] + "\",\"Password\":\"" + run[3] + "\"}");
+				scene.Click("QuickLogin", "Button_QuickLogin");
+				game.RunUntil(() => Application.loadedLevelName == "zhuye");
+				Assert.Equal(run[2] == run[0] ? null : "{\"Type\":8}", game.Server.WaitFor(8, 0));
+				Assert.Null(game.Server.WaitFor(8, 0));
+				Assert.Equal("{\"Type\":1,\"Name\":\"" + run[2] + "\",\"Password\":\"" + run[3] + "\"}", game.Server.WaitFor(1, 0));
+				Assert.Equal(run[2], PlayerPrefs.GetString("username"));
+				Assert.Equal(run[3], game.Get<ConnectServer>().UserPassword);
+				Assert.Empty(Player.Errors);
+			}
+	}
+
 	static string sample;
 	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
 	static string GameServerReply(int type)
