@@ -233,6 +233,65 @@ public class LoginTests
 			}
 	}
 
+	[Fact]
+	public void ServerPickSetsAddressAndPanelsSwitchAndEachConnectReachesThePickedServer()
+	{
+		string replies = System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Root, "stubs/GameServer/replies.json"));
+		using (Game game = new Game(false))
+		using (GameServer west = new GameServer(replies, "[]"))
+		{
+			west.Start(0, 0);
+			game.Server.Stop();
+			using (GameServer east = new GameServer(replies, "[{\"ip\":\"127.0.0.1\",\"port\":0,\"name\":\"East\",\"svrId\":1},"
+				+ "{\"ip\":\"127.0.0.1\",\"port\":" + west.TcpPort + ",\"name\":\"West\",\"svrId\":2}]"))
+			{
+				east.Start(0, Game.ListPort);
+				game.DontDestory = GameHost.Boot(Game.DataDir);
+				Denglu scene = new Denglu(game);
+				ConnectServer con = game.Get<ConnectServer>();
+				UILabel serverName = scene.MainStart.transform.Find("ServerName").GetComponent<UILabel>();
+				Assert.Equal("East", serverName.text);
+				Assert.Equal("West", scene.Items[1].transform.Find("Label").GetComponent<UILabel>().text);
+				Assert.True(scene.Items[1].activeSelf);
+
+				scene.Click("CancelInServer", "Button_Server");
+				Assert.True(scene.Server.activeSelf);
+				Assert.False(scene.MainStart.activeSelf);
+				scene.Click("CancelInLanding", scene.Items[1]);
+				Assert.True(scene.MainStart.activeSelf);
+				Assert.Equal(west.TcpPort, con.Port);
+				Assert.Equal("West", serverName.text);
+				Assert.Equal(1, PlayerPrefs.GetInt("LoginAddress"));
+				scene.Click("Landing", "LandingButton");
+				game.RunUntil(() => con.IsConnected && west.ClientCount == 1);
+
+				scene.Click("CancelInServer", "Button_Server");
+				scene.Click("CancelInLanding", scene.Server);
+				Assert.Equal(west.TcpPort, con.Port);
+				scene.Click("CancelInLanding", scene.Items[0]);
+				Assert.Equal(east.TcpPort, con.Port);
+				Assert.Equal("East", serverName.text);
+				Assert.Equal(0, PlayerPrefs.GetInt("LoginAddress"));
+				scene.Click("NormalLogin", "Button_ZhuCe");
+				Assert.True(scene.Login.activeSelf);
+				game.RunUntil(() => east.AcceptedCount == 1);
+				scene.Click("CancelInLogin", "Button_Cancel");
+				Assert.True(scene.MainStart.activeSelf);
+				Assert.False(scene.Login.activeSelf);
+				scene.Click("Landing", "LandingButton");
+				game.RunUntil(() => east.AcceptedCount == 2);
+				game.RunUntil(() => con.IsConnected);
+				scene.Type(scene.Landing, "Input_userName", "tester");
+				scene.Type(scene.Landing, "Input_passWord", "secret");
+				scene.Click("StartSkip", "Button_denglu");
+				game.RunUntil(() => Application.loadedLevelName == "zhuye");
+				Assert.NotNull(east.WaitFor(1, 0));
+				Assert.Null(west.WaitFor(1, 0));
+				Assert.Empty(Player.Errors);
+			}
+		}
+	}
+
 	static string sample;
 	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
 	static string GameServerReply(int type)
