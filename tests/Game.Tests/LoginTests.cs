@@ -45,6 +45,17 @@ public class Denglu
 		Player.Frame(0.05f);
 	}
 
+	/// <summary>Logs in from the landing panel as a player does, and runs until the next scene is loaded.</summary>
+	public void LogIn(Game game, string name, string password)
+	{
+		Click("Landing", "LandingButton");
+		game.RunUntil(() => game.Get<ConnectServer>().IsConnected);
+		Type(Landing, "Input_userName", name);
+		Type(Landing, "Input_passWord", password);
+		Click("StartSkip", "Button_denglu");
+		game.RunUntil(() => Application.loadedLevelName != "denglu");
+	}
+
 	static GameObject Panel(GameObject start, string name, bool active)
 	{
 		GameObject panel = Game.Make(name, start);
@@ -83,6 +94,65 @@ public class Denglu
 	{
 		MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
 		return boxes.ErrorMsgBox.MsgBoxMainObj.activeSelf ? boxes.ErrorMsgBox.Content.text : null;
+	}
+}
+
+/// <summary>The objects of SelectRole that SelectRole, AllMessage and NameFilterString read.</summary>
+public class RoleScene
+{
+	public readonly GameObject Target, Anchor, Xuanze, Chouka, Boys, Girls, Choudao;
+	public readonly UILabel Name, Key;
+	public readonly UISprite Card;
+
+	public RoleScene()
+	{
+		Anchor = Game.Make("Anchor");
+		Xuanze = Game.Make("xuanzePanel", Anchor);
+		Boys = Game.Make("boys", Xuanze);
+		Girls = Game.Make("girls", Xuanze);
+		Name = Game.Make("Input_name", Xuanze, typeof(UILabel)).GetComponent<UILabel>();
+		Key = Game.Make("Input_CDKey", Xuanze, typeof(UILabel)).GetComponent<UILabel>();
+		Key.text = "请输入邀请码";
+		Chouka = Game.Make("ChoukaPanel");
+		Choudao = Game.Make("Choudao", null, typeof(Animation));
+		Card = Game.Make("kapai", Choudao, typeof(UISprite)).GetComponent<UISprite>();
+		Target = new GameObject("MessageTaget");
+		Target.SetActive(false);
+		SelectRole role = Target.AddComponent<SelectRole>();
+		UISprite[] faces = new UISprite[6];
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject face = Game.Make(((i < 3 ? 101 : 198) + i).ToString(), i < 3 ? Boys : Girls);
+			faces[i] = Game.Make("Background", face, typeof(UISprite)).GetComponent<UISprite>();
+			faces[i].spriteName = (i < 3 ? "nan0" : "nv0") + (i % 3 + 1);
+		}
+		role.nan01 = faces[0]; role.nan02 = faces[1]; role.nan03 = faces[2];
+		role.nv01 = faces[3]; role.nv02 = faces[4]; role.nv03 = faces[5];
+		role.anchor = Anchor.transform; role.xuanzePanel = Xuanze.transform; role.ChoukaPanel = Chouka.transform;
+		role.boys = Boys.transform; role.girls = Girls.transform; role.Choudao = Choudao.transform;
+		role.kapai = Card;
+		role.kapaikuang = Game.Make("kapaikuang", Choudao, typeof(UISprite)).GetComponent<UISprite>();
+		AllMessage msg = Target.AddComponent<AllMessage>();
+		msg.nameInput = Name.gameObject;
+		msg.CD_KeyInput = Key.gameObject;
+		NameFilterString filter = Target.AddComponent<NameFilterString>();
+		filter.TextNameFilter = new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(Game.DataDir, "TextNameFilter.json")));
+		filter.inputName = Name.gameObject;
+		Girls.SetActive(false);
+		Chouka.SetActive(false);
+		Choudao.SetActive(false);
+		Target.SetActive(true);
+		Player.Frame(0.05f);
+	}
+
+	public void Click(string function, GameObject button) { Target.SendMessage(function, button); }
+
+	public void Next(string name, string key)
+	{
+		Name.text = name;
+		Key.text = key;
+		Player.Frame(0.05f);
+		Click("SelectSkip", Game.Make("Button_Next", Xuanze));
 	}
 }
 
@@ -289,6 +359,65 @@ public class LoginTests
 				Assert.Null(west.WaitFor(1, 0));
 				Assert.Empty(Player.Errors);
 			}
+		}
+	}
+
+	[Fact]
+	public void CreateRoleSendsFourShowsBoxesAndFirstCardThenMainPage()
+	{
+		using (Game game = new Game())
+		{
+			game.Server.SetReplies(1, NoPlayer);
+			new Denglu(game).LogIn(game, "newbie", "pass02");
+			Assert.Equal("SelectRole", Application.loadedLevelName);
+			RoleScene scene = new RoleScene();
+			SelectRole role = scene.Target.GetComponent<SelectRole>();
+			MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
+			scene.Click("ChooseSex", Game.Make("btnSelGirl"));
+			Assert.True(scene.Girls.activeSelf);
+			Assert.False(scene.Boys.activeSelf);
+			Assert.Equal(1, role.mySex);
+			scene.Click("ChooseRole", scene.Girls.transform.Find("203").gameObject);
+			Assert.Equal("203", role.myTouxiang);
+			Assert.Equal(1f, role.nv03.alpha);
+			Assert.Equal(0.4f, role.nv02.alpha);
+
+			scene.Next("", "");
+			Assert.Equal(Box(game, MsgBoxInfo.PlayerNameDaYu2), boxes.ErrorMsgBox.Content.text);
+			scene.Name.text = "admin7";
+			Player.Frame(0.05f);
+			Assert.Equal(Box(game, MsgBoxInfo.FeiFaChar), boxes.ErrorMsgBox.Content.text);
+			boxes.ErrorMsgBox.Btn[0].gameObject.SendMessage("OnClick");
+			Assert.Equal("7", scene.Name.text);
+			Assert.Null(game.Server.WaitFor(4, 200));
+
+			game.Server.SetReplies(4, "{\"Type\":5,\"Result\":1}");
+			scene.Next("Hero01", "请输入邀请码");
+			Assert.Equal("{\"Type\":4,\"PlayerName\":\"Hero01\",\"PlyHead\":203}", game.Server.WaitFor(4, 2000));
+			game.RunUntil(() => boxes.ErrorMsgBox.Content.text == Box(game, MsgBoxInfo.PlayerNameIsHave));
+			game.Server.SetReplies(4, "{\"Type\":5,\"Result\":2}");
+			scene.Next("Hero02", "1234567");
+			Assert.Equal("{\"Type\":4,\"PlayerName\":\"Hero02\",\"PlyHead\":203,\"CDKey\":1234567}", game.Server.WaitFor(4, 2000));
+			game.RunUntil(() => boxes.ErrorMsgBox.Content.text == Box(game, MsgBoxInfo.YQMWrong));
+
+			scene.Click("ChooseSex", Game.Make("btnSelBoy"));
+			scene.Click("ChooseRole", scene.Boys.transform.Find("101").gameObject);
+			game.Server.SetReplies(4, "{\"Type\":17,\"CharactorId\":10002}");
+			scene.Next("英雄三", "请输入邀请码");
+			LitJson.JsonData sent = LitJson.JsonMapper.ToObject(game.Server.WaitFor(4, 2000));
+			Assert.Equal("英雄三", (string)sent["PlayerName"]);
+			Assert.Equal(101, (int)sent["PlyHead"]);
+			game.RunUntil(() => scene.Chouka.activeSelf);
+			Assert.False(scene.Xuanze.activeInHierarchy);
+			Assert.Equal("true", PlayerPrefs.GetString("XinShouYinDao"));
+			scene.Click("CardClicked", scene.Chouka);
+			Assert.Equal("card_10002", scene.Card.spriteName);
+			Assert.Equal("ChouKa", scene.Choudao.GetComponent<Animation>().lastPlayed);
+			game.Run(2.5f);
+			Assert.Equal("SelectRole", Application.loadedLevelName);
+			game.RunUntil(() => Application.loadedLevelName == "zhuye");
+			Assert.Equal(0, PlayerPrefs.GetInt("FirstLogin"));
+			Assert.Empty(Player.Errors);
 		}
 	}
 
