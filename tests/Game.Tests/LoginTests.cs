@@ -421,6 +421,53 @@ public class LoginTests
 		}
 	}
 
+	[Fact]
+	public void ReloginResendsSavedPairOnceLinkIsBackAndLoginElsewhereReturnsToDenglu()
+	{
+		foreach (string[] run in new[] { new[] { "tester", "secret" }, new[] { "other1", "pass22" }, new[] { "blank1", "" } })
+			using (Game game = new Game())
+			{
+				new Denglu(game).LogIn(game, run[0], run[1]);
+				Assert.Equal("zhuye", Application.loadedLevelName);
+				Assert.NotNull(game.Server.WaitFor(1, 0));
+				GameObject fx = new GameObject("LoadFX");
+				fx.SetActive(false);
+				LoadFX curtain = fx.AddComponent<LoadFX>();
+				curtain.m_gUp = Game.Make("Up", fx);
+				curtain.m_gDown = Game.Make("Down", fx);
+				curtain.m_collider = fx.AddComponent<BoxCollider>();
+				fx.SetActive(true);
+				Game.Make("UI Root (2D)");
+				GameObject main = Game.Make("MessageMain", null, typeof(CommonButton));
+				MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
+				game.Server.DropClients();
+				game.RunUntil(() => boxes.ConnectNetMsgBox.MsgBoxMainObj.activeSelf);
+				boxes.ConnectNetMsgBox.Btn[0].gameObject.SendMessage("OnClick");
+				Assert.False(boxes.ConnectNetMsgBox.MsgBoxMainObj.activeSelf);
+				if (run[1] == "")
+				{
+					game.RunUntil(() => game.Server.AcceptedCount == 2);
+					game.Run(12f);
+					Assert.True(main != null);
+				}
+				else
+				{
+					game.RunUntil(() => main == null);
+					Assert.Equal("zhuye", Application.loadedLevelName);
+					Assert.Equal("{\"Type\":1,\"Name\":\"" + run[0] + "\",\"Password\":\"" + run[1] + "\"}", game.Server.WaitFor(1, 0));
+				}
+				Assert.Null(game.Server.WaitFor(1, 0));
+
+				game.Server.Send("{\"Type\":12}");
+				game.RunUntil(() => boxes.ErrorMsgBox.MsgBoxMainObj.activeSelf);
+				Assert.Equal(Box(game, MsgBoxInfo.OtherLogin), boxes.ErrorMsgBox.Content.text);
+				boxes.ErrorMsgBox.Btn[0].gameObject.SendMessage("OnClick");
+				Player.Frame(0.05f);
+				Assert.Equal("denglu", Application.loadedLevelName);
+				Assert.Empty(Player.Errors);
+			}
+	}
+
 	static string sample;
 	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
 	static string GameServerReply(int type)
