@@ -468,6 +468,39 @@ public class LoginTests
 			}
 	}
 
+	[Fact]
+	public void AttributeChangeSetsEachNamedAttribute()
+	{
+		using (Game game = new Game())
+		{
+			LocatValue player = game.Login();
+			ComChainingDate state = game.Get<ComChainingDate>();
+			CommonData common = game.Get<CommonData>();
+			foreach (int v in new[] { 11, 23 })
+			{
+				state.GIsChangeAttributePlayer = false;
+				game.Server.Send("{\"Type\":202,\"Changed\":[{\"Type\":1,\"Value\":" + v + "},{\"Type\":2,\"Value\":" + (v + 1)
+					+ "},{\"Type\":3,\"Value\":" + (v + 2) + "},{\"Type\":5,\"Value\":" + (v + 3) + "},{\"Type\":6,\"Value\":" + (v + 4)
+					+ "},{\"Type\":7,\"Value\":" + (v + 5) + "},{\"Type\":8,\"Value\":" + (v + 6) + "},{\"Type\":9,\"Value\":" + (v + 7)
+					+ "},{\"Type\":10,\"Value\":" + (v + 8) + "},{\"Type\":11,\"Value\":" + (v + 9) + "},{\"Type\":12,\"Value\":" + (v + 10)
+					+ "},{\"Type\":13,\"Value\":" + (v + 11) + "},{\"Type\":14,\"Value\":" + (v + 12) + "},{\"Type\":15,\"Value\":" + (v + 13)
+					+ "},{\"Type\":16,\"Value\":" + (v + 14) + "},{\"Type\":17,\"Value\":" + (v + 15) + "},{\"Type\":99,\"Value\":1}"
+					+ ",{\"Type\":18,\"Value\":" + (v == 11 ? 1 : 0) + "},{\"Type\":19,\"Value\":" + (v + 17) + "}]}");
+				Assert.True(System.Threading.SpinWait.SpinUntil(() => state.GIsChangeAttributePlayer, 2000));
+				Assert.Equal(new[] { v, v + 1, v + 2, v + 3, v + 4, v + 5, v + 6, v + 7, v + 8, v + 9, v + 10, v + 11, v + 12, v + 13, v + 14, v + 15, v + 17 },
+					new[] { player.level, player.nowExp, player.fullExp, player.jewel, player.nowStrength, player.fullStrength, player.cardBagMax,
+						player.ItemBagMax, player.Power, player.nowlead, player.lead, player.gFriendMax, player.equipBagMax, player.gVipLv,
+						player.gJQEnrowNum, player.gJQEnrolNum, player.gAvoidTime });
+				Assert.Equal(v == 11, common.GetAvoidFight());
+			}
+			Assert.Equal(50000, player.gold);
+			state.GIsChangeAttributePlayer = false;
+			game.Server.Send("{\"Type\":202,\"Changed\":[]}");
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => state.GIsChangeAttributePlayer, 2000));
+			Assert.Equal(23, player.level);
+		}
+	}
+
 	static string sample;
 	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
 	static string GameServerReply(int type)
