@@ -141,8 +141,8 @@ public class AllMessage : MonoBehaviour
 
         if (bShowQuickLogin && connectServer.IsConnected)
         {
-            OnQuickLogin();
             bShowQuickLogin = false;
+            OnQuickLogin();
         }
 
 

@@ -1,6 +1,7 @@
 // Jobs 3-5 and the relogin of job 2: login, register, quick login, server pick, create role,
 // relogin and the attribute change, each through the real scripts and the stand-in server.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -110,20 +111,19 @@ public class RoleScene
 		Xuanze = Game.Make("xuanzePanel", Anchor);
 		Boys = Game.Make("boys", Xuanze);
 		Girls = Game.Make("girls", Xuanze);
-		Name = Game.Make("Input_name", Xuanze, typeof(UILabel)).GetComponent<UILabel>();
-		Key = Game.Make("Input_CDKey", Xuanze, typeof(UILabel)).GetComponent<UILabel>();
+		Name = Part<UILabel>("Input_name", Xuanze);
+		Key = Part<UILabel>("Input_CDKey", Xuanze);
 		Key.text = "请输入邀请码";
 		Chouka = Game.Make("ChoukaPanel");
 		Choudao = Game.Make("Choudao", null, typeof(Animation));
-		Card = Game.Make("kapai", Choudao, typeof(UISprite)).GetComponent<UISprite>();
+		Card = Part<UISprite>("kapai", Choudao);
 		Target = new GameObject("MessageTaget");
 		Target.SetActive(false);
 		SelectRole role = Target.AddComponent<SelectRole>();
 		UISprite[] faces = new UISprite[6];
 		for (int i = 0; i < 6; i++)
 		{
-			GameObject face = Game.Make(((i < 3 ? 101 : 198) + i).ToString(), i < 3 ? Boys : Girls);
-			faces[i] = Game.Make("Background", face, typeof(UISprite)).GetComponent<UISprite>();
+			faces[i] = Part<UISprite>("Background", Game.Make(((i < 3 ? 101 : 198) + i).ToString(), i < 3 ? Boys : Girls));
 			faces[i].spriteName = (i < 3 ? "nan0" : "nv0") + (i % 3 + 1);
 		}
 		role.nan01 = faces[0]; role.nan02 = faces[1]; role.nan03 = faces[2];
@@ -131,12 +131,12 @@ public class RoleScene
 		role.anchor = Anchor.transform; role.xuanzePanel = Xuanze.transform; role.ChoukaPanel = Chouka.transform;
 		role.boys = Boys.transform; role.girls = Girls.transform; role.Choudao = Choudao.transform;
 		role.kapai = Card;
-		role.kapaikuang = Game.Make("kapaikuang", Choudao, typeof(UISprite)).GetComponent<UISprite>();
+		role.kapaikuang = Part<UISprite>("kapaikuang", Choudao);
 		AllMessage msg = Target.AddComponent<AllMessage>();
 		msg.nameInput = Name.gameObject;
 		msg.CD_KeyInput = Key.gameObject;
 		NameFilterString filter = Target.AddComponent<NameFilterString>();
-		filter.TextNameFilter = new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(Game.DataDir, "TextNameFilter.json")));
+		filter.TextNameFilter = new TextAsset(File.ReadAllText(Path.Combine(Game.DataDir, "TextNameFilter.json")));
 		filter.inputName = Name.gameObject;
 		Girls.SetActive(false);
 		Chouka.SetActive(false);
@@ -144,6 +144,8 @@ public class RoleScene
 		Target.SetActive(true);
 		Player.Frame(0.05f);
 	}
+
+	static T Part<T>(string name, GameObject parent) where T : Component { return Game.Make(name, parent, typeof(T)).GetComponent<T>(); }
 
 	public void Click(string function, GameObject button) { Target.SendMessage(function, button); }
 
@@ -182,12 +184,11 @@ public class LoginTests
 				Assert.Equal("denglu", Application.loadedLevelName);
 
 				scene.Type(scene.Landing, "Input_passWord", run[1]);
-				game.Server.SetReplies(1, run[2] == "zhuye" ? GameServerReply(1) : NoPlayer);
+				game.Server.SetReplies(1, run[2] == "zhuye" ? LitJson.JsonMapper.ToObject(Replies)["1"][0].ToJson() : NoPlayer);
 				scene.Click("StartSkip", "Button_denglu");
 				Assert.Equal("{\"Type\":1,\"Name\":\"" + run[0] + "\",\"Password\":\"" + run[1] + "\"}", game.Server.WaitFor(1, 2000));
 				game.RunUntil(() => Application.loadedLevelName == run[2]);
-				Assert.Equal(run[0], PlayerPrefs.GetString("username"));
-				Assert.Equal(run[1], con.UserPassword);
+				Assert.True(PlayerPrefs.GetString("username") == run[0] && con.UserPassword == run[1]);
 				LocatValue player = game.Get<LocatValue>();
 				if (run[2] == "zhuye")
 				{
@@ -297,8 +298,7 @@ public class LoginTests
 				Assert.Equal(run[2] == run[0] ? null : "{\"Type\":8}", game.Server.WaitFor(8, 0));
 				Assert.Null(game.Server.WaitFor(8, 0));
 				Assert.Equal("{\"Type\":1,\"Name\":\"" + run[2] + "\",\"Password\":\"" + run[3] + "\"}", game.Server.WaitFor(1, 0));
-				Assert.Equal(run[2], PlayerPrefs.GetString("username"));
-				Assert.Equal(run[3], game.Get<ConnectServer>().UserPassword);
+				Assert.True(PlayerPrefs.GetString("username") == run[2] && game.Get<ConnectServer>().UserPassword == run[3]);
 				Assert.Empty(Player.Errors);
 			}
 	}
@@ -306,13 +306,12 @@ public class LoginTests
 	[Fact]
 	public void ServerPickSetsAddressAndPanelsSwitchAndEachConnectReachesThePickedServer()
 	{
-		string replies = System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Root, "stubs/GameServer/replies.json"));
 		using (Game game = new Game(false))
-		using (GameServer west = new GameServer(replies, "[]"))
+		using (GameServer west = new GameServer(Replies, "[]"))
 		{
 			west.Start(0, 0);
 			game.Server.Stop();
-			using (GameServer east = new GameServer(replies, "[{\"ip\":\"127.0.0.1\",\"port\":0,\"name\":\"East\",\"svrId\":1},"
+			using (GameServer east = new GameServer(Replies, "[{\"ip\":\"127.0.0.1\",\"port\":0,\"name\":\"East\",\"svrId\":1},"
 				+ "{\"ip\":\"127.0.0.1\",\"port\":" + west.TcpPort + ",\"name\":\"West\",\"svrId\":2}]"))
 			{
 				east.Start(0, Game.ListPort);
@@ -321,8 +320,8 @@ public class LoginTests
 				ConnectServer con = game.Get<ConnectServer>();
 				UILabel serverName = scene.MainStart.transform.Find("ServerName").GetComponent<UILabel>();
 				Assert.Equal("East", serverName.text);
+				Assert.True(scene.MainStart.transform.Find("LandingButton").gameObject.activeSelf);
 				Assert.Equal("West", scene.Items[1].transform.Find("Label").GetComponent<UILabel>().text);
-				Assert.True(scene.Items[1].activeSelf);
 
 				scene.Click("CancelInServer", "Button_Server");
 				Assert.True(scene.Server.activeSelf);
@@ -346,11 +345,9 @@ public class LoginTests
 				Assert.True(scene.Login.activeSelf);
 				game.RunUntil(() => east.AcceptedCount == 1);
 				scene.Click("CancelInLogin", "Button_Cancel");
-				Assert.True(scene.MainStart.activeSelf);
-				Assert.False(scene.Login.activeSelf);
+				Assert.True(scene.MainStart.activeSelf && !scene.Login.activeSelf);
 				scene.Click("Landing", "LandingButton");
-				game.RunUntil(() => east.AcceptedCount == 2);
-				game.RunUntil(() => con.IsConnected);
+				game.RunUntil(() => east.AcceptedCount == 2 && con.mySock.Connected);
 				scene.Type(scene.Landing, "Input_userName", "tester");
 				scene.Type(scene.Landing, "Input_passWord", "secret");
 				scene.Click("StartSkip", "Button_denglu");
@@ -374,13 +371,10 @@ public class LoginTests
 			SelectRole role = scene.Target.GetComponent<SelectRole>();
 			MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
 			scene.Click("ChooseSex", Game.Make("btnSelGirl"));
-			Assert.True(scene.Girls.activeSelf);
-			Assert.False(scene.Boys.activeSelf);
-			Assert.Equal(1, role.mySex);
+			Assert.True(scene.Girls.activeSelf && !scene.Boys.activeSelf && role.mySex == 1);
 			scene.Click("ChooseRole", scene.Girls.transform.Find("203").gameObject);
 			Assert.Equal("203", role.myTouxiang);
-			Assert.Equal(1f, role.nv03.alpha);
-			Assert.Equal(0.4f, role.nv02.alpha);
+			Assert.True(role.nv03.alpha == 1f && role.nv02.alpha == 0.4f);
 
 			scene.Next("", "");
 			Assert.Equal(Box(game, MsgBoxInfo.PlayerNameDaYu2), boxes.ErrorMsgBox.Content.text);
@@ -430,13 +424,10 @@ public class LoginTests
 				new Denglu(game).LogIn(game, run[0], run[1]);
 				Assert.Equal("zhuye", Application.loadedLevelName);
 				Assert.NotNull(game.Server.WaitFor(1, 0));
-				GameObject fx = new GameObject("LoadFX");
-				fx.SetActive(false);
-				LoadFX curtain = fx.AddComponent<LoadFX>();
-				curtain.m_gUp = Game.Make("Up", fx);
-				curtain.m_gDown = Game.Make("Down", fx);
-				curtain.m_collider = fx.AddComponent<BoxCollider>();
-				fx.SetActive(true);
+				LoadFX curtain = Game.Make("LoadFX", null, typeof(LoadFX)).GetComponent<LoadFX>();
+				curtain.m_gUp = Game.Make("Up", curtain.gameObject);
+				curtain.m_gDown = Game.Make("Down", curtain.gameObject);
+				curtain.m_collider = curtain.gameObject.AddComponent<BoxCollider>();
 				Game.Make("UI Root (2D)");
 				GameObject main = Game.Make("MessageMain", null, typeof(CommonButton));
 				MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
@@ -479,33 +470,23 @@ public class LoginTests
 			foreach (int v in new[] { 11, 23 })
 			{
 				state.GIsChangeAttributePlayer = false;
-				game.Server.Send("{\"Type\":202,\"Changed\":[{\"Type\":1,\"Value\":" + v + "},{\"Type\":2,\"Value\":" + (v + 1)
-					+ "},{\"Type\":3,\"Value\":" + (v + 2) + "},{\"Type\":5,\"Value\":" + (v + 3) + "},{\"Type\":6,\"Value\":" + (v + 4)
-					+ "},{\"Type\":7,\"Value\":" + (v + 5) + "},{\"Type\":8,\"Value\":" + (v + 6) + "},{\"Type\":9,\"Value\":" + (v + 7)
-					+ "},{\"Type\":10,\"Value\":" + (v + 8) + "},{\"Type\":11,\"Value\":" + (v + 9) + "},{\"Type\":12,\"Value\":" + (v + 10)
-					+ "},{\"Type\":13,\"Value\":" + (v + 11) + "},{\"Type\":14,\"Value\":" + (v + 12) + "},{\"Type\":15,\"Value\":" + (v + 13)
-					+ "},{\"Type\":16,\"Value\":" + (v + 14) + "},{\"Type\":17,\"Value\":" + (v + 15) + "},{\"Type\":99,\"Value\":1}"
-					+ ",{\"Type\":18,\"Value\":" + (v == 11 ? 1 : 0) + "},{\"Type\":19,\"Value\":" + (v + 17) + "}]}");
+				string changed = "{\"Type\":99,\"Value\":1}";
+				for (int t = 1; t <= 19; t++)
+					if (t != 4) changed += ",{\"Type\":" + t + ",\"Value\":" + (t == 18 ? (v == 11 ? 1 : 0) : v + t) + "}";
+				game.Server.Send("{\"Type\":202,\"Changed\":[" + changed + "]}");
 				Assert.True(System.Threading.SpinWait.SpinUntil(() => state.GIsChangeAttributePlayer, 2000));
-				Assert.Equal(new[] { v, v + 1, v + 2, v + 3, v + 4, v + 5, v + 6, v + 7, v + 8, v + 9, v + 10, v + 11, v + 12, v + 13, v + 14, v + 15, v + 17 },
-					new[] { player.level, player.nowExp, player.fullExp, player.jewel, player.nowStrength, player.fullStrength, player.cardBagMax,
-						player.ItemBagMax, player.Power, player.nowlead, player.lead, player.gFriendMax, player.equipBagMax, player.gVipLv,
-						player.gJQEnrowNum, player.gJQEnrolNum, player.gAvoidTime });
+				Assert.Equal(new[] { 1, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 19 }, Array.ConvertAll(new[] { player.level, player.nowExp,
+					player.fullExp, player.jewel, player.nowStrength, player.fullStrength, player.cardBagMax, player.ItemBagMax, player.Power, player.nowlead,
+					player.lead, player.gFriendMax, player.equipBagMax, player.gVipLv, player.gJQEnrowNum, player.gJQEnrolNum, player.gAvoidTime }, x => x - v));
 				Assert.Equal(v == 11, common.GetAvoidFight());
 			}
 			Assert.Equal(50000, player.gold);
 			state.GIsChangeAttributePlayer = false;
 			game.Server.Send("{\"Type\":202,\"Changed\":[]}");
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => state.GIsChangeAttributePlayer, 2000));
-			Assert.Equal(23, player.level);
+			Assert.Equal(24, player.level);
 		}
 	}
 
-	static string sample;
-	/// <summary>The stand-in's own sample reply to a message Type (replies.json).</summary>
-	static string GameServerReply(int type)
-	{
-		if (sample == null) sample = System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Root, "stubs/GameServer/replies.json"));
-		return LitJson.JsonMapper.ToObject(sample)[type.ToString()][0].ToJson();
-	}
+	static readonly string Replies = File.ReadAllText(Path.Combine(Game.Root, "stubs/GameServer/replies.json"));
 }
