@@ -552,6 +552,7 @@ public class AllMessage : MonoBehaviour
     {
         if (myReceipt.isComing)
         {
+            myReceipt.isComing = false;
             common.msgBoxCtr.SetMessageBoxActive(false);
             switch (myReceipt.tempMessage.state)
             {
@@ -613,7 +614,6 @@ public class AllMessage : MonoBehaviour
 				Application.Quit ();
 				break;
             }
-            myReceipt.isComing = false;
         }
     }
     #endregion
