@@ -145,7 +145,7 @@ public class PrototypeSceneTests
 		using (Game game = new Game())
 		{
 			TextWriter stdout = Console.Out;
-			StringWriter log = new StringWriter();
+			LogCapture log = new LogCapture();
 			Console.SetOut(log);
 			try
 			{

@@ -149,7 +149,7 @@ public class ShopRewardTests
 			GameObject row = Game.Make("1", new GameObject("ReChargePanel"));
 			Part<Press>(row, "Button_goumai").functionName = "OnClickBuyIngot";
 			Shop(game, "", row);
-			System.IO.StringWriter log = new System.IO.StringWriter();
+			LogCapture log = new LogCapture();
 			System.IO.TextWriter stdout = System.Console.Out;
 			System.Console.SetOut(log);
 			try
@@ -359,4 +359,13 @@ public class ShopRewardTests
 			Assert.Empty(Player.Errors);
 		}
 	}
+}
+
+/// <summary>Standard output kept for a test to read; the socket and timer threads write to it too.</summary>
+class LogCapture : System.IO.StringWriter
+{
+	public override void Write(char value) { lock (this) base.Write(value); }
+	public override void Write(string value) { lock (this) base.Write(value); }
+	public override void WriteLine(string value) { lock (this) base.WriteLine(value); }
+	public override string ToString() { lock (this) return base.ToString(); }
 }
