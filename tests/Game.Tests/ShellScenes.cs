@@ -33,6 +33,7 @@ public class Shell
 		Button(wizard.dialog, "Button_skip", null, null);
 		TipPrefab = Path(prefabs, "dengjitishi");
 		Path(TipPrefab, "Sprite_kaifang").AddComponent<UISprite>();
+		Resources.Add("changjing/dengjitishi/dengjitishi", TipPrefab);
 
 		GameObject curtain = new GameObject("LoadFX");
 		curtain.SetActive(false);
@@ -83,8 +84,6 @@ public class Shell
 		if (level == "xitongshezhi") Settings();
 		Main.SetActive(true);
 		foreach (GameObject go in later) go.SetActive(true);
-		if (level == "zhuye")
-			typeof(Loadzhuye).GetField("temp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Main.GetComponent<Loadzhuye>(), TipPrefab);
 	}
 
 	GameObject[] Zhuye()

@@ -86,7 +86,6 @@ public class FriendTests : Screens
 	{
 		Push("{'Type':404," + Person(40002, "P40002", 1) + "}");
 		Until(() => player.myApplyFriends.Count == 1);
-		Reply(408, People(409, 40001, 3));
 		GameObject main = Open("Recommendfriend", typeof(RecommendFriend), typeof(MsgSendFriend));
 		RecommendFriend rec = main.GetComponent<RecommendFriend>();
 		rec.playerFriendPrefab = Prefab("Cardlv", "Label_lv", "Label_name", "Label_zhanli", "Sprite (10001)", "Sprite (biankuang)=ClickCardFace", "Button_tianjia=ClickAgreeAddFriend");
@@ -94,6 +93,7 @@ public class FriendTests : Screens
 		Lists(rec);
 		Player.Frame(0.05f);
 		Sent(408);
+		Push(People(409, 40001, 3));    // answered between frames, as the list is read in Start and Update
 		Await(() => player.myRecommendFriends.Count == 3);
 		Until(() => Names(rec.allFriends).Length == 2);
 		GameObject first = Row(rec.allFriends, "Label_name", "P40001");
@@ -102,8 +102,9 @@ public class FriendTests : Screens
 		Sent(402, "'PlyName':'P40001'");
 		Push("{'Type':410,'PID':40003}");
 		Until(() => Names(rec.allFriends).Length == 0);
-		Reply(408, People(409, 50001, 2));
 		Do(rec, "ClickRefreshBtn");
+		Sent(408);
+		Push(People(409, 50001, 2));
 		Await(() => player.myRecommendFriends.Count == 2);
 		Until(() => Names(rec.allFriends).Length == 2);
 	}
