@@ -147,8 +147,8 @@ public enum eFBstatus
 /// </summary>
 public enum eStory
 {
-    OutBook = 2,    //外传
     Story = 1,      //正传
+    OutBook = 2,    //外传
 }
 
 /// <summary>
