@@ -197,7 +197,7 @@ public class MailTests : Screens
 		Until(() => player.myMailValue.Count == 2);
 		Mail mail = OpenMail();
 		GameObject sys = Row(mail.allMails, "Label_neirong", "Battle reward");
-		Assert.Equal(new[] { "m1", "西游斗创世系统" }, new[] { sys.name, Text(sys, "Label_name") });
+		Assert.Equal(new[] { "m1", SystemSender }, new[] { sys.name, Text(sys, "Label_name") });
 		Push("{'Type':503," + Letter("m3", "Bob", 21) + "}");
 		Until(() => Names(mail.allMails).Length == 3);
 		Reply(504, "{'Type':505,'ID':['m3']}");
@@ -221,7 +221,7 @@ public class MailTests : Screens
 		Sent(508, "'Name':'Bob'");
 		Until(() => Error == Info(MsgBoxInfo.NoZhangHao));
 		Reply(506, Read("m1", 0, 1, 30001, 2));
-		Click(Row(mail.allMails, "Label_name", "西游斗创世系统"));
+		Click(Row(mail.allMails, "Label_name", SystemSender));
 		Until(() => Text(mail.wupin1, "Label(zhuliang)") == "X2");
 		Assert.Equal("Your battle reward is attached.", Text(mail.mailContent, "Label(neirong)"));
 		Assert.True(mail.lingquButton.activeSelf && !mail.wupin2.activeSelf);
@@ -257,7 +257,7 @@ public class MailTests : Screens
 		Assert.Equal(Info(MsgBoxInfo.ContentEmpty), send("Bob", "Hi", ""));
 		None(508);
 		Reply(506, Read("m1", 0, 4, 30001, 60));
-		Click(Row(mail.allMails, "Label_name", "西游斗创世系统"));
+		Click(Row(mail.allMails, "Label_name", SystemSender));
 		Until(() => Text(mail.wupin1, "Label(zhuliang)") == "X60");
 		Do(mail, "GetMailItem");
 		Assert.Equal(Info(MsgBoxInfo.MoreItem2HourDelete), Boxes.BuyMsgBox.Content.text);
@@ -457,6 +457,9 @@ public abstract class Screens : IDisposable
 	}
 
 	/// <summary>Waits, running no frames, until a reply the socket thread is storing is all in.</summary>
+	/// <summary>The system mails' sender, the name Mail.cs shows attachments for.</summary>
+	protected string SystemSender { get { return game.Get<LoadData>().MailList[0].m_strSender; } }
+
 	protected static void Await(Func<bool> done) { Assert.True(System.Threading.SpinWait.SpinUntil(done, 5000)); }
 
 	protected string Icon(int card) { return game.Get<LoadData>().CardList[card].strIcon; }
