@@ -83,7 +83,8 @@ public static class GameHost
 
 	/// <summary>
 	/// The bottom button bar that ButtonControl copies under DontDestory as "UI_Button": its buttons
-	/// send SetButtonChange (CommonButton) to the scene's MessageMain, and Jiemiantu shows the stamina.
+	/// send SetButtonChange (CommonButton) to the scene's MessageMain and hold the Background_1 that the
+	/// tutorial points its arrows at, and Jiemiantu shows the stamina.
 	/// </summary>
 	static GameObject ButtonBar()
 	{
@@ -103,6 +104,7 @@ public static class GameHost
 			button.transform.parent = buttons.transform;
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<UIButtonMessage>().functionName = "SetButtonChange";
+			new GameObject("Background_1").transform.parent = button.transform;
 		}
 		GameObject stamina = new GameObject("Jiemiantu");
 		stamina.transform.parent = buttons.transform;

@@ -24,6 +24,7 @@ public class ConnectServer : MonoBehaviour, IDisposable
 	/// partial or several messages.
 	/// </summary>
 	private byte[] buffer = new byte[1024 * 10];
+	private Decoder decoder = Encoding.UTF8.GetDecoder();
 	/// <summary>
 	/// Messages in both directions end with a carriage return; MsgResolve splits on this same
 	/// character (13).
@@ -310,9 +311,10 @@ public class ConnectServer : MonoBehaviour, IDisposable
 			int recv = client.EndReceive(res);
 			if (recv > 0)
 			{
-				// Decoding each chunk on its own can split a multi-byte UTF-8 character across
-				// reads.
-				string str = System.Text.Encoding.UTF8.GetString(buffer, 0, recv);
+				// One decoder for the link carries a multi-byte UTF-8 character cut by a read over
+				// to the next read.
+				char[] chars = new char[decoder.GetCharCount(buffer, 0, recv)];
+				string str = new string(chars, 0, decoder.GetChars(buffer, 0, recv, chars, 0));
 				// Appended before resolving so a message split across reads is joined with the
 				// earlier tail.
 				myString = myString + str;//追加到之前的

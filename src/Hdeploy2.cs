@@ -70,11 +70,12 @@ public class Hdeploy2 : MonoBehaviour {
             return;
 
         CardValue temp = null;
-        // State 3 looks the card up by server id; every other state looks it up by card id. The
-        // same && / || grouping applies, and a failed lookup leaves the screen untouched.
+        // State 3 looks the card up by its server id; every other state looks up the card clicked
+        // in the bag by its server id. The same && / || grouping applies, and a failed lookup
+        // leaves the screen untouched.
         if(playerValue.GetCardBySeverID(comDate.nCrBCardSeverId, ref temp) &&
            comDate.gCurHdeployState == 3 ||
-           playerValue.GetCardValueByID(comDate.gCurrBagClickCardId, ref temp) &&
+           playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref temp) &&
            comDate.gCurHdeployState != 3) {
             m_card.SetInfo(temp);
             m_ulLv.text     = temp.level.ToString();
@@ -229,8 +230,7 @@ public class Hdeploy2 : MonoBehaviour {
     /// </summary>
     void HuanZhuang(int _equipType) {
         CardValue cardValue = new CardValue();
-        // Uses the bag's selected server id, not the id used by InitHdeploy. If the lookup fails,
-        // nothing happens.
+        // Uses the bag's selected server id. If the lookup fails, nothing happens.
         if(playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref cardValue)) {
             if(cardValue.equips[_equipType - 1] != 0) {
                 string tips = string.Empty;

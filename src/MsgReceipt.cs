@@ -292,9 +292,9 @@ public class MsgReceipt : MonoBehaviour
                             {
                                 int equID = int.Parse(dataEquips[i].ToString());
                                 equIDs.Add(equID);
-                                int[] robEquips = equIDs.ToArray(typeof(int)) as int[];
-                                commondata.GetRobEquips(robEquips);
                             }
+                            int[] robEquips = equIDs.ToArray(typeof(int)) as int[];
+                            commondata.GetRobEquips(robEquips);
                         }
                     }
                     break;
@@ -1896,7 +1896,7 @@ public class MsgReceipt : MonoBehaviour
                             playerValue.SkillAwakeUpList.Remove(temp_skill_auwake.CardServerID);
                         }
                         playerValue.SkillAwakeUpList.Add(temp_skill_auwake.CardServerID, temp_skill_auwake.SkillIDs);
-                        ComDate.gSelectedLevelUpSkillID = temp_skill_auwake.CardServerID;
+                        ComDate.gSelectedLevelUpSkillID = temp_skill_auwake.SkillIDs[ComDate.gCurClickSkillIndexOfCard];
                         commondata.SetUpdateJueXing(true);
                     }
                     break;

@@ -390,8 +390,8 @@ public class ShijiebossControl : MonoBehaviour {
 		int target = -1;
 
 		bool isHaveItem = false;
-		// Only the first matching exchange entry is used. The owned count is the number of myItems
-		// entries with the demanded ID, not a stack quantity.
+		// Only the first matching exchange entry is used. The owned count adds up the stack
+		// quantities of the myItems entries with the demanded ID.
 		foreach( KeyValuePair<int, ChuMoDuiHuanData> events in MyData.ChuMoDuiHuanList )
 		{
 			int nId = events.Value.nTargetId;
@@ -410,7 +410,7 @@ public class ShijiebossControl : MonoBehaviour {
 
                     if(id == ItemId)
                     {
-                        nNumber ++;
+                        nNumber += playerValue.myItems[i].num;
                     }
                 }
 

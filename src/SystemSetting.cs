@@ -527,9 +527,9 @@ public class SystemSetting : MonoBehaviour
     private void EnsureChange()
     {
         //获取账号和密码
-        account = InputAccount.GetComponentInChildren<UILabel>().text;
+        account = SystemSetInfo.account = InputAccount.GetComponentInChildren<UILabel>().text;
 
-        password = InputPassWord.GetComponentInChildren<UILabel>().text;
+        password = SystemSetInfo.password = InputPassWord.GetComponentInChildren<UILabel>().text;
 
         //向后台只发送一次消息即可
         SendMsg(MessageAll.Check_AccountPassword_C2S);
@@ -582,6 +582,7 @@ public class SystemSetting : MonoBehaviour
                 //游戏中Hall场景中记录username和password
                 PlayerPrefs.SetString("username", account);
                 PlayerPrefs.SetString("userPassWord", password);
+                BindAccountNum();
                 Application.Quit();
             }
             //如果账户绑定失败，则弹出错误提示

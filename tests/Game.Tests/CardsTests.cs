@@ -141,6 +141,13 @@ public class HdeployTests : CardsTest
 	[Fact]
 	public void FromBagStatsEquipUnequip()
 	{
+		Push("{'Type':200,'AllCards':[" + Card(7, 10008, 4) + "]}");
+		Until(() => player.myCards.Count == 7);
+		Click(Bag().CardFather.gameObject, "7/ditu");
+		GameObject second = Level("Hdeploy", typeof(Hdeploy2));
+		At(second, "Background|UISlicedSprite");
+		Stars(Fill(second.GetComponent<Hdeploy2>()).m_card.m_trStar.gameObject, "Sprite_");
+		Assert.Equal("4", Open<Hdeploy2>(second).m_ulLv.text);
 		Click(Bag().CardFather.gameObject, "6/ditu");
 		Hdeploy h = Detail();
 		Assert.Equal("Water Sage", h.CardName.text);
@@ -211,8 +218,12 @@ public class AwakeTests : CardsTest
 		Until(() => a.LevelSkillIcon[0].color == Color.white && a.m_ulCost.text == "");
 		Do(a, "SelectCard");
 		Click(Bag(1, 5).CardFather.gameObject, "8");
-		Do(Juexing(), "OnClickAwake");
+		a = Juexing();
+		Do(a, "OnClickAwake");
 		Tip("卡牌等级不够\n无法觉醒");
+		Do(a, "BtnSkill2");
+		Push("{'Type':233,'CardSvrId':2,'SkillIds':[101,201,0]}");
+		Until(() => com.gSelectedLevelUpSkillID == 201);
 	}
 }
 

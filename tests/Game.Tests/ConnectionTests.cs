@@ -21,14 +21,15 @@ public class ConnectionTests
 			{
 				game.RunUntil(() => con.IsConnected);
 				NetworkStream stream = peer.GetStream();
-				byte[] first = Encoding.UTF8.GetBytes("{\"Type\":202,\"Changed\":[{\"Type\":");
-				byte[] rest = Encoding.UTF8.GetBytes("4,\"Value\":777}]}\r");
-				stream.Write(first, 0, first.Length);
+				// the first read ends inside the first character of the name
+				byte[] message = Encoding.UTF8.GetBytes("{\"Type\":416,\"Result\":0,\"Name\":\"龙骑士\"}\r");
+				int cut = Encoding.UTF8.GetByteCount("{\"Type\":416,\"Result\":0,\"Name\":\"") + 1;
+				stream.Write(message, 0, cut);
 				stream.Flush();
 				System.Threading.Thread.Sleep(200);
-				Assert.NotEqual(777, game.Get<LocatValue>().gold);
-				stream.Write(rest, 0, rest.Length);
-				game.RunUntil(() => game.Get<LocatValue>().gold == 777);
+				Assert.Equal("", game.Get<LocatValue>().strSearchName);
+				stream.Write(message, cut, message.Length - cut);
+				game.RunUntil(() => game.Get<LocatValue>().strSearchName == "龙骑士");
 			}
 			listener.Stop();
 		}

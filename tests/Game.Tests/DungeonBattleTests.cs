@@ -553,7 +553,7 @@ public class DungeonBattleTests
 			g.Run(0.05f);
 			Assert.Equal("battlebefore", Level);
 			Assert.Equal(40010, g.Get<CommonData>().GetFormationbyIndex(4));
-		}, rx3 => { for (int i = 0; i < 10; i++) rx3["Item"].Add(JsonMapper.ToObject(Q("{'SID':" + (300 + i) + ",'ID':30301,'Locked':0,'num':1}"))); });
+		}, rx3 => rx3["Item"].Add(JsonMapper.ToObject(Q("{'SID':300,'ID':30301,'Locked':0,'num':10}"))));
 	}
 
 	// 21 plunder
@@ -613,6 +613,15 @@ public class DungeonBattleTests
 			LoadData data = g.Get<LoadData>();
 			Assert.Equal(data.EquipList[20001].strImg, Sprite(rob.Result_item[0]));
 			Assert.Equal(data.EquipList[20002].strImg, Sprite(rob.Result_item[1]));
+			// a lost plunder that follows shows no equipment, not the last win's
+			cd.GetRobResult(0);
+			cd.SetIsCanQDJieSuan(true);
+			Push(g, "{'Type':1104,'Exp':5,'Money':0,'Equips':[]}", () => cd.SetRobExp() == 5);
+			Enter(g, "qiangduo");
+			rob = RobberyScene();
+			g.Run(0.05f);
+			Assert.True(rob.RobberyResultPanel.activeSelf);
+			Assert.False(rob.Result_item[0].activeSelf);
 		});
 	}
 }

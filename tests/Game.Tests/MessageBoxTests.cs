@@ -11,11 +11,12 @@ public class MessageBoxTests
 			MessageBoxCtr boxes = game.Get<CommonData>().msgBoxCtr;
 			string text = game.Get<LoadData>().MsgBoxInfoList[MsgBoxInfo.QuitGame].Content;
 			Assert.False(boxes.SureMsgBox.MsgBoxMainObj.activeSelf);
-			boxes.ShowMessageBox(MessageBoxEnum.Type_Sure, text, boxes.gameObject, "ExitClick");
+			Target target = new GameObject("target").AddComponent<Target>();
+			boxes.ShowMessageBox(MessageBoxEnum.Type_Sure, text, target.gameObject, "Confirm");
 			Assert.True(boxes.SureMsgBox.MsgBoxMainObj.activeSelf);
 			Assert.Equal(text, boxes.SureMsgBox.Content.text);
 			boxes.SureMsgBox.Btn[0].gameObject.SendMessage("OnClick");
-			Assert.False(boxes.SureMsgBox.MsgBoxMainObj.activeSelf);
+			Assert.Equal(1, target.calls);
 		}
 	}
 
@@ -32,4 +33,11 @@ public class MessageBoxTests
 			Assert.False(boxes.ErrorMsgBox.MsgBoxMainObj.activeSelf);
 		}
 	}
+}
+
+public class Target : MonoBehaviour
+{
+	public int calls;
+
+	void Confirm() { calls++; }
 }

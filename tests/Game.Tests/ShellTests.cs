@@ -256,6 +256,13 @@ public class TutorialTests
 			game.Run(0.2f);
 			Assert.Null(Dialog());
 			Assert.True(shell.Top.transform.FindChild("2").GetComponent<BoxCollider>().enabled);
+
+			// Step 5 points at the dungeon button of the host's bar.
+			PlayerPrefs.SetString("XinShouYinDao", "true");
+			PlayerPrefs.SetInt("sequence", 5);
+			shell.Load("zhuye");
+			game.RunUntil(() => Dialog() == data.MsgBoxInfoList[MsgBoxInfo.XinShouYinDao5].Content);
+			Assert.NotNull(GameObject.Find("DontDestory/UI_Button/Buttons_Camera/Anchor/Buttons/Button_FB/arrows"));
 			Assert.Empty(Player.Errors);
 		}
 	}
@@ -305,6 +312,9 @@ public class SettingsTests
 			shell.Main.SendMessage("EnsureChange");
 			game.RunUntil(() => PlayerPrefs.GetString("username") == "newname");
 			Assert.Equal("pass1", PlayerPrefs.GetString("userPassWord"));
+			Assert.Equal(1, PlayerPrefs.GetInt("bind_account"));
+			Assert.Equal("newname", PlayerPrefs.GetString("sys_info1"));
+			Assert.False(shell.ChangeBtn.activeSelf);
 			Assert.Empty(Player.Errors);
 		}
 	}
