@@ -204,9 +204,9 @@ public class MailTests : Screens
 		Click(Row(mail.allMails, "Label_name", "Bob"), "Button_delete");
 		Sent(504, "'ID':['m3']");
 		Until(() => Names(mail.allMails).Length == 2);
-		Reply(506, Read("m2", 10002, 21, 0, 0));
 		Click(Row(mail.allMails, "Label_name", "Friend"));
 		Sent(506, "'ID':'m2'");
+		Answer(Read("m2", 10002, 21, 0, 0));
 		Until(() => Text(mail.mailContent, "Label(neirong)") == "hello");
 		Assert.True(mail.huifuButton.activeSelf && !mail.lingquButton.activeSelf);
 		Do(mail, "MailContentReply");
@@ -220,8 +220,9 @@ public class MailTests : Screens
 		Write(mail, "Bob", "Hi", "there");
 		Sent(508, "'Name':'Bob'");
 		Until(() => Error == Info(MsgBoxInfo.NoZhangHao));
-		Reply(506, Read("m1", 0, 1, 30001, 2));
 		Click(Row(mail.allMails, "Label_name", SystemSender));
+		Sent(506, "'ID':'m1'");
+		Answer(Read("m1", 0, 1, 30001, 2));
 		Until(() => Text(mail.wupin1, "Label(zhuliang)") == "X2");
 		Assert.Equal("Your battle reward is attached.", Text(mail.mailContent, "Label(neirong)"));
 		Assert.True(mail.lingquButton.activeSelf && !mail.wupin2.activeSelf);
@@ -256,13 +257,21 @@ public class MailTests : Screens
 		Assert.Equal("自己不能发给自己", send("Tester", "Hi", "body"));
 		Assert.Equal(Info(MsgBoxInfo.ContentEmpty), send("Bob", "Hi", ""));
 		None(508);
-		Reply(506, Read("m1", 0, 4, 30001, 60));
 		Click(Row(mail.allMails, "Label_name", SystemSender));
+		Sent(506, "'ID':'m1'");
+		Answer(Read("m1", 0, 4, 30001, 60));
 		Until(() => Text(mail.wupin1, "Label(zhuliang)") == "X60");
 		Do(mail, "GetMailItem");
 		Assert.Equal(Info(MsgBoxInfo.MoreItem2HourDelete), Boxes.BuyMsgBox.Content.text);
 		Sent(511, "'Result':1");
 		None(510);
+	}
+
+	/// <summary>Answers a read between frames: Update reads the content as soon as the list grows.</summary>
+	void Answer(string reply)
+	{
+		Push(reply);
+		Await(() => player.myMailContent.Count == 1 && player.myMailContent[0] != null);
 	}
 
 	static string Letter(string id, string sender, int sign) { return "'ID':'" + id + "','IfRead':0,'SenderName':'" + sender + "','Title':'Hi','Sign':" + sign; }
