@@ -166,7 +166,7 @@ public class AwakeUpSkill : MonoBehaviour {
 				SkillAwakeUp awake = new SkillAwakeUp();
 				
 				// 拿到金额花费
-				if(loadData.SkillAwakeUpList.TryGetValue( skill.nLV, out awake)){
+				if(skill != null && loadData.SkillAwakeUpList.TryGetValue( skill.nLV, out awake)){
 					m_ulCost.text = awake.Money.ToString();
 				}
 			}else
@@ -613,6 +613,7 @@ public class AwakeUpSkill : MonoBehaviour {
 		
 		// Cleared so the next visit starts with no slot picked.
 		comDate.gCurClickSkillIndexOfCard = -1;
+		comDate.gCurEatSkillOfCardServerId = -1;
 		Application.LoadLevel("Hdeploy");
 		
 	} 
