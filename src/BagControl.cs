@@ -1195,12 +1195,17 @@ public class BagControl : MonoBehaviour
 		// name is not already in the list, so no seventh card can be ticked.
 		foreach (GameObject allCard in allCards)
 		{
+			// Padding cells keep the prefab clone name, hold no card and are skipped here.
+			int cardIndex;
+			if (!int.TryParse(allCard.name, out cardIndex))
+			{
+				continue;
+			}
 			for (int i = 0; i < comDate.m_nArrSelectEatCardUID.Count; i++)
 			{
-				// Entry names are server indexes parsed with int.Parse, so this assumes every
-				// entry under allCards has a numeric name; padding cells keep the prefab clone
-				// name and would fail to parse if they reach this loop.
-				if (comDate.m_nArrSelectEatCardUID[i] == int.Parse(allCard.name))
+				// Entry names are server indexes, so every entry that reaches this loop has a
+				// numeric name.
+				if (comDate.m_nArrSelectEatCardUID[i] == cardIndex)
 				{
 					break;
 				}
