@@ -475,7 +475,7 @@ public class CardScale : MonoBehaviour
 					"easetype", iTween.EaseType.linear
 					));
 			} else {
-				iTween.RotateTo(base.gameObject, iTween.Hash("rotation", new Vector3(fRotateX, fRotateY, fRotateZ),
+				iTween.RotateTo(base.gameObject, iTween.Hash("rotation", GetLocalRotate().eulerAngles,
 					"time", ftime, "delay", delay,
 					"easetype", iTween.EaseType.linear));
 			}
