@@ -176,6 +176,7 @@ public class FightControl : MonoBehaviour {
                                 strtmp += data.nPro.ToString();
                                 strResource = data.strImg;
                             }
+                            if (data == null) break;
 
                             Transform xing = prefab.transform.FindChild("PanelXing/xingxing");
                             for (int tt = 0; tt < data.nStar; tt++)
@@ -204,6 +205,7 @@ public class FightControl : MonoBehaviour {
                             myData.GetMonsterByID(Id, out data);
                             if (data != null)
                                 strResource = data.strImg;
+                            if (data == null) break;
                             // Monster type 3 is drawn at full scale and remembered as the boss
                             // slot; types 2 and 3 use the four-star frame.
                             switch (data.nType)
