@@ -254,11 +254,13 @@ public class FightReward : MonoBehaviour {
 
             if (null != fightdrop && fightdrop.Count > 0)
             {
-                // The num < 8 bound also stops the loop early, so drops of type 0 or 1 after the
-                // eighth icon are never added to the totals.
-                for (int i = 0; i < fightdrop.Count && num < 8; i++)
+                // Drops of type 0 or 1 are always added to the totals; icon drops are skipped
+                // once eight icons are shown.
+                for (int i = 0; i < fightdrop.Count; i++)
                 {
                     int Type = fightdrop[i].Type;
+                    if (Type > 1 && num >= 8)
+                        continue;
                     if (Type == 0)
                         addExp += fightdrop[i].nID;
                     else if (Type == 1)//金币 直接添加
