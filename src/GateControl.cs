@@ -636,6 +636,8 @@ public class GateControl : MonoBehaviour
 			{
 				int num = 0;
 				int id = gkData.Restrict.ItemID[i];
+				if (id == 0)
+					continue;
 				string iconName = MyData.ItemList[id].strIcon;	
 				if (playerValue.ItemsIDs.Contains(id))
 				{
