@@ -233,12 +233,11 @@ public class HinfoPreviewControl : MonoBehaviour
                 // Each pass spends one level's requirement and moves up a level, until the
                 // remaining experience cannot pay for the next one. For example, with 150 exp and
                 // steps of 100 then 120, the card gains one level and 50 is left over. The loop
-                // only ends when exp drops below a requirement, so it relies on GetLvExpByAttr
-                // returning positive values.
+                // also ends when GetLvExpByAttr returns a requirement that is not positive.
                 while (true)             
                 {                                            
                     int needLvExp = playerValue.GetLvExpByAttr(cardLv,carditem.nXiYouDu);
-                    if (exp < needLvExp)
+                    if (needLvExp <= 0 || exp < needLvExp)
                     {
                         break;
                     }
@@ -371,11 +370,11 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (skillid != 0)
                         skillNum++;
                 }
-                // Only profession 1 uses physical attack for the power rating; every other
+                // Professions 1 to 11 use physical attack for the power rating; every other
                 // profession uses magic attack. Each non-empty skill adds 20 before the weighting.
                 // For example, 100 attack, 2 skills, 50 and 50 defence and 500 life give
                 // (3*240+500)/5 = 244.
-                if (carditem.nPro == 1)
+                if (carditem.nPro > 0 && carditem.nPro <= 11)
                 {
                     prePower = (3 * (prePa + skillNum * 20 + preDef + preMdef) + preLife) / 5;
                 }
