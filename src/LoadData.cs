@@ -770,6 +770,11 @@ public class LoadData : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.Log(www.error);
+            yield break;
+        }
         // The raw response body is kept in txt_Address, replacing whatever value that field held
         // before.
         txt_Address = www.text;
@@ -1312,9 +1317,8 @@ public class LoadData : MonoBehaviour
 
 
     /// <summary>
-    /// Reads the "worldboss" array from the event object once for each key the object has. With one
-    /// key the events load once; with more keys the same EventIDs are added again, and
-    /// Dictionary.Add throws ArgumentException on the repeat.
+    /// Reads the "worldboss" array from the event object once, however many keys the object has.
+    /// A repeated EventID inside that array makes Dictionary.Add throw ArgumentException.
     /// </summary>
     private void AddChuMo(ref JsonData chumo)
     {
@@ -1325,7 +1329,7 @@ public class LoadData : MonoBehaviour
 
         ChuMoList.Clear();
 
-        for (int i = 0; i < chumo.Count; i++)
+        for (int i = 0; i < chumo.Count && i < 1; i++)
         {
             JsonData wbArr = chumo["worldboss"];
 
