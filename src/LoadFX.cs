@@ -34,7 +34,7 @@ public class LoadFX : MonoBehaviour
 			this.m_gUp.transform.localPosition = Vector3.MoveTowards(this.m_gUp.transform.localPosition, this.m_nUpOffset, (float)this.m_nSpeed);
 			this.m_gDown.transform.localPosition = Vector3.MoveTowards(this.m_gDown.transform.localPosition, this.m_nDownOffset, (float)this.m_nSpeed);
 			// With an empty scene name, m_bStart stays true and the curtain simply holds shut.
-			if (this.m_gUp.transform.localPosition.y <= this.m_nUpOffset.y + 0.1f && !this.m_strFunName.Equals(string.Empty))
+			if (this.m_gUp.transform.localPosition.y <= this.m_nUpOffset.y + 0.1f && !string.IsNullOrEmpty(this.m_strFunName))
 			{
 				this.m_bStart = false;
 				if (this.m_strFunName != string.Empty)
