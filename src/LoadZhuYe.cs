@@ -27,7 +27,6 @@ public class Loadzhuye : MonoBehaviour
 	private GameObject msgBox;
 	private GameObject temp;
 	private GameObject msg_main;
-	private GameObject msgObj;
 	private LocatValue playerValue;
 	private LoadData load_data;
 	private CommonData com_data;
@@ -190,9 +189,8 @@ public class Loadzhuye : MonoBehaviour
 	/// </summary>
 	IEnumerator HideMessage()
 	{
-		// msgObj is shared, so a second notice started within 0.5 s replaces the reference and the
-		// first one will never be destroyed.
-		msgObj = (Instantiate(temp, new Vector3(0, -1200, -120), Quaternion.identity) as GameObject);
+		// Each call keeps its own notice, so overlapping notices are each destroyed after 0.5 s.
+		GameObject msgObj = (Instantiate(temp, new Vector3(0, -1200, -120), Quaternion.identity) as GameObject);
 		
 		msgObj.transform.localScale = new Vector3(2f,2f,1);
 		
@@ -209,7 +207,7 @@ public class Loadzhuye : MonoBehaviour
 	{
 		// Shows the notice for 0.5 s then destroys it; strings not in the switch keep the prefab's
 		// default sprite.
-		msgObj = (Instantiate(temp, new Vector3(0, -1200, -120), Quaternion.identity) as GameObject);
+		GameObject msgObj = (Instantiate(temp, new Vector3(0, -1200, -120), Quaternion.identity) as GameObject);
 		
 		msgObj.transform.localScale = new Vector3(2f,2f,1);
 		
