@@ -205,9 +205,9 @@ public class MessageXmb : MonoBehaviour {
 
                     Debug.Log("vvvvvvv");
                     str += playerValue[i].name.ToString();
-					// With exactly 6 members no separator is added at all; with fewer, each name
+					// With exactly 6 members commas go only between names; with fewer, each name
 					// gets a trailing comma so the "-1" padding can follow.
-					if(playerValue.Count != 6 )
+					if(playerValue.Count != 6 || i != playerValue.Count - 1)
 					{
 						str += ",";
 					}
