@@ -142,6 +142,7 @@ public class MsgSendBag : MonoBehaviour {
                 //协议号
                 sellKetaiJd["Type"] = 203;
                 JsonData sellKaPaiListJD = new JsonData();
+                ((IJsonWrapper)sellKaPaiListJD).SetJsonType(JsonType.Array);
                 // Each sell request sends the matching BagControl list as a JSON array. An empty
                 // list still sends a request with an empty array.
                 for (int i = 0; i < bagControl.sellKaPaiList.Count; i++)
@@ -157,6 +158,7 @@ public class MsgSendBag : MonoBehaviour {
                 JsonData sellDaojuJd = new JsonData();
                 sellDaojuJd["Type"] = 206;
                 JsonData sellDaoJUListJD = new JsonData();
+                ((IJsonWrapper)sellDaoJUListJD).SetJsonType(JsonType.Array);
                 for (int i = 0; i < bagControl.sellDaoJuList.Count; i++)
                 {
                     sellDaoJUListJD.Add(bagControl.sellDaoJuList[i]);
@@ -169,6 +171,7 @@ public class MsgSendBag : MonoBehaviour {
                 JsonData sellEquipJd = new JsonData();
                 sellEquipJd["Type"] = 212;
                 JsonData sellEquipJDList = new JsonData();
+                ((IJsonWrapper)sellEquipJDList).SetJsonType(JsonType.Array);
                 for (int i = 0; i < bagControl.sellZhuangBeiList.Count; i++)
                 {
                     sellEquipJDList.Add(bagControl.sellZhuangBeiList[i]);
