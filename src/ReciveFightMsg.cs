@@ -95,6 +95,7 @@ public class ReciveFightMsg : MonoBehaviour {
 		fightData.nWin = -1;
 		fightData.PassiveList.Clear();
 		fightData.RoundList.Clear();
+		fightData.DropList.Clear();
 	}
 	
 	// Use this for initialization
