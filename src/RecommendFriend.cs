@@ -48,9 +48,8 @@ public class RecommendFriend : MonoBehaviour {
         currRecommendCounter = playerValue.myRecommendFriends.Count;
         if (playerValue != null)
         {
-            // Same rule as the friend list: 10 per page plus one, so 0 recommendations still give
-            // 1 page.
-            maxPage = playerValue.myRecommendFriends.Count / ONEPAGECOUNTER + 1;
+            // 10 per page, rounded up, so 0 recommendations still give 1 page.
+            maxPage = Mathf.Max(1, (playerValue.myRecommendFriends.Count + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
         }
 
         // Asks the server for a fresh recommendation list; the reply changes the count, and Update
@@ -67,8 +66,14 @@ public class RecommendFriend : MonoBehaviour {
         // Unlike Friend, this redraws before saving the new count.
         if (playerValue != null && currRecommendCounter != playerValue.myRecommendFriends.Count)
         {
+            maxPage = Mathf.Max(1, (playerValue.myRecommendFriends.Count + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
+            if (currPageCounter > maxPage)
+            {
+                currPageCounter = maxPage;
+            }
             RefreshRecommendFriend(currPageCounter);
             currRecommendCounter = playerValue.myRecommendFriends.Count;
+            ShowPage();
         }
     }
 
