@@ -260,6 +260,12 @@ public class SkillRest : MonoBehaviour
 
             btnDaoJu.enabled = false;
         }
+        else
+        {
+            btnChongZhi.enabled = true;
+
+            btnDaoJu.enabled = true;
+        }
 
         //如果道具不可用，则重置按钮也不可用
         if (!btnDaoJu.isEnabled)
