@@ -998,7 +998,7 @@ public class XinShouYinDao : MonoBehaviour
             }
             else
             {
-                break;
+                continue;
             }
             // Anything whose grandparent is named "xuanze" stays disabled, even when it is the
             // named button.
@@ -1032,7 +1032,7 @@ public class XinShouYinDao : MonoBehaviour
             }
             else
             {
-                break;
+                continue;
             }
         }
     }
@@ -1344,7 +1344,8 @@ public class XinShouYinDao : MonoBehaviour
             {
                 foreach (GameObject cItem in cButton)
                 {
-                    cItem.GetComponent<BoxCollider>().enabled = true;
+                    if (cItem.GetComponent<BoxCollider>())
+                        cItem.GetComponent<BoxCollider>().enabled = true;
                 }
             }
 
@@ -1397,7 +1398,8 @@ public class XinShouYinDao : MonoBehaviour
             {
                 foreach (GameObject cItem in cButton)
                 {
-                    cItem.GetComponent<BoxCollider>().enabled = true;
+                    if (cItem.GetComponent<BoxCollider>())
+                        cItem.GetComponent<BoxCollider>().enabled = true;
                 }
             }
 
@@ -1497,6 +1499,8 @@ public class XinShouYinDao : MonoBehaviour
             case 34:
             case 35:
             case 36:
+            case 37:
+            case 38:
             case 39:
             case 40:
                 PlayerPrefs.SetInt("sequence", 27);
