@@ -170,7 +170,7 @@ public class hinfoControl : MonoBehaviour {
             ComDate.IsClickHinfoLvUpItem2 = false;
 
         } else if (ComDate.IsClickHinfoLvUpItem3) {        // 吃材料的第三个道具
-            ComDate.LvUpHinfoItem2ServerID = ServerID;
+            ComDate.LvUpHinfoItem3ServerID = ServerID;
             Application.LoadLevel("beibao");
             ComDate.IsClickHinfoLvUpItem3 = false;
 
