@@ -61,9 +61,8 @@ public class AddFriend : MonoBehaviour {
 
         if (playerValue != null)
         {
-            // The +1 always counts an extra page: 25 requests give 3 pages, but 20 give 3 with the
-            // last one empty, and 0 gives 1.
-            maxPage = playerValue.myApplyFriends.Count / ONEPAGECOUNTER + 1;
+            // 10 per page, rounded up: 25 requests give 3 pages, 20 give 2, and 0 gives 1.
+            maxPage = Mathf.Max(1, (playerValue.myApplyFriends.Count + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
         }
         currPageCounter = 1;
         // Update compares against this count to redraw when requests are added or removed.
@@ -82,7 +81,13 @@ public class AddFriend : MonoBehaviour {
             if (currApplyCounter != playerValue.myApplyFriends.Count)
             {
                 currApplyCounter = playerValue.myApplyFriends.Count;
+                maxPage = Mathf.Max(1, (currApplyCounter + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
+                if (currPageCounter > maxPage)
+                {
+                    currPageCounter = maxPage;
+                }
                 RefreshAddFriend(currPageCounter);
+                ShowPage();
             }
 			
 			// An empty string means nothing is pending. "None" means the search found no player;
@@ -259,8 +264,8 @@ public class AddFriend : MonoBehaviour {
     }
 
     /// <summary>
-    /// ShowPage runs before RefreshAddFriend, so the page label updates first. maxPage is set only
-    /// in Start.
+    /// ShowPage runs before RefreshAddFriend, so the page label updates first. maxPage follows the
+    /// request count.
     /// </summary>
     void LeftArrow()
     {        

@@ -63,9 +63,8 @@ public class Friend : MonoBehaviour {
         currPageCounter = 1;
         if (playerValue != null)
         {
-            // Integer division plus one: 25 friends give 3 pages, 20 give 3 with the last empty, 0
-            // give 1.
-            maxPage = playerValue.myFriends.Count / ONEPAGECOUNTER + 1;
+            // 10 per page, rounded up: 25 friends give 3 pages, 20 give 2, 0 give 1.
+            maxPage = Mathf.Max(1, (playerValue.myFriends.Count + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
         }
         allFriends.Clear();
         RefreshFriend(currPageCounter);
@@ -83,7 +82,13 @@ public class Friend : MonoBehaviour {
         if (playerValue != null && currFriendCounter != playerValue.myFriends.Count)
         {
             currFriendCounter = playerValue.myFriends.Count;
+            maxPage = Mathf.Max(1, (currFriendCounter + ONEPAGECOUNTER - 1) / ONEPAGECOUNTER);
+            if (currPageCounter > maxPage)
+            {
+                currPageCounter = maxPage;
+            }
             RefreshFriend(currPageCounter);
+            ShowPage();
         }
     }
     #region 表格自己独立出来的方法
