@@ -864,7 +864,7 @@ public class Hdeploy : MonoBehaviour
                         }
                     }
 
-                    if (cardData.nPro == 1)//物理
+                    if (cardData.nPro > 0 && cardData.nPro <= 11)//物理
                     {
                         // Combat power takes three times the physical attack plus twenty per
                         // non-zero skill plus both defences, adds current life, then divides by
@@ -875,8 +875,8 @@ public class Hdeploy : MonoBehaviour
                     else//法术
                     {
                         // This uses the same formula as the physical branch, with magic attack in
-                        // place of physical attack. Only nPro == 1 counts as physical here, while
-                        // the stat block above splits professions at 11.
+                        // place of physical attack. Professions split at 11, as in the stat block
+                        // above.
                         zhanDouLi = (3 * (faGong + baocunSkillNum * 20 + fangWu + fangFa) + CV.life) / 5;
                     }
 
