@@ -224,6 +224,14 @@ public class AwakeTests : CardsTest
 		Do(a, "BtnSkill2");
 		Push("{'Type':233,'CardSvrId':2,'SkillIds':[101,201,0]}");
 		Until(() => com.gSelectedLevelUpSkillID == 201);
+		// Returning drops the chosen food card too, so the screen opens again from the detail.
+		Do(a, "SelectCard");
+		Click(Bag(1, 5).CardFather.gameObject, "8");
+		a = Juexing();
+		Do(a, "BtnReturn");
+		Do(Detail(), "JNCZBtn");
+		a = Juexing();
+		Assert.Empty(Player.Errors);
 	}
 }
 

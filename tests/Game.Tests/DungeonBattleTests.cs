@@ -488,11 +488,15 @@ public class DungeonBattleTests
 				cd.SetCurGKID(0);
 				cd.SetFightType(1);
 				cd.SetFightData(new FightData { nWin = win ? 1 : 0 });
-				cd.SetFightDrop(new List<DropData> { new DropData { Type = 1, nID = 50 }, new DropData { Type = 3, nID = 99999 }, new DropData { Type = 4, nID = 20001 } });
+				List<DropData> drops = new List<DropData> { new DropData { Type = 1, nID = 50 }, new DropData { Type = 3, nID = 99999 }, new DropData { Type = 4, nID = 20001 } };
+				// Gold dropped after the eighth icon still counts.
+				for (int i = 0; i < 6; i++) drops.Add(new DropData { Type = 3, nID = 30001 });
+				drops.Add(new DropData { Type = 1, nID = 25 });
+				cd.SetFightDrop(drops);
 				Enter(g, "FightBalance");
 				FightReward r = RewardScene();
 				Assert.Equal("10", Label(r, "Panel/Label_dengji"));
-				Assert.Equal(win ? "150" : "0", Label(r, "Panel/Label_jinbi"));
+				Assert.Equal(win ? "175" : "0", Label(r, "Panel/Label_jinbi"));
 				Assert.Equal(win ? "10" : "0", Label(r, "Panel/Label_jingyan"));
 				Assert.Equal(win ? "item_30001" : "yiwusuohuo", Sprite(r.IconTex[0]));
 				if (win) Assert.Equal(g.Get<LoadData>().EquipList[20001].strImg, Sprite(r.IconTex[1]));

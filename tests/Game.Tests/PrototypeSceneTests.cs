@@ -135,6 +135,12 @@ public class PrototypeSceneTests
 			Assert.Contains("\"GMType\":\"AddCard\",\"Value\":10006", gm);
 			game.RunUntil(() => ui.allCards.Count == 7);
 			Assert.Equal("6", ui.allCards[6].name);
+
+			// The dungeon button sends a team of six as six formation entries.
+			xmb.fbName = "Baigudong";
+			xmb.playerValue.AddRange(ui.allCards.GetRange(0, 6));
+			Button("mission1", main, "FB").SendMessage("OnClick");
+			Assert.Contains("\"ZhenXing\":[0,1,2,3,4,5]", game.Server.WaitFor(6, 3000));
 			Assert.Empty(Player.Errors);
 		}
 	}

@@ -90,6 +90,7 @@ public class FriendTests : Screens
 		RecommendFriend rec = main.GetComponent<RecommendFriend>();
 		rec.playerFriendPrefab = Prefab("Cardlv", "Label_lv", "Label_name", "Label_zhanli", "Sprite (10001)", "Sprite (biankuang)=ClickCardFace", "Button_tianjia=ClickAgreeAddFriend");
 		rec.itemFriendFather = Grid(main);
+		Fields(rec, main, "lblShowPage");
 		Lists(rec);
 		Player.Frame(0.05f);
 		Sent(408);
@@ -107,6 +108,15 @@ public class FriendTests : Screens
 		Push(People(409, 50001, 2));
 		Await(() => player.myRecommendFriends.Count == 2);
 		Until(() => Names(rec.allFriends).Length == 2);
+		// Twelve arriving after Start make two pages, and the second one is reachable.
+		Do(rec, "ClickRefreshBtn");
+		Sent(408);
+		Push(People(409, 60001, 12));
+		Await(() => player.myRecommendFriends.Count == 12);
+		Until(() => Text(rec.lblShowPage) == "1/2");
+		Do(rec, "RightArrow");
+		Assert.Equal("2/2", Text(rec.lblShowPage));
+		Assert.Equal(2, Names(rec.allFriends).Length);
 	}
 
 	[Fact]
