@@ -1,4 +1,4 @@
-// Jobs 22-29 (issue 7): the player logged in; scenes built from specs "path|Component,...>function"
+// Cards and bag: the player logged in; scenes built from specs "path|Component,...>function"
 // (";" between, "!": inactive; "Label..."/"Sprite..."/"Background" get a widget); JSON with ' for ".
 using System;
 using System.Reflection;

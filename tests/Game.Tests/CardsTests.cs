@@ -1,4 +1,4 @@
-// Jobs 22-29 (cards and bag) through the real classes, against the stand-in server.
+// Cards and bag through the real classes, against the stand-in server.
 using UnityEngine;
 using Xunit;
 

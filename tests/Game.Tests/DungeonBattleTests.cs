@@ -1,4 +1,4 @@
-// Jobs 14-21 (dungeons and battle): each scene built with the objects its scripts look up, driven as
+// Dungeons and battle: each scene built with the objects its scripts look up, driven as
 // NGUI clicks would. JSON is written with ' for ".
 using System;
 using System.Collections.Generic;
@@ -254,7 +254,7 @@ public class DungeonBattleTests
 			+ "{'Buffer':[],'Actions':[{'AId':1,'SId':1,'HP':0,'tar':[{'DId':10,'Miss':0,'Per':0,'HP':-40,'Die':1,'DB':[],'AB':[]}]},{'AId':7,'SId':1,'HP':0,'tar':[]}]}]}";
 	}
 
-	// 14 dungeon select
+	// Dungeon select
 	[Fact]
 	public void Dungeons_ListAndOpenInGate()
 	{
@@ -303,7 +303,7 @@ public class DungeonBattleTests
 		}, rx3 => rx3["FB"][0]["FIN"] = 0);
 	}
 
-	// 15 stage map
+	// Stage map
 	[Fact]
 	public void StageMap_DialogueProgressBoxThenBattle()
 	{
@@ -382,7 +382,7 @@ public class DungeonBattleTests
 		});
 	}
 
-	// 16 activities
+	// Activities
 	[Fact]
 	public void Activity_LevelsOpenStageBox()
 	{
@@ -409,7 +409,7 @@ public class DungeonBattleTests
 		});
 	}
 
-	// 17 formation and battle request
+	// Formation and battle request
 	[Fact]
 	public void Formation_PlaceSwitchRequest()
 	{
@@ -434,7 +434,7 @@ public class DungeonBattleTests
 		});
 	}
 
-	// 18 battle playback
+	// Battle playback
 	[Fact]
 	public void Battle_PlaysToTheEnd()
 	{
@@ -475,7 +475,7 @@ public class DungeonBattleTests
 		});
 	}
 
-	// 19 battle result
+	// Battle result
 	[Fact]
 	public void Result_RewardsAndBack()
 	{
@@ -508,7 +508,7 @@ public class DungeonBattleTests
 			});
 	}
 
-	// 20 world boss
+	// World boss
 	static ShijiebossControl BossScene()
 	{
 		return Build<ShijiebossControl>("MessageMain", s =>
@@ -560,7 +560,7 @@ public class DungeonBattleTests
 		}, rx3 => rx3["Item"].Add(JsonMapper.ToObject(Q("{'SID':300,'ID':30301,'Locked':0,'num':10}"))));
 	}
 
-	// 21 plunder
+	// Plunder
 	static Robbery RobberyScene()
 	{
 		return Build<Robbery>("RobberyMsg", r =>
@@ -604,7 +604,7 @@ public class DungeonBattleTests
 			Assert.Contains("'PID':20001", Sent(g, 1102));
 			Push(g, "{'Type':1103,'ZhenXing':[0,10002,0,0,10004,0,0,0,0]}", () => Level == "Battle");
 			Assert.Equal(2, cd.GetFightType());
-			// a won plunder battle ends in qiangduo with the settlement flag (job 18); then Rx 1104
+			// a won plunder battle ends in qiangduo with the settlement flag, as battle playback leaves it; then Rx 1104
 			cd.GetRobResult(1);
 			cd.SetIsCanQDJieSuan(true);
 			Push(g, "{'Type':1104,'Exp':30,'Money':200,'Equips':[20001,20002]}", () => cd.SetRobExp() == 30);

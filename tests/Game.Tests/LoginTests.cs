@@ -1,4 +1,4 @@
-// Jobs 3-5 and the relogin of job 2: login, register, quick login, server pick, create role,
+// Login, register, quick login, server pick, create role,
 // relogin and the attribute change, each through the real scripts and the stand-in server.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 40-41: the prototype all-in-one screen (UIControl and MessageXmb on "MessageMain") and the
+// The prototype all-in-one screen (UIControl and MessageXmb on "MessageMain") and the
 // pass-through scenes (LoginToMain, MainToBattle, moviectr).
 using System;
 using System.Collections.Generic;

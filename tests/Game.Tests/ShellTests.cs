@@ -1,4 +1,4 @@
-// Main page and shell (jobs 7-13), each run through the real scripts with a logged-in player.
+// Main page and shell, each run through the real scripts with a logged-in player.
 using System.Linq;
 using UnityEngine;
 using Xunit;

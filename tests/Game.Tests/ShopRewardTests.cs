@@ -1,4 +1,4 @@
-// Jobs 36-39: shop (Mall), bag expansion and stamina (CheckPackage), dream sign-in (Dream),
+// Shop (Mall), bag expansion and stamina (CheckPackage), dream sign-in (Dream),
 // achievements (UIAchievement), each on the scene objects its code looks up.
 using System.Collections.Generic;
 using UnityEngine;

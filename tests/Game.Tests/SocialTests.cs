@@ -1,4 +1,4 @@
-// Friends, mail and sect (jobs 30-35): each screen is built as its script looks it up and driven as
+// Friends, mail and sect: each screen is built as its script looks it up and driven as
 // NGUI drives it, with the player logged in through the stand-in server.
 using System;
 using System.Collections.Generic;
