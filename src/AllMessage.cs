@@ -759,7 +759,7 @@ public class AllMessage : MonoBehaviour
         {
 
             case MessageAll.Login_C2S:
-                msgBody["Type"] = 1;
+                msgBody["Type"] = (int)MessageAll.Login_C2S;
                 msgBody["Name"] = account;
                 msgBody["Password"] = password;
 
@@ -768,7 +768,7 @@ public class AllMessage : MonoBehaviour
                 sendMsg = JsonMapper.ToJson(msgBody) + "\r";
                 break;
             case MessageAll.CreatePlayer_C2S:				
-                msgBody["Type"] = 4;
+                msgBody["Type"] = (int)MessageAll.CreatePlayer_C2S;
                 msgBody["PlayerName"] = playerName;
                 msgBody["PlyHead"] = int.Parse(selectRole.myTouxiang);
                 
@@ -780,21 +780,21 @@ public class AllMessage : MonoBehaviour
                 sendMsg = JsonMapper.ToJson(msgBody) + "\r";
                 break;
             case MessageAll.Login_Quick_Req:
-                msgBody["Type"] = 8;
+                msgBody["Type"] = (int)MessageAll.Login_Quick_Req;
                 sendMsg = JsonMapper.ToJson(msgBody) + "\r";
                 break;
             case MessageAll.Login_Normal_Req:
-                msgBody["Type"] = 6;
+                msgBody["Type"] = (int)MessageAll.Login_Normal_Req;
                 msgBody["AccName"] = account;
                 msgBody["Password"] = password;
                 sendMsg = JsonMapper.ToJson(msgBody) + "\r";
                 break;
             case MessageAll.Login_Return:
-                msgBody["Type"] = 10;
+                msgBody["Type"] = (int)MessageAll.Login_Return;
                 sendMsg = JsonMapper.ToJson(msgBody) + "\r";
             break;
 			case MessageAll.Dream_Enter_C2S:
-				msgBody ["Type"] = 1200;
+				msgBody ["Type"] = (int)MessageAll.Dream_Enter_C2S;
 				sendMsg = JsonMapper.ToJson (msgBody) + "\r";
 				break;
         }

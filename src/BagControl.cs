@@ -2108,7 +2108,7 @@ public class BagControl : MonoBehaviour
 						return;
 					}
 					JsonData jsonData = new JsonData();
-					jsonData["Type"] = 806;
+					jsonData["Type"] = (int)MessageAll.Boss_DuiHuanJiangLi_C2S;
 					jsonData["ID"] = chuMoDuiHuan.Value.nId;
 					// The request is JSON with a trailing carriage return as the message
 					// terminator; the success message is shown at once, without waiting for a

@@ -88,7 +88,7 @@ public class CommonButton : MonoBehaviour
             // 1.
             if (loadData.payinterfaceList[0].pay_code != 0)
             {
-                jd["Type"] = 15;
+                jd["Type"] = (int)MessageAll.Login_Platform_C2S;
                 jd["ID"] = loadData.payinterfaceList[0].pay_code;
                 jd["Name"] = connect.UserName;
             }
@@ -98,7 +98,7 @@ public class CommonButton : MonoBehaviour
                 // still sent.
                 if (!string.IsNullOrEmpty(connect.UserPassword))
                 {
-                    jd["Type"] = 1;
+                    jd["Type"] = (int)MessageAll.Login_C2S;
                     jd["Name"] = connect.UserName;
                     jd["Password"] = connect.UserPassword;
                 }
@@ -280,7 +280,7 @@ public class CommonButton : MonoBehaviour
     {
         string strJson = string.Empty;
         JsonData jd = new JsonData();
-        jd["Type"] = 701;
+        jd["Type"] = (int)MessageAll.FB_Load;
         jd["FBID"] = _FBID;
         strJson = JsonMapper.ToJson(jd) + "\r";
         GameObject.Find("DontDestory").GetComponent<ConnectServer>().AsyncSend(strJson);
@@ -348,7 +348,7 @@ public class CommonButton : MonoBehaviour
     {
         string str = string.Empty;
         JsonData jd = new JsonData();
-        jd["Type"] = 1200;
+        jd["Type"] = (int)MessageAll.Dream_Enter_C2S;
         // The JsonData is sent directly, unlike the other sends, which serialize it and append
         // "\r".
         GameObject.Find("DontDestory").GetComponent<ConnectServer>().AsyncSend(jd);

@@ -140,7 +140,7 @@ public class MsgSendBag : MonoBehaviour {
             case MessageAll.Bag_SellCard_C2S:
                 JsonData sellKetaiJd = new JsonData();
                 //协议号
-                sellKetaiJd["Type"] = 203;
+                sellKetaiJd["Type"] = (int)MessageAll.Bag_SellCard_C2S;
                 JsonData sellKaPaiListJD = new JsonData();
                 ((IJsonWrapper)sellKaPaiListJD).SetJsonType(JsonType.Array);
                 // Each sell request sends the matching BagControl list as a JSON array. An empty
@@ -156,7 +156,7 @@ public class MsgSendBag : MonoBehaviour {
             //出售道具，服务器编号
             case MessageAll.Bag_SellItem_C2S:
                 JsonData sellDaojuJd = new JsonData();
-                sellDaojuJd["Type"] = 206;
+                sellDaojuJd["Type"] = (int)MessageAll.Bag_SellItem_C2S;
                 JsonData sellDaoJUListJD = new JsonData();
                 ((IJsonWrapper)sellDaoJUListJD).SetJsonType(JsonType.Array);
                 for (int i = 0; i < bagControl.sellDaoJuList.Count; i++)
@@ -169,7 +169,7 @@ public class MsgSendBag : MonoBehaviour {
             //出售装备，服务器编号
             case MessageAll.Bag_SellEquip_C2S:
                 JsonData sellEquipJd = new JsonData();
-                sellEquipJd["Type"] = 212;
+                sellEquipJd["Type"] = (int)MessageAll.Bag_SellEquip_C2S;
                 JsonData sellEquipJDList = new JsonData();
                 ((IJsonWrapper)sellEquipJDList).SetJsonType(JsonType.Array);
                 for (int i = 0; i < bagControl.sellZhuangBeiList.Count; i++)
@@ -182,7 +182,7 @@ public class MsgSendBag : MonoBehaviour {
             //卡牌加锁，服务器编号，判断是否加锁的标志
             case MessageAll.Bag_KaPaiSetLock_C2S:
                 JsonData KaPaiIsLock = new JsonData();
-                KaPaiIsLock["Type"] = 215;
+                KaPaiIsLock["Type"] = (int)MessageAll.Bag_KaPaiSetLock_C2S;
                 // The card lock request is still sent, even though cards have no lock feature.
                 KaPaiIsLock["ServerID"] = kaPaiLockSeverId;
                 KaPaiIsLock["Lock"] = this.kaPaiIsLock;
@@ -191,7 +191,7 @@ public class MsgSendBag : MonoBehaviour {
             //道具加锁，服务器编号，判断是否加锁的标志
             case MessageAll.Bag_DaoJuSetLock_C2S:
                 JsonData DaoJuIsLock = new JsonData();
-                DaoJuIsLock["Type"] = 217;
+                DaoJuIsLock["Type"] = (int)MessageAll.Bag_DaoJuSetLock_C2S;
                 DaoJuIsLock["ServerID"] = daoJuLockSeverId;
                 DaoJuIsLock["Lock"] = this.daoJuIsLock;
                 sendMsg = JsonMapper.ToJson(DaoJuIsLock) + "\r";
@@ -199,7 +199,7 @@ public class MsgSendBag : MonoBehaviour {
             //装备加锁，服务器编号，判断是否加锁的标志
             case MessageAll.Bag_ZhuangBeiSetLock_C2S:
                 JsonData ZhuangBeiIsLock = new JsonData();
-                ZhuangBeiIsLock["Type"] = 219;
+                ZhuangBeiIsLock["Type"] = (int)MessageAll.Bag_ZhuangBeiSetLock_C2S;
                 ZhuangBeiIsLock["ServerID"] = zhuangBeiLockSeverId;
                 ZhuangBeiIsLock["Lock"] = this.zhuangBeiIsLock;
                 sendMsg = JsonMapper.ToJson(ZhuangBeiIsLock) + "\r";
@@ -207,14 +207,14 @@ public class MsgSendBag : MonoBehaviour {
             //使用道具
             case MessageAll.Bag_UseDaoJu_C2S:
                 JsonData UseDaoJu = new JsonData();
-                UseDaoJu["Type"] = 221;
+                UseDaoJu["Type"] = (int)MessageAll.Bag_UseDaoJu_C2S;
                 UseDaoJu["ServerID"] = useDaoJuSeverId;
                 sendMsg = JsonMapper.ToJson(UseDaoJu) + "\r";
                 break;
             //装备佩戴协议，无返回值
             case MessageAll.Card_AddEquip_C2S:
                 JsonData addEquip = new JsonData();
-                addEquip["Type"] = 213;
+                addEquip["Type"] = (int)MessageAll.Card_AddEquip_C2S;
                 //ID是没有取得，也没有加锁的卡牌的编号
                 addEquip["CardID"] = comDate.gCurrBagClickCardSeverId;
                 //ID是没有取得，也没有加锁的装备的编号

@@ -72,21 +72,21 @@ public class MsgSendDream : MonoBehaviour {
             case MessageAll.Dream_Enter_C2S:
                 {
                     JsonData inputData = new JsonData();
-                    inputData["Type"] = 1200;                    
+                    inputData["Type"] = (int)MessageAll.Dream_Enter_C2S;                    
                     sendMsg = JsonMapper.ToJson(inputData) + "\r";                  
                 }
                 break;
             case MessageAll.Dream_SignDay_C2S:
                 {
                     JsonData inputData = new JsonData();
-                    inputData["Type"] = 1204;
+                    inputData["Type"] = (int)MessageAll.Dream_SignDay_C2S;
                     sendMsg = JsonMapper.ToJson(inputData) + "\r";              
                 }
                 break;
             case MessageAll.Dream_SignItem_C2S:
                 {
                     JsonData inputData = new JsonData();
-                    inputData["Type"] = 1202;
+                    inputData["Type"] = (int)MessageAll.Dream_SignItem_C2S;
                     // Sends the value most recently stored in nSignItemType, so callers set it
                     // before calling.
                     inputData["QDType"] = nSignItemType;
@@ -96,7 +96,7 @@ public class MsgSendDream : MonoBehaviour {
             case MessageAll.Dream_SelectPrize_C2S:
                 {
                     JsonData inputData = new JsonData();
-                    inputData["Type"] = 1206;
+                    inputData["Type"] = (int)MessageAll.Dream_SelectPrize_C2S;
                     inputData["CJType"] = nSelectPrizeType;
                     sendMsg = JsonMapper.ToJson(inputData) + "\r";                
                 }

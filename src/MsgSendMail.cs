@@ -59,7 +59,7 @@ public class MsgSendMail : MonoBehaviour {
 		{
 		case MessageAll.Mail_DelMail_C2S:
 			JsonData jsonObj1 = new JsonData();
-			jsonObj1["Type"] = 504;
+			jsonObj1["Type"] = (int)MessageAll.Mail_DelMail_C2S;
 			JsonData ids = new JsonData();
 			for(int i=0; i<delMailIdList.Count; i++)
 			{
@@ -72,7 +72,7 @@ public class MsgSendMail : MonoBehaviour {
 			break;
 		case MessageAll.Mail_Send_C2S:
 			JsonData jsonObj2 = new JsonData();
-			jsonObj2["Type"] = 501;
+			jsonObj2["Type"] = (int)MessageAll.Mail_Send_C2S;
 			// The receiver id is sent as a string.
 			jsonObj2["ReceiverPID"] = replyId.ToString();
 			jsonObj2["Title"] = replyTitle;
@@ -81,13 +81,13 @@ public class MsgSendMail : MonoBehaviour {
 			break;
 		case MessageAll.Mail_ReadMail_C2S:
 			JsonData jsonObj3 = new JsonData();
-			jsonObj3["Type"] = 506;
+			jsonObj3["Type"] = (int)MessageAll.Mail_ReadMail_C2S;
 			jsonObj3["ID"] = contentMailId;
 			sendMsg = JsonMapper.ToJson(jsonObj3) + "\r";
 			break;
 		case MessageAll.Mail_WriteMail_C2S:
 			JsonData jsonObj4 = new JsonData();
-			jsonObj4["Type"] = 508;
+			jsonObj4["Type"] = (int)MessageAll.Mail_WriteMail_C2S;
 			jsonObj4["Name"] = sendName;
 			jsonObj4["Title"] = replyTitle;
 			jsonObj4["Content"] = replyContent;
@@ -95,13 +95,13 @@ public class MsgSendMail : MonoBehaviour {
 			break;
 		case MessageAll.Mail_GetMailItem_C2S:
 			JsonData jsonObj5 = new JsonData();
-			jsonObj5["Type"] = 510;
+			jsonObj5["Type"] = (int)MessageAll.Mail_GetMailItem_C2S;
 			jsonObj5["ID"] = getMailItem;
 			sendMsg = JsonMapper.ToJson(jsonObj5) + "\r";
 			break;
 		case MessageAll.Mail_GetMailItemResult_C2S:
 			JsonData jsonObj6 = new JsonData();
-			jsonObj6["Type"] = 511;
+			jsonObj6["Type"] = (int)MessageAll.Mail_GetMailItemResult_C2S;
 			jsonObj6["Result"] = 1;
 			sendMsg = JsonMapper.ToJson(jsonObj6) + "\r";
 			break;

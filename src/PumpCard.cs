@@ -182,7 +182,7 @@ public class PumpCard : MonoBehaviour {
         switch (type) {
             case MessageAll.EnterLottery_C2S :
                 JsonData jd1 = new JsonData();
-                jd1["Type"] = 1304;
+                jd1["Type"] = (int)MessageAll.EnterLottery_C2S;
                 // Every packet is a JSON object with a numeric "Type" and ends in a carriage
                 // return, which the server presumably uses as a message delimiter.
                 SendMsg = JsonMapper.ToJson(jd1) + "\r";
@@ -190,13 +190,13 @@ public class PumpCard : MonoBehaviour {
 
             case MessageAll.LoadPumpCard_C2S:
                 JsonData jd2 = new JsonData();
-                jd2["Type"] = 1300;
+                jd2["Type"] = (int)MessageAll.LoadPumpCard_C2S;
                 SendMsg = JsonMapper.ToJson(jd2) + "\r";
                 break;
 
             case MessageAll.PumpCard_C2S :
                 JsonData jd3 = new JsonData();
-                jd3["Type"] = 1302;
+                jd3["Type"] = (int)MessageAll.PumpCard_C2S;
                 // The server's LOTTERY field is 0 for a single draw and 1 for drawing all; the
                 // value is taken from the flag set by GetOneCard or GetAllCard.
                 jd3["LOTTERY"] = (m_bIsOneLottery ? 0 : 1);

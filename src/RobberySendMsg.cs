@@ -60,14 +60,14 @@ public class RobberySendMsg : MonoBehaviour
             //为抢夺界面的刷新按钮定义的发送协议
             case MessageAll.Rob_Send:
                 JsonData jd1 = new JsonData();
-                jd1["Type"] = 1100;
+                jd1["Type"] = (int)MessageAll.Rob_Send;
                 
                 sendMsg = JsonMapper.ToJson(jd1) + "\r";
                 break;
             //抢夺按钮的发送协议
             case MessageAll.Rob_Begin:
                 JsonData jd2 = new JsonData();
-                jd2["Type"] = 1102;
+                jd2["Type"] = (int)MessageAll.Rob_Begin;
                 // The PID is whatever target id is currently stored in CommonData; it has to be
                 // set before Rob_Begin is sent.
                 jd2["PID"] = common.SetRobID();                     //PID的参数为需要抢夺的对象的id。
@@ -77,7 +77,7 @@ public class RobberySendMsg : MonoBehaviour
             //发送退出免战牌的协议。
             case MessageAll.Exit_Avoid:
                 JsonData jd3 = new JsonData();
-                jd3["Type"] = 1106;
+                jd3["Type"] = (int)MessageAll.Exit_Avoid;
                 sendMsg = JsonMapper.ToJson(jd3) + "\r";
                 break;
             default:

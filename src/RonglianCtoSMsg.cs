@@ -72,7 +72,7 @@ public class RonglianCtoSMsg : MonoBehaviour
             case MessageAll.Ronglian_LianHua_C2S:
                 JsonData jsonLianHua = new JsonData();
 
-                jsonLianHua["Type"] = 222;
+                jsonLianHua["Type"] = (int)MessageAll.Ronglian_LianHua_C2S;
                 JsonData jsonItem = new JsonData();
                 // Becomes true once any slot is not -1; an all -1 selection sends nothing.
                 Boolean b = false;
@@ -111,7 +111,7 @@ public class RonglianCtoSMsg : MonoBehaviour
               
                 JsonData jsonShengXing = new JsonData();
 
-                jsonShengXing["Type"] = 224;
+                jsonShengXing["Type"] = (int)MessageAll.Ronglian_ShengXing_C2S;
                 JsonData jsonShengXingItem = new JsonData();
                 // Despite its name, this turns true when at least one material slot is filled.
                 bool bIsEmpty = false;

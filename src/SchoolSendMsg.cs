@@ -89,13 +89,13 @@ public class SchoolSendMsg : MonoBehaviour {
 
             case MessageAll.LoadSchoolApply_C2S:        //请求门派选择列表
                 JsonData jsonLoadApply = new JsonData();
-                jsonLoadApply["Type"] = 1400;
+                jsonLoadApply["Type"] = (int)MessageAll.LoadSchoolApply_C2S;
                 sendMsg = JsonMapper.ToJson(jsonLoadApply) + "\r";
                 break;
 
             case MessageAll.CreatSchool_C2S:        //创建门派消息
                 JsonData jsonCreat = new JsonData();
-                jsonCreat["Type"] = 1402;
+                jsonCreat["Type"] = (int)MessageAll.CreatSchool_C2S;
                 // The caller must set CreatSchoolName before asking for this type; the field is
                 // sent as it stands.
                 jsonCreat["Name"] = CreatSchoolName;
@@ -105,14 +105,14 @@ public class SchoolSendMsg : MonoBehaviour {
 
             case MessageAll.SearchSchool_C2S:       //查找门派
                 JsonData jsonSearch = new JsonData();
-                jsonSearch["Type"] = 1404;
+                jsonSearch["Type"] = (int)MessageAll.SearchSchool_C2S;
                 jsonSearch["Name"] = SearchSchoolName;
                 sendMsg = JsonMapper.ToJson(jsonSearch) + "\r";
                 break;
 
             case MessageAll.ApplyToAddSchool_C2S:   //进入门派
                 JsonData jsonEnter = new JsonData();
-                jsonEnter["Type"] = 1406;
+                jsonEnter["Type"] = (int)MessageAll.ApplyToAddSchool_C2S;
                 jsonEnter["ID"] = ApplySchoolID;
                 sendMsg = JsonMapper.ToJson(jsonEnter) + "\r";                
                 break;
@@ -122,13 +122,13 @@ public class SchoolSendMsg : MonoBehaviour {
             #region 门派主面板
             case MessageAll.LoadSchoolMain_C2S:     //请求主面板数据
                 JsonData jsonLoadMain = new JsonData();
-                jsonLoadMain["Type"] = 1408;
+                jsonLoadMain["Type"] = (int)MessageAll.LoadSchoolMain_C2S;
                 sendMsg = JsonMapper.ToJson(jsonLoadMain) + "\r";
                 break;
 
             case MessageAll.ExitSchool_C2S:     //退出门派
                 JsonData jsonExitSchool = new JsonData();
-                jsonExitSchool["Type"] = 1410;
+                jsonExitSchool["Type"] = (int)MessageAll.ExitSchool_C2S;
                 sendMsg = JsonMapper.ToJson(jsonExitSchool) + "\r";
                 break;
             #endregion
@@ -137,7 +137,7 @@ public class SchoolSendMsg : MonoBehaviour {
             case MessageAll.LoadSchoolMgr_C2S:      //门派管理面板
 
                 JsonData jsonLoadMgr = new JsonData();
-                jsonLoadMgr["Type"] = 1411;
+                jsonLoadMgr["Type"] = (int)MessageAll.LoadSchoolMgr_C2S;
                 sendMsg = JsonMapper.ToJson(jsonLoadMgr) + "\r";
 
                 break;
@@ -146,14 +146,14 @@ public class SchoolSendMsg : MonoBehaviour {
                 JsonData jsonAddFriends = new JsonData();
                 // The add-friend request uses Type 402, outside the 14xx sect range, with the
                 // selected member as PID.
-                jsonAddFriends["Type"] = 402;
+                jsonAddFriends["Type"] = (int)MessageAll.Friend_RecAddFri_C2S;
                 jsonAddFriends["PID"] = SelectMemberID;
                 sendMsg = JsonMapper.ToJson(jsonAddFriends) + "\r";
                 break;
 
             case MessageAll.KickOutSchool_C2S:           //将成员踢出本门派.
                 JsonData jsonKickMem = new JsonData();
-                jsonKickMem["Type"] = 1413;
+                jsonKickMem["Type"] = (int)MessageAll.KickOutSchool_C2S;
                 // SelectMemberID has to be set just before each call. KickOut, ChangeBoss and
                 // SetJob all send whatever value is left in it.
                 jsonKickMem["PID"] = SelectMemberID;
@@ -162,14 +162,14 @@ public class SchoolSendMsg : MonoBehaviour {
 
             case MessageAll.ChangeBoss_C2S:            //门主发起门主转让
                 JsonData jsonChangeBoss = new JsonData();
-                jsonChangeBoss["Type"] = 1414;
+                jsonChangeBoss["Type"] = (int)MessageAll.ChangeBoss_C2S;
                 jsonChangeBoss["PID"] = SelectMemberID;
                 sendMsg = JsonMapper.ToJson(jsonChangeBoss) + "\r";
                 break;
 
             case MessageAll.SetJob_C2S:               //门主设定成员职位.
                 JsonData jsonSetJob = new JsonData();
-                jsonSetJob["Type"] = 1415;
+                jsonSetJob["Type"] = (int)MessageAll.SetJob_C2S;
                 jsonSetJob["PID"] = SelectMemberID;              
                 // JobID uses the same codes as Job: 0 master, 1 vice master, 2 elder, and higher
                 // for an ordinary member.
@@ -181,20 +181,20 @@ public class SchoolSendMsg : MonoBehaviour {
             #region 门派活动面板
             case MessageAll.LoadMembersActive_C2S:            //获得门派活动
                 JsonData jsonLoadMemActive = new JsonData();
-                jsonLoadMemActive["Type"] = 1416;
+                jsonLoadMemActive["Type"] = (int)MessageAll.LoadMembersActive_C2S;
                 sendMsg = JsonMapper.ToJson(jsonLoadMemActive) + "\r";
                 break;
 
             case MessageAll.LoadApplyMemebers_C2S:       //申请成员列表
                 JsonData jsonLoadApplyMembers = new JsonData();
-                jsonLoadApplyMembers["Type"] = 1418;
+                jsonLoadApplyMembers["Type"] = (int)MessageAll.LoadApplyMemebers_C2S;
                 sendMsg = JsonMapper.ToJson(jsonLoadApplyMembers) + "\r";
 
                 break;
 
             case MessageAll.AgreeApply_C2S:            //审批加入
                 JsonData jsonAgree = new JsonData();
-                jsonAgree["Type"] = 1420;
+                jsonAgree["Type"] = (int)MessageAll.AgreeApply_C2S;
                 // Agree_PID and Refuse_PID are int, while SelectMemberID is long.
                 jsonAgree["PID"] = Agree_PID;
                 sendMsg = JsonMapper.ToJson(jsonAgree) + "\r";
@@ -202,7 +202,7 @@ public class SchoolSendMsg : MonoBehaviour {
 
             case MessageAll.RefuseApply_C2S:         //拒绝加入
                 JsonData jsonRefuse = new JsonData();
-                jsonRefuse["Type"] = 1421;
+                jsonRefuse["Type"] = (int)MessageAll.RefuseApply_C2S;
                 jsonRefuse["PID"] = Refuse_PID;
                 sendMsg = JsonMapper.ToJson(jsonRefuse) + "\r";
                 break;
@@ -211,7 +211,7 @@ public class SchoolSendMsg : MonoBehaviour {
             //门派战
             case MessageAll.LoadFightInfo_C2S:
                 JsonData jsonFightInfo = new JsonData();
-                jsonFightInfo["Type"] = 1422;
+                jsonFightInfo["Type"] = (int)MessageAll.LoadFightInfo_C2S;
                 sendMsg = JsonMapper.ToJson(jsonFightInfo) + "\r";
                 break;
             }

@@ -65,12 +65,12 @@ public class SendMsgToServer : MonoBehaviour
         {
             case MessageAll.LoadShop_C2S:      //商店
                 JsonData load_data = new JsonData();
-                load_data["Type"] = 900;
+                load_data["Type"] = (int)MessageAll.LoadShop_C2S;
                 sendMsg = JsonMapper.ToJson(load_data) + "\r";
                 break;
             case MessageAll.Shop_Buy_C2S:       //购买商品
                 JsonData buy_data = new JsonData();
-                buy_data["Type"] = 902;
+                buy_data["Type"] = (int)MessageAll.Shop_Buy_C2S;
                 // This sends the ID last set through GoodsToBuyID, so it must be set before
                 // SendMsg is called.
                 buy_data["GoodsID"] = goods_id;

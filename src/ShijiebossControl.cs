@@ -99,7 +99,7 @@ public class ShijiebossControl : MonoBehaviour {
         string sendMsg = string.Empty;
         JsonData jd = new JsonData();
 
-        jd["Type"] = 800;
+        jd["Type"] = (int)MessageAll.Boss_C2S;
         jd["WorldBossID"] = nID;
         sendMsg = JsonMapper.ToJson(jd) + "\r";
         connect.AsyncSend(sendMsg);
@@ -307,21 +307,21 @@ public class ShijiebossControl : MonoBehaviour {
 			//奖励领取准备发送的字符串
 			JsonData jd1 = new JsonData();
 
-			jd1["Type"] = 803;
+			jd1["Type"] = (int)MessageAll.Boss_JiangLiLiangQu_C2S;
 			jd1["WorldBossID"] = nID;
 			sendMsg = JsonMapper.ToJson(jd1) + "\r";
 			break;
 		case MessageAll.Boss_LiJiFuHuo_C2S:
 			JsonData jd3 = new JsonData();
 			
-			jd3["Type"] = 804;
+			jd3["Type"] = (int)MessageAll.Boss_LiJiFuHuo_C2S;
 			jd3["WorldBossID"] = nID;
 			sendMsg = JsonMapper.ToJson(jd3) + "\r";
 			break;
 		case MessageAll.Boss_C2S:
 			JsonData jd = new JsonData();
 			
-			jd["Type"] = 800;
+			jd["Type"] = (int)MessageAll.Boss_C2S;
 			jd["WorldBossID"] = nID;
 			sendMsg = JsonMapper.ToJson(jd) + "\r";
 			break;
@@ -334,7 +334,7 @@ public class ShijiebossControl : MonoBehaviour {
 			}
 			JsonData jd4 = new JsonData();
 			
-			jd4["Type"] = 806;	
+			jd4["Type"] = (int)MessageAll.Boss_DuiHuanJiangLi_C2S;	
 			jd4["ID"] = CurrentDuiHuanID;
 			sendMsg = JsonMapper.ToJson(jd4) + "\r";
 			
