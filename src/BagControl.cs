@@ -144,10 +144,10 @@ public class BagControl : MonoBehaviour
 		msgCtr = MessageBox.GetComponent<MessageBoxCtr>();
 		rob_send_msg = new RobberySendMsg();
 		Bagparent = GameObject.Find("UI Root (2D)/Camera/Anchor/PanelXMB/Bag");
-		Transform transform = Bagparent.transform.FindChild("xiaobiaoqian");
+		Transform tagPanel = Bagparent.transform.FindChild("xiaobiaoqian");
 		BagTopPanel = Bagparent.transform.FindChild("TopPanel").gameObject;
-		ItemSum = transform.FindChild("Sum");
-		if ((bool)messageMain)
+		ItemSum = tagPanel.FindChild("Sum");
+		if (messageMain)
 		{
 			msgSendToServer = messageMain.GetComponent<MsgSendBag>();
 		}
@@ -190,13 +190,13 @@ public class BagControl : MonoBehaviour
 			ReFreshItemBag();
 			if (sellDaoJuList.Count > 0)
 			{
-				item result = null;
+				item bagItem = null;
 				for (int i = 0; i < sellDaoJuList.Count; i++)
 				{
 					// A failed lookup means the item left the bag, for example after a sale, so
 					// its stale index is dropped. The i-- keeps the next entry from being skipped
 					// after RemoveAt shifts the list.
-					if (!playerValue.GetDaoJuBySeverID(sellDaoJuList[i], ref result))
+					if (!playerValue.GetDaoJuBySeverID(sellDaoJuList[i], ref bagItem))
 					{
 						sellDaoJuList.RemoveAt(i);
 						i--;
@@ -210,12 +210,12 @@ public class BagControl : MonoBehaviour
 			ReFreshCardBag();
 			if (sellKaPaiList.Count > 0)
 			{
-				CardValue result2 = null;
+				CardValue cardValue = null;
 				for (int j = 0; j < sellKaPaiList.Count; j++)
 				{
 					// Same pruning as for items: cards no longer owned are dropped from the sell
 					// list, and j-- offsets the shift caused by RemoveAt.
-					if (!playerValue.GetCardBySeverID(sellKaPaiList[j], ref result2))
+					if (!playerValue.GetCardBySeverID(sellKaPaiList[j], ref cardValue))
 					{
 						sellKaPaiList.RemoveAt(j);
 						j--;
@@ -235,11 +235,11 @@ public class BagControl : MonoBehaviour
 		{
 			return;
 		}
-		equip result3 = null;
+		equip bagEquip = null;
 		for (int k = 0; k < sellZhuangBeiList.Count; k++)
 		{
 			// Same pruning for equipment; k-- offsets the shift caused by RemoveAt.
-			if (!playerValue.GetZhuangBeiBySeverID(sellZhuangBeiList[k], ref result3))
+			if (!playerValue.GetZhuangBeiBySeverID(sellZhuangBeiList[k], ref bagEquip))
 			{
 				sellZhuangBeiList.RemoveAt(k);
 				k--;
@@ -306,7 +306,7 @@ public class BagControl : MonoBehaviour
 			}
 			return;
 		}
-		if ((bool)btnSale)
+		if (btnSale)
 		{
 			btnSale.SetActive(false);
 		}
@@ -342,12 +342,12 @@ public class BagControl : MonoBehaviour
 		{
 			int index = playerValue.myCards[j].index;
 			int id = playerValue.myCards[j].id;
-			bool flag = false;
+			bool inFormation = false;
 			for (int k = 0; k < playerValue.zhengxings.Length; k++)
 			{
 				if (playerValue.zhengxings[k] == index)
 				{
-					flag = true;
+					inFormation = true;
 					break;
 				}
 			}
@@ -363,11 +363,11 @@ public class BagControl : MonoBehaviour
 				m_goItemButton.transform.FindChild("Sprite (kapai1)").gameObject.SetActive(false);
 				m_goEquipButton.transform.FindChild("Sprite (kapai1)").gameObject.SetActive(false);
 				int gCurrBagClickCardSeverId = comDate.gCurrBagClickCardSeverId;
-				List<int> list = new List<int>();
-				list.AddRange(playerValue.zhengxings);
+				List<int> formationIndexes = new List<int>();
+				formationIndexes.AddRange(playerValue.zhengxings);
 				// The clicked card and formation members are never offered as food for the clicked
 				// card.
-				if (gCurrBagClickCardSeverId == index || list.Contains(index))
+				if (gCurrBagClickCardSeverId == index || formationIndexes.Contains(index))
 				{
 					continue;
 				}
@@ -380,16 +380,16 @@ public class BagControl : MonoBehaviour
 			// same card cannot fill two slots.
 			if (comDate.gCurrBagReturnState == 3)
 			{
-				bool flag2 = false;
+				bool inShengXingSlot = false;
 				for (int l = 0; l < comDate.ShengXingItemSID.Length; l++)
 				{
 					if (comDate.ShengXingItemSID[l] == index)
 					{
-						flag2 = true;
+						inShengXingSlot = true;
 						break;
 					}
 				}
-				if (flag2)
+				if (inShengXingSlot)
 				{
 					continue;
 				}
@@ -407,46 +407,46 @@ public class BagControl : MonoBehaviour
 				m_goCardButton.transform.FindChild("Sprite (kapai1)").gameObject.SetActive(true);
 				m_goItemButton.transform.FindChild("Sprite (kapai1)").gameObject.SetActive(false);
 				m_goEquipButton.transform.FindChild("Sprite (kapai1)").gameObject.SetActive(false);
-				if (playerValue.myCards[j].locket == 1 || flag || index == comDate.GetSelectHinfoServerID())
+				if (playerValue.myCards[j].locket == 1 || inFormation || index == comDate.GetSelectHinfoServerID())
 				{
 					continue;
 				}
 			}
-			CardValue result = new CardValue();
-			if (!playerValue.GetCardBySeverID(index, ref result))
+			CardValue cardValue = new CardValue();
+			if (!playerValue.GetCardBySeverID(index, ref cardValue))
 			{
 				continue;
 			}
-			CardData result2 = new CardData();
+			CardData cardData = new CardData();
 			// The star filter array is indexed by 5 - nStar, so a 5-star card reads slot 0 and a
 			// 1-star card slot 4; stars outside 1..5 would index outside a five-slot array.
-			if (!MyData.GetCard(result.id, out result2) || SelectType.GetInstance().m_arrCardSelect[5 - result2.nStar] == 1 || !comDate.CheckRange())
+			if (!MyData.GetCard(cardValue.id, out cardData) || SelectType.GetInstance().m_arrCardSelect[5 - cardData.nStar] == 1 || !comDate.CheckRange())
 			{
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(CardPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
-			gameObject.name = index.ToString();
-			gameObject.transform.FindChild("Face").GetComponent<UISprite>().spriteName = result2.strIcon;
-			gameObject.transform.FindChild("Label(name)").GetComponent<UILabel>().text = result2.strName;
-			gameObject.transform.FindChild("Label(LV)").GetComponent<UILabel>().text = result.level.ToString();
-			gameObject.transform.FindChild("Label(money)").GetComponent<UILabel>().text = result2.nPrice.ToString();
-			gameObject.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
+			GameObject cardEntry = UnityEngine.Object.Instantiate(CardPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
+			cardEntry.name = index.ToString();
+			cardEntry.transform.FindChild("Face").GetComponent<UISprite>().spriteName = cardData.strIcon;
+			cardEntry.transform.FindChild("Label(name)").GetComponent<UILabel>().text = cardData.strName;
+			cardEntry.transform.FindChild("Label(LV)").GetComponent<UILabel>().text = cardValue.level.ToString();
+			cardEntry.transform.FindChild("Label(money)").GetComponent<UILabel>().text = cardData.nPrice.ToString();
+			cardEntry.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
 			// Checkboxes for selling show only in plain bag mode and never on formation cards;
 			// state 6 turns them back on below for multi-select.
-			if (comDate.gCurrBagState != 0 || flag)
+			if (comDate.gCurrBagState != 0 || inFormation)
 			{
-				gameObject.transform.FindChild("Checkbox").gameObject.SetActive(false);
+				cardEntry.transform.FindChild("Checkbox").gameObject.SetActive(false);
 			}
 			if (comDate.gCurrBagReturnState == 6)
 			{
-				gameObject.transform.FindChild("Checkbox").gameObject.SetActive(true);
+				cardEntry.transform.FindChild("Checkbox").gameObject.SetActive(true);
 			}
 			// A card already in the eat list comes back ticked after the bag is rebuilt.
 			for (int m = 0; m < comDate.m_nArrSelectEatCardUID.Count; m++)
 			{
 				if (index == comDate.m_nArrSelectEatCardUID[m])
 				{
-					gameObject.transform.FindChild("Checkbox").GetComponent<UICheckbox>().isChecked = true;
+					cardEntry.transform.FindChild("Checkbox").GetComponent<UICheckbox>().isChecked = true;
 					break;
 				}
 			}
@@ -454,28 +454,27 @@ public class BagControl : MonoBehaviour
 			// unticked from this screen.
 			if (comDate.HeroCardSelected != null && comDate.gCurrBagReturnState != 6 && comDate.IsSelectHeroScene && index == comDate.HeroCardSelected.index)
 			{
-				GameObject gameObject2 = null;
-				gameObject2 = gameObject.transform.FindChild("Checkbox").gameObject;
-				gameObject2.SetActive(true);
-				gameObject2.GetComponent<UICheckbox>().isChecked = true;
-				gameObject2.GetComponent<UICheckbox>().enabled = false;
+				GameObject checkbox = cardEntry.transform.FindChild("Checkbox").gameObject;
+				checkbox.SetActive(true);
+				checkbox.GetComponent<UICheckbox>().isChecked = true;
+				checkbox.GetComponent<UICheckbox>().enabled = false;
 			}
-			if ((bool)gameObject.transform.FindChild("Button_suo").GetComponent<Press>())
+			if (cardEntry.transform.FindChild("Button_suo").GetComponent<Press>())
 			{
-				gameObject.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
+				cardEntry.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
 			}
 			if (playerValue.myCards[j].locket == 1)
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				cardEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				cardEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "suo";
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				cardEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				cardEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "kaisuo";
 			}
 			// This reads CardList by card id directly, not by the GetCard lookup above, so an id
@@ -484,31 +483,31 @@ public class BagControl : MonoBehaviour
 			switch (nStar)
 			{
 			case 1:
-				gameObject.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_01";
+				cardEntry.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_01";
 				break;
 			case 2:
-				gameObject.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_02";
+				cardEntry.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_02";
 				break;
 			case 3:
-				gameObject.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_03";
+				cardEntry.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_03";
 				break;
 			case 4:
-				gameObject.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_04";
+				cardEntry.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_04";
 				break;
 			case 5:
-				gameObject.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_05";
+				cardEntry.transform.FindChild("ditu").GetComponent<UISprite>().spriteName = "ICON_05";
 				break;
 			}
-			gameObject.transform.GetComponent<Press>().target = messageMain;
-			gameObject.transform.GetComponent<UIButton>().tweenTarget = gameObject.transform.FindChild("Sprite (tuodongtiao)").gameObject;
-			gameObject.transform.FindChild("ditu").GetComponent<Press>().target = messageMain;
-			SetCardStar(ref gameObject, result2.nStar);
-			gameObject.transform.parent = CardFather;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.SetActive(true);
+			cardEntry.transform.GetComponent<Press>().target = messageMain;
+			cardEntry.transform.GetComponent<UIButton>().tweenTarget = cardEntry.transform.FindChild("Sprite (tuodongtiao)").gameObject;
+			cardEntry.transform.FindChild("ditu").GetComponent<Press>().target = messageMain;
+			SetCardStar(ref cardEntry, cardData.nStar);
+			cardEntry.transform.parent = CardFather;
+			cardEntry.transform.localScale = new Vector3(1f, 1f, 1f);
+			cardEntry.SetActive(true);
 			CardGrid.repositionNow = true;
 			CardGrid.sorted = true;
-			allCards.Add(gameObject);
+			allCards.Add(cardEntry);
 		}
 		// The count shown is the number of entries that passed the filters, taken before the
 		// padding cells are added.
@@ -518,20 +517,20 @@ public class BagControl : MonoBehaviour
 		// visible, so the grid keeps a minimum layout. With zero cards, four blanks are added.
 		if (allCards.Count < 4)
 		{
-			int num = 4 - allCards.Count;
-			for (int n = 0; n < num; n++)
+			int blankCount = 4 - allCards.Count;
+			for (int n = 0; n < blankCount; n++)
 			{
-				GameObject gameObject3 = UnityEngine.Object.Instantiate(CardPre, Vector3.zero, Quaternion.identity) as GameObject;
-				for (int num2 = 0; num2 < gameObject3.transform.childCount; num2++)
+				GameObject blankCell = UnityEngine.Object.Instantiate(CardPre, Vector3.zero, Quaternion.identity) as GameObject;
+				for (int childIndex = 0; childIndex < blankCell.transform.childCount; childIndex++)
 				{
-					gameObject3.transform.GetChild(num2).gameObject.SetActive(false);
+					blankCell.transform.GetChild(childIndex).gameObject.SetActive(false);
 				}
-				gameObject3.transform.FindChild("Label(LV)").gameObject.SetActive(true);
-				gameObject3.transform.parent = CardFather;
-				gameObject3.transform.localScale = new Vector3(1f, 1f, 1f);
+				blankCell.transform.FindChild("Label(LV)").gameObject.SetActive(true);
+				blankCell.transform.parent = CardFather;
+				blankCell.transform.localScale = new Vector3(1f, 1f, 1f);
 				CardGrid.repositionNow = true;
 				CardGrid.sorted = true;
-				allCards.Add(gameObject3);
+				allCards.Add(blankCell);
 			}
 		}
 		// Resetting the spring panel target to the origin scrolls the list back to the top after a
@@ -549,23 +548,22 @@ public class BagControl : MonoBehaviour
 	/// </summary>
 	private int GetCanEatCardID()
 	{
-		CardValue result = new CardValue();
-		if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref result))
+		CardValue cardValue = new CardValue();
+		if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref cardValue))
 		{
-			SkillData result2 = new SkillData();
-			CardData result3 = new CardData();
-			MyData.GetCard(result.id, out result3);
+			SkillData skillData = new SkillData();
+			CardData cardData = new CardData();
+			MyData.GetCard(cardValue.id, out cardData);
 			int gSelectedLevelUpSkillID = comDate.gSelectedLevelUpSkillID;
-			int num = 0;
+			int skillLevel = 0;
 			if (gSelectedLevelUpSkillID != 0)
 			{
-				MyData.GetSkillByID(gSelectedLevelUpSkillID, out result2);
-				num = result2.nLV;
+				MyData.GetSkillByID(gSelectedLevelUpSkillID, out skillData);
+				skillLevel = skillData.nLV;
 			}
 			// nWakeUpIDs must have more entries than the skill's nLV, or this indexing throws. A
 			// skill at level 2 reads entry 2.
-			int result4 = result3.nWakeUpIDs[num];
-			return result4;
+			return cardData.nWakeUpIDs[skillLevel];
 		}
 		// Returns 0 when the clicked card is not owned; then no card id is expected to match, so
 		// state 5 lists nothing.
@@ -589,17 +587,17 @@ public class BagControl : MonoBehaviour
 	/// </summary>
 	private void SetCardStar(ref GameObject obj, int nStar)
 	{
-		Transform transform = obj.transform.FindChild("Xingxing");
+		Transform stars = obj.transform.FindChild("Xingxing");
 		int i;
 		for (i = 0; i < nStar; i++)
 		{
-			string name = "Sprite" + (i + 1);
-			transform.FindChild(name).gameObject.SetActive(true);
+			string spriteName = "Sprite" + (i + 1);
+			stars.FindChild(spriteName).gameObject.SetActive(true);
 		}
 		for (; i < 5; i++)
 		{
-			string name2 = "Sprite" + (i + 1);
-			transform.FindChild(name2).gameObject.SetActive(false);
+			string spriteName = "Sprite" + (i + 1);
+			stars.FindChild(spriteName).gameObject.SetActive(false);
 		}
 	}
 
@@ -624,32 +622,32 @@ public class BagControl : MonoBehaviour
 			int index = playerValue.myItems[j].index;
 			if (comDate.gCurrBagReturnState == 3)
 			{
-				bool flag = false;
+				bool inShengXingSlot = false;
 				for (int k = 0; k < comDate.ShengXingItemSID.Length; k++)
 				{
 					if (comDate.ShengXingItemSID[k] == index)
 					{
-						flag = true;
+						inShengXingSlot = true;
 						break;
 					}
 				}
-				if (flag)
+				if (inShengXingSlot)
 				{
 					continue;
 				}
 			}
-			ItemData result = new ItemData();
-			if (!MyData.GetItem(id, out result))
+			ItemData itemData = new ItemData();
+			if (!MyData.GetItem(id, out itemData))
 			{
 				continue;
 			}
 			// Filter slot 0 keeps only type 11 and 12 items, and filter slot 1 hides exactly
 			// those, so with both set no item is listed.
-			if (SelectType.GetInstance().m_arrItemSelect[0] == 1 && result.nType != 11 && result.nType != 12)
+			if (SelectType.GetInstance().m_arrItemSelect[0] == 1 && itemData.nType != 11 && itemData.nType != 12)
 			{
 				continue;
 			}
-			if (SelectType.GetInstance().m_arrItemSelect[1] == 1 && (result.nType == 11 || result.nType == 12))
+			if (SelectType.GetInstance().m_arrItemSelect[1] == 1 && (itemData.nType == 11 || itemData.nType == 12))
 			{
 				continue;
 			}
@@ -657,95 +655,95 @@ public class BagControl : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(ItemPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
-			gameObject.name = playerValue.myItems[j].index.ToString();
-			gameObject.transform.FindChild("Sprite_ID").GetComponent<UISprite>().spriteName = result.strIcon;
-			gameObject.transform.FindChild("Label_Name").GetComponent<UILabel>().text = result.strName;
-			gameObject.transform.FindChild("Label_cost").GetComponent<UILabel>().text = result.nCost.ToString();
-			gameObject.transform.FindChild("Label_Info").GetComponent<UILabel>().text = result.strIntro;
-			gameObject.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
+			GameObject itemEntry = UnityEngine.Object.Instantiate(ItemPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
+			itemEntry.name = playerValue.myItems[j].index.ToString();
+			itemEntry.transform.FindChild("Sprite_ID").GetComponent<UISprite>().spriteName = itemData.strIcon;
+			itemEntry.transform.FindChild("Label_Name").GetComponent<UILabel>().text = itemData.strName;
+			itemEntry.transform.FindChild("Label_cost").GetComponent<UILabel>().text = itemData.nCost.ToString();
+			itemEntry.transform.FindChild("Label_Info").GetComponent<UILabel>().text = itemData.strIntro;
+			itemEntry.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
 			// Stackable items show a count instead of a use button. For types 11 and 12, once the
 			// stack reaches the exchange quantity, the count is replaced by an exchange button.
-			if (result.nNum > 1)
+			if (itemData.nNum > 1)
 			{
-				gameObject.transform.FindChild("Button").gameObject.SetActive(false);
-				gameObject.transform.FindChild("Count/Label_Count").GetComponent<UILabel>().text = playerValue.myItems[j].num.ToString();
-				gameObject.transform.FindChild("Count/Label_Count").gameObject.SetActive(true);
-				gameObject.transform.FindChild("Count/Label_X").gameObject.SetActive(true);
-				if (result.nType == 11 || result.nType == 12)
+				itemEntry.transform.FindChild("Button").gameObject.SetActive(false);
+				itemEntry.transform.FindChild("Count/Label_Count").GetComponent<UILabel>().text = playerValue.myItems[j].num.ToString();
+				itemEntry.transform.FindChild("Count/Label_Count").gameObject.SetActive(true);
+				itemEntry.transform.FindChild("Count/Label_X").gameObject.SetActive(true);
+				if (itemData.nType == 11 || itemData.nType == 12)
 				{
-					ChuMoDuiHuanData value = new ChuMoDuiHuanData();
-					// TryGetValue leaves value as the default when the id has no exchange entry;
+					ChuMoDuiHuanData exchange = new ChuMoDuiHuanData();
+					// TryGetValue leaves exchange as the default when the id has no exchange entry;
 					// the quantity read next assumes an entry exists for every item of these
 					// types.
-					MyData.ChuMoDuiHuanList.TryGetValue(result.nID, out value);
-					if (playerValue.myItems[j].num >= value.Quantity)
+					MyData.ChuMoDuiHuanList.TryGetValue(itemData.nID, out exchange);
+					if (playerValue.myItems[j].num >= exchange.Quantity)
 					{
-						gameObject.transform.FindChild("Count/Label_Count").gameObject.SetActive(false);
-						gameObject.transform.FindChild("Count/Label_X").gameObject.SetActive(false);
-						gameObject.transform.FindChild("Button_duihuan").gameObject.SetActive(true);
+						itemEntry.transform.FindChild("Count/Label_Count").gameObject.SetActive(false);
+						itemEntry.transform.FindChild("Count/Label_X").gameObject.SetActive(false);
+						itemEntry.transform.FindChild("Button_duihuan").gameObject.SetActive(true);
 						// The exchange button reports to this component, not messageMain, so
 						// OnDuiHuanClick here handles it.
-						gameObject.transform.FindChild("Button_duihuan").GetComponent<Press>().target = base.gameObject;
+						itemEntry.transform.FindChild("Button_duihuan").GetComponent<Press>().target = base.gameObject;
 					}
 				}
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button").gameObject.SetActive(true);
-				gameObject.transform.FindChild("Count/Label_Count").gameObject.SetActive(false);
-				gameObject.transform.FindChild("Count/Label_X").gameObject.SetActive(false);
+				itemEntry.transform.FindChild("Button").gameObject.SetActive(true);
+				itemEntry.transform.FindChild("Count/Label_Count").gameObject.SetActive(false);
+				itemEntry.transform.FindChild("Count/Label_X").gameObject.SetActive(false);
 			}
-			gameObject.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
+			itemEntry.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
 			if (playerValue.myItems[j].locket == 1)
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "suo";
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "kaisuo";
 			}
-			gameObject.transform.GetComponent<Press>().target = messageMain;
-			gameObject.transform.GetComponent<UIButton>().tweenTarget = gameObject.transform.FindChild("Sprite (tuodongtiao)").gameObject;
-			if (result.bUse)
+			itemEntry.transform.GetComponent<Press>().target = messageMain;
+			itemEntry.transform.GetComponent<UIButton>().tweenTarget = itemEntry.transform.FindChild("Sprite (tuodongtiao)").gameObject;
+			if (itemData.bUse)
 			{
-				gameObject.transform.FindChild("Button").GetComponent<Press>().target = messageMain;
+				itemEntry.transform.FindChild("Button").GetComponent<Press>().target = messageMain;
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button").gameObject.SetActive(false);
+				itemEntry.transform.FindChild("Button").gameObject.SetActive(false);
 			}
-			gameObject.transform.parent = ItemFather;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.SetActive(true);
+			itemEntry.transform.parent = ItemFather;
+			itemEntry.transform.localScale = new Vector3(1f, 1f, 1f);
+			itemEntry.SetActive(true);
 			ItemGrid.repositionNow = true;
 			ItemGrid.sorted = true;
-			allItems.Add(gameObject);
+			allItems.Add(itemEntry);
 		}
 		showDaoJuCounter = allItems.Count;
 		SetbagNumShow(showDaoJuCounter, playerValue.ItemBagMax);
 		if (allItems.Count < 4)
 		{
-			int num = 4 - allItems.Count;
-			for (int l = 0; l < num; l++)
+			int blankCount = 4 - allItems.Count;
+			for (int l = 0; l < blankCount; l++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
-				for (int num2 = 0; num2 < gameObject2.transform.childCount; num2++)
+				GameObject blankCell = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
+				for (int childIndex = 0; childIndex < blankCell.transform.childCount; childIndex++)
 				{
-					gameObject2.transform.GetChild(num2).gameObject.SetActive(false);
+					blankCell.transform.GetChild(childIndex).gameObject.SetActive(false);
 				}
-				gameObject2.transform.FindChild("Label_cost").gameObject.SetActive(true);
-				gameObject2.transform.parent = ItemFather;
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
+				blankCell.transform.FindChild("Label_cost").gameObject.SetActive(true);
+				blankCell.transform.parent = ItemFather;
+				blankCell.transform.localScale = new Vector3(1f, 1f, 1f);
 				ItemGrid.repositionNow = true;
 				ItemGrid.sorted = true;
-				allItems.Add(gameObject2);
+				allItems.Add(blankCell);
 			}
 		}
 		comDate.CheckPage(m_goArr_Left, m_goArr_Right);
@@ -770,15 +768,15 @@ public class BagControl : MonoBehaviour
 			UnityEngine.Object.DestroyImmediate(allShowItems[i]);
 		}
 		allShowItems.Clear();
-		// num2 moves in step with num, so at most the first 100 bag entries are examined; items
+		// scanned moves in step with bagPos, so at most the first 100 bag entries are examined; items
 		// beyond that are never offered.
-		for (int num = 0, num2 = 0; num < playerValue.myItems.Count && num2 < 100; num++, num2++)
+		for (int bagPos = 0, scanned = 0; bagPos < playerValue.myItems.Count && scanned < 100; bagPos++, scanned++)
 		{
 			int level = -1;
-			int id = playerValue.myItems[num].id;
-			int index = playerValue.myItems[num].index;
-			ItemData result = new ItemData();
-			if (!MyData.GetItem(id, out result))
+			int id = playerValue.myItems[bagPos].id;
+			int index = playerValue.myItems[bagPos].index;
+			ItemData itemData = new ItemData();
+			if (!MyData.GetItem(id, out itemData))
 			{
 				continue;
 			}
@@ -786,36 +784,36 @@ public class BagControl : MonoBehaviour
 			{
 				// Return state 3 accepts only types 3 and 4; type 3 items must also match
 				// gFilterPropsLv exactly.
-				if (result.nType != 3 && result.nType != 4)
+				if (itemData.nType != 3 && itemData.nType != 4)
 				{
 					continue;
 				}
-				if (result.nType == 3 && result.lv != comDate.gFilterPropsLv)
+				if (itemData.nType == 3 && itemData.lv != comDate.gFilterPropsLv)
 				{
 					continue;
 				}
-				bool flag = false;
+				bool inShengXingSlot = false;
 				for (int i = 0; i < comDate.ShengXingItemSID.Length; i++)
 				{
 					if (comDate.ShengXingItemSID[i] == index)
 					{
-						flag = true;
+						inShengXingSlot = true;
 						break;
 					}
 				}
-				if (flag)
+				if (inShengXingSlot)
 				{
 					continue;
 				}
 			}
 			if (comDate.gCurrBagReturnState == 2)
 			{
-				bool flag2 = false;
+				bool inRonglianSlot = false;
 				for (int j = 0; j < comDate.RonglianSID.Length; j++)
 				{
 					if (comDate.RonglianSID[j] == index)
 					{
-						flag2 = true;
+						inRonglianSlot = true;
 						break;
 					}
 				}
@@ -830,24 +828,24 @@ public class BagControl : MonoBehaviour
 					}
 					for (int l = 0; l < playerValue.myItems.Count; l++)
 					{
-						int id2 = playerValue.myItems[l].id;
-						int index2 = playerValue.myItems[l].index;
-						if (comDate.RonglianSID[k] == index2)
+						int otherId = playerValue.myItems[l].id;
+						int otherIndex = playerValue.myItems[l].index;
+						if (comDate.RonglianSID[k] == otherIndex)
 						{
-							ItemData result2 = new ItemData();
-							if (!MyData.GetItem(id2, out result2))
+							ItemData slotItemData = new ItemData();
+							if (!MyData.GetItem(otherId, out slotItemData))
 							{
 								continue;
 							}
-							if (result2.lv > 15)
+							if (slotItemData.lv > 15)
 							{
 								level = 20;
 							}
-							else if (result2.lv > 10)
+							else if (slotItemData.lv > 10)
 							{
 								level = 15;
 							}
-							else if (result2.lv > 5)
+							else if (slotItemData.lv > 5)
 							{
 								level = 10;
 							}
@@ -863,27 +861,27 @@ public class BagControl : MonoBehaviour
 						break;
 					}
 				}
-				if (flag2)
+				if (inRonglianSlot)
 				{
 					continue;
 				}
 			}
 			// With a band set, only items with lv in [band-4, band] pass; band 15 admits lv
 			// 11..15. With no filled slot the band stays -1 and lv is not filtered.
-			if (level != -1 && (result.lv > level || result.lv < level - 4))
+			if (level != -1 && (itemData.lv > level || itemData.lv < level - 4))
 			{
 				continue;
 			}
 			// Only the one or two types requested by the calling screen are listed.
-			if (result.nType != comDate.gBagPropsType && result.nType != comDate.gBagPropsType2)
+			if (itemData.nType != comDate.gBagPropsType && itemData.nType != comDate.gBagPropsType2)
 			{
 				continue;
 			}
-			if (SelectType.GetInstance().m_arrItemSelect[0] == 1 && result.nType != 11 && result.nType != 12)
+			if (SelectType.GetInstance().m_arrItemSelect[0] == 1 && itemData.nType != 11 && itemData.nType != 12)
 			{
 				continue;
 			}
-			if (SelectType.GetInstance().m_arrItemSelect[1] == 1 && (result.nType == 11 || result.nType == 12))
+			if (SelectType.GetInstance().m_arrItemSelect[1] == 1 && (itemData.nType == 11 || itemData.nType == 12))
 			{
 				continue;
 			}
@@ -891,63 +889,63 @@ public class BagControl : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
-			gameObject.name = playerValue.myItems[num].index.ToString();
-			gameObject.transform.FindChild("Sprite_ID").GetComponent<UISprite>().spriteName = result.strIcon;
-			gameObject.transform.FindChild("Label_Name").GetComponent<UILabel>().text = result.strName;
-			gameObject.transform.FindChild("Label_cost").GetComponent<UILabel>().text = result.nCost.ToString();
-			gameObject.transform.FindChild("Label_Info").GetComponent<UILabel>().text = result.strIntro;
-			gameObject.transform.FindChild("Checkbox").gameObject.SetActive(false);
-			gameObject.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
-			if (playerValue.myItems[num].locket == 1)
+			GameObject itemEntry = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
+			itemEntry.name = playerValue.myItems[bagPos].index.ToString();
+			itemEntry.transform.FindChild("Sprite_ID").GetComponent<UISprite>().spriteName = itemData.strIcon;
+			itemEntry.transform.FindChild("Label_Name").GetComponent<UILabel>().text = itemData.strName;
+			itemEntry.transform.FindChild("Label_cost").GetComponent<UILabel>().text = itemData.nCost.ToString();
+			itemEntry.transform.FindChild("Label_Info").GetComponent<UILabel>().text = itemData.strIntro;
+			itemEntry.transform.FindChild("Checkbox").gameObject.SetActive(false);
+			itemEntry.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
+			if (playerValue.myItems[bagPos].locket == 1)
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "suo";
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				itemEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "kaisuo";
 			}
-			gameObject.transform.GetComponent<Press>().target = messageMain;
-			gameObject.transform.GetComponent<UIButton>().tweenTarget = gameObject.transform.FindChild("Sprite (tuodongtiao)").gameObject;
-			if (result.bUse)
+			itemEntry.transform.GetComponent<Press>().target = messageMain;
+			itemEntry.transform.GetComponent<UIButton>().tweenTarget = itemEntry.transform.FindChild("Sprite (tuodongtiao)").gameObject;
+			if (itemData.bUse)
 			{
-				gameObject.transform.FindChild("Button").GetComponent<Press>().target = messageMain;
+				itemEntry.transform.FindChild("Button").GetComponent<Press>().target = messageMain;
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button").gameObject.SetActive(false);
+				itemEntry.transform.FindChild("Button").gameObject.SetActive(false);
 			}
-			gameObject.transform.parent = ItemFather;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.SetActive(true);
+			itemEntry.transform.parent = ItemFather;
+			itemEntry.transform.localScale = new Vector3(1f, 1f, 1f);
+			itemEntry.SetActive(true);
 			ItemGrid.repositionNow = true;
 			ItemGrid.sorted = true;
-			allShowItems.Add(gameObject);
+			allShowItems.Add(itemEntry);
 		}
 		showDaoJuCounter = allShowItems.Count;
 		SetbagNumShow(showDaoJuCounter, playerValue.ItemBagMax);
 		if (allShowItems.Count < 4)
 		{
-			int num3 = 4 - allShowItems.Count;
-			for (int m = 0; m < num3; m++)
+			int blankCount = 4 - allShowItems.Count;
+			for (int m = 0; m < blankCount; m++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
-				for (int num4 = 0; num4 < gameObject2.transform.childCount; num4++)
+				GameObject blankCell = UnityEngine.Object.Instantiate(ItemPre, Vector3.zero, Quaternion.identity) as GameObject;
+				for (int childIndex = 0; childIndex < blankCell.transform.childCount; childIndex++)
 				{
-					gameObject2.transform.GetChild(num4).gameObject.SetActive(false);
+					blankCell.transform.GetChild(childIndex).gameObject.SetActive(false);
 				}
-				gameObject2.transform.FindChild("Label_cost").gameObject.SetActive(true);
-				gameObject2.transform.parent = ItemFather;
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
+				blankCell.transform.FindChild("Label_cost").gameObject.SetActive(true);
+				blankCell.transform.parent = ItemFather;
+				blankCell.transform.localScale = new Vector3(1f, 1f, 1f);
 				ItemGrid.repositionNow = true;
 				ItemGrid.sorted = true;
-				allShowItems.Add(gameObject2);
+				allShowItems.Add(blankCell);
 			}
 		}
 		comDate.CheckPage(m_goArr_Left, m_goArr_Right);
@@ -972,86 +970,86 @@ public class BagControl : MonoBehaviour
 		for (int j = 0; j < playerValue.myEquips.Count; j++)
 		{
 			int id = playerValue.myEquips[j].id;
-			EquipData result = new EquipData();
-			if (!MyData.GetEquip(id, out result))
+			EquipData equipData = new EquipData();
+			if (!MyData.GetEquip(id, out equipData))
 			{
 				continue;
 			}
 			// Quality uses the same reversed layout as card stars: quality 5 reads filter slot 0
 			// and quality 1 reads slot 4.
-			if (SelectType.GetInstance().m_arrEquipSelect[5 - result.nQuality] == 1 || !comDate.CheckRange())
+			if (SelectType.GetInstance().m_arrEquipSelect[5 - equipData.nQuality] == 1 || !comDate.CheckRange())
 			{
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(EquipPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
-			gameObject.name = playerValue.myEquips[j].index.ToString();
-			gameObject.transform.FindChild("Label_Name").GetComponent<UILabel>().text = result.strName;
-			gameObject.transform.FindChild("Label_cost").GetComponent<UILabel>().text = result.nPrice.ToString();
-			gameObject.transform.FindChild("Label_DF").GetComponent<UILabel>().text = result.describe;
-			gameObject.transform.FindChild("btn_icon/Background").GetComponent<UISprite>().spriteName = result.strImg;
-			gameObject.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
-			gameObject.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
+			GameObject equipEntry = UnityEngine.Object.Instantiate(EquipPre, new Vector3(0f, 0f, 50f), Quaternion.identity) as GameObject;
+			equipEntry.name = playerValue.myEquips[j].index.ToString();
+			equipEntry.transform.FindChild("Label_Name").GetComponent<UILabel>().text = equipData.strName;
+			equipEntry.transform.FindChild("Label_cost").GetComponent<UILabel>().text = equipData.nPrice.ToString();
+			equipEntry.transform.FindChild("Label_DF").GetComponent<UILabel>().text = equipData.describe;
+			equipEntry.transform.FindChild("btn_icon/Background").GetComponent<UISprite>().spriteName = equipData.strImg;
+			equipEntry.transform.FindChild("Checkbox").GetComponent<UICheckbox>().eventReceiver = messageMain;
+			equipEntry.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
 			if (playerValue.myEquips[j].locket == 1)
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "suo";
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "kaisuo";
 			}
 			int nQuality = MyData.EquipList[id].nQuality;
 			switch (nQuality)
 			{
 			case 1:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_01";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_01";
 				break;
 			case 2:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_02";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_02";
 				break;
 			case 3:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_03";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_03";
 				break;
 			case 4:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_04";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_04";
 				break;
 			case 5:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_05";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_05";
 				break;
 			}
-			gameObject.transform.GetComponent<Press>().target = messageMain;
-			gameObject.transform.GetComponent<UIButton>().tweenTarget = gameObject.transform.FindChild("Sprite (tuodongtiao)").gameObject;
-			SetCardStar(ref gameObject, result.nQuality);
-			gameObject.transform.parent = EquipFather;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.SetActive(true);
+			equipEntry.transform.GetComponent<Press>().target = messageMain;
+			equipEntry.transform.GetComponent<UIButton>().tweenTarget = equipEntry.transform.FindChild("Sprite (tuodongtiao)").gameObject;
+			SetCardStar(ref equipEntry, equipData.nQuality);
+			equipEntry.transform.parent = EquipFather;
+			equipEntry.transform.localScale = new Vector3(1f, 1f, 1f);
+			equipEntry.SetActive(true);
 			EquipGrid.repositionNow = true;
 			EquipGrid.sorted = true;
-			allEquips.Add(gameObject);
+			allEquips.Add(equipEntry);
 		}
 		showZhuangBeiCounter = allEquips.Count;
 		SetbagNumShow(showZhuangBeiCounter, playerValue.equipBagMax);
 		if (allEquips.Count < 4)
 		{
-			int num = 4 - allEquips.Count;
-			for (int k = 0; k < num; k++)
+			int blankCount = 4 - allEquips.Count;
+			for (int k = 0; k < blankCount; k++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
-				for (int num2 = 0; num2 < gameObject2.transform.childCount; num2++)
+				GameObject blankCell = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
+				for (int childIndex = 0; childIndex < blankCell.transform.childCount; childIndex++)
 				{
-					gameObject2.transform.GetChild(num2).gameObject.SetActive(false);
+					blankCell.transform.GetChild(childIndex).gameObject.SetActive(false);
 				}
-				gameObject2.transform.FindChild("Label_DF").gameObject.SetActive(true);
-				gameObject2.transform.parent = EquipFather;
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
+				blankCell.transform.FindChild("Label_DF").gameObject.SetActive(true);
+				blankCell.transform.parent = EquipFather;
+				blankCell.transform.localScale = new Vector3(1f, 1f, 1f);
 				EquipGrid.repositionNow = true;
 				EquipGrid.sorted = true;
-				allEquips.Add(gameObject2);
+				allEquips.Add(blankCell);
 			}
 		}
 		comDate.CheckPage(m_goArr_Left, m_goArr_Right);
@@ -1072,31 +1070,31 @@ public class BagControl : MonoBehaviour
 		}
 		allShowEquips.Clear();
 		// As with items, only the first 100 equipment entries are examined in selection mode.
-		for (int num = 0, num2 = 0; num < playerValue.myEquips.Count && num2 < 100; num++, num2++)
+		for (int bagPos = 0, scanned = 0; bagPos < playerValue.myEquips.Count && scanned < 100; bagPos++, scanned++)
 		{
-			int id = playerValue.myEquips[num].id;
-			EquipData result = new EquipData();
-			if (!MyData.GetEquip(id, out result))
+			int id = playerValue.myEquips[bagPos].id;
+			EquipData equipData = new EquipData();
+			if (!MyData.GetEquip(id, out equipData))
 			{
 				continue;
 			}
-			if (SelectType.GetInstance().m_arrEquipSelect[5 - result.nQuality] == 1)
+			if (SelectType.GetInstance().m_arrEquipSelect[5 - equipData.nQuality] == 1)
 			{
 				continue;
 			}
 			// Only equipment of the requested type whose level requirement does not exceed
 			// gFilterEquipLv is listed.
-			if (result.nType != comDate.gBagEquipType || result.nLvNeed > comDate.gFilterEquipLv)
+			if (equipData.nType != comDate.gBagEquipType || equipData.nLvNeed > comDate.gFilterEquipLv)
 			{
 				continue;
 			}
 			// gBagCardPro 1..11 hides attack type 2 and 12..22 hides attack type 1; any other
 			// value leaves attack type unfiltered.
-			if (comDate.gBagCardPro > 0 && comDate.gBagCardPro <= 11 && result.m_natktype == 2)
+			if (comDate.gBagCardPro > 0 && comDate.gBagCardPro <= 11 && equipData.m_natktype == 2)
 			{
 				continue;
 			}
-			if (comDate.gBagCardPro > 11 && comDate.gBagCardPro <= 22 && result.m_natktype == 1)
+			if (comDate.gBagCardPro > 11 && comDate.gBagCardPro <= 22 && equipData.m_natktype == 1)
 			{
 				continue;
 			}
@@ -1104,75 +1102,75 @@ public class BagControl : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
-			gameObject.name = playerValue.myEquips[num].index.ToString();
-			gameObject.transform.FindChild("Label_Name").GetComponent<UILabel>().text = result.strName;
-			gameObject.transform.FindChild("Label_cost").GetComponent<UILabel>().text = result.nPrice.ToString();
-			gameObject.transform.FindChild("Label_DF").GetComponent<UILabel>().text = result.describe;
-			gameObject.transform.FindChild("btn_icon/Background").GetComponent<UISprite>().spriteName = result.strImg;
-			gameObject.transform.FindChild("Checkbox").gameObject.SetActive(false);
-			gameObject.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
-			if (playerValue.myEquips[num].locket == 1)
+			GameObject equipEntry = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
+			equipEntry.name = playerValue.myEquips[bagPos].index.ToString();
+			equipEntry.transform.FindChild("Label_Name").GetComponent<UILabel>().text = equipData.strName;
+			equipEntry.transform.FindChild("Label_cost").GetComponent<UILabel>().text = equipData.nPrice.ToString();
+			equipEntry.transform.FindChild("Label_DF").GetComponent<UILabel>().text = equipData.describe;
+			equipEntry.transform.FindChild("btn_icon/Background").GetComponent<UISprite>().spriteName = equipData.strImg;
+			equipEntry.transform.FindChild("Checkbox").gameObject.SetActive(false);
+			equipEntry.transform.FindChild("Button_suo").GetComponent<Press>().target = messageMain;
+			if (playerValue.myEquips[bagPos].locket == 1)
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "suo";
 			}
 			else
 			{
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.atlas = uiAtlasPrefab;
-				gameObject.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
+				equipEntry.transform.FindChild("Button_suo").FindChild("Sprite (suo)").GetComponent<UISprite>()
 					.spriteName = "kaisuo";
 			}
 			int nQuality = MyData.EquipList[id].nQuality;
 			switch (nQuality)
 			{
 			case 1:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_01";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_01";
 				break;
 			case 2:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_02";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_02";
 				break;
 			case 3:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_03";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_03";
 				break;
 			case 4:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_04";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_04";
 				break;
 			case 5:
-				gameObject.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_05";
+				equipEntry.transform.FindChild("Sprite(waikuang)").GetComponent<UISprite>().spriteName = "ICON_05";
 				break;
 			}
-			gameObject.transform.GetComponent<Press>().target = messageMain;
-			gameObject.transform.GetComponent<UIButton>().tweenTarget = gameObject.transform.FindChild("Sprite (tuodongtiao)").gameObject;
-			SetCardStar(ref gameObject, result.nQuality);
-			gameObject.transform.parent = EquipFather;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.SetActive(true);
+			equipEntry.transform.GetComponent<Press>().target = messageMain;
+			equipEntry.transform.GetComponent<UIButton>().tweenTarget = equipEntry.transform.FindChild("Sprite (tuodongtiao)").gameObject;
+			SetCardStar(ref equipEntry, equipData.nQuality);
+			equipEntry.transform.parent = EquipFather;
+			equipEntry.transform.localScale = new Vector3(1f, 1f, 1f);
+			equipEntry.SetActive(true);
 			EquipGrid.repositionNow = true;
 			EquipGrid.sorted = true;
-			allShowEquips.Add(gameObject);
+			allShowEquips.Add(equipEntry);
 		}
 		showZhuangBeiCounter = allShowEquips.Count;
 		SetbagNumShow(showZhuangBeiCounter, playerValue.equipBagMax);
 		if (allShowEquips.Count < 4)
 		{
-			int num3 = 4 - allShowEquips.Count;
-			for (int j = 0; j < num3; j++)
+			int blankCount = 4 - allShowEquips.Count;
+			for (int j = 0; j < blankCount; j++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
-				for (int num4 = 0; num4 < gameObject2.transform.childCount; num4++)
+				GameObject blankCell = UnityEngine.Object.Instantiate(EquipPre, Vector3.zero, Quaternion.identity) as GameObject;
+				for (int childIndex = 0; childIndex < blankCell.transform.childCount; childIndex++)
 				{
-					gameObject2.transform.GetChild(num4).gameObject.SetActive(false);
+					blankCell.transform.GetChild(childIndex).gameObject.SetActive(false);
 				}
-				gameObject2.transform.FindChild("Label_DF").gameObject.SetActive(true);
-				gameObject2.transform.parent = EquipFather;
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
+				blankCell.transform.FindChild("Label_DF").gameObject.SetActive(true);
+				blankCell.transform.parent = EquipFather;
+				blankCell.transform.localScale = new Vector3(1f, 1f, 1f);
 				EquipGrid.repositionNow = true;
 				EquipGrid.sorted = true;
-				allShowEquips.Add(gameObject2);
+				allShowEquips.Add(blankCell);
 			}
 		}
 		comDate.CheckPage(m_goArr_Left, m_goArr_Right);
@@ -1193,11 +1191,11 @@ public class BagControl : MonoBehaviour
 		}
 		// Once six or more cards are chosen for eating, the checkbox is hidden on every card whose
 		// name is not already in the list, so no seventh card can be ticked.
-		foreach (GameObject allCard in allCards)
+		foreach (GameObject cardEntry in allCards)
 		{
 			// Padding cells keep the prefab clone name, hold no card and are skipped here.
 			int cardIndex;
-			if (!int.TryParse(allCard.name, out cardIndex))
+			if (!int.TryParse(cardEntry.name, out cardIndex))
 			{
 				continue;
 			}
@@ -1214,7 +1212,7 @@ public class BagControl : MonoBehaviour
 				// before that can happen.
 				if (i == comDate.m_nArrSelectEatCardUID.Count - 1)
 				{
-					allCard.transform.FindChild("Checkbox").gameObject.SetActive(false);
+					cardEntry.transform.FindChild("Checkbox").gameObject.SetActive(false);
 				}
 			}
 		}
@@ -1225,22 +1223,22 @@ public class BagControl : MonoBehaviour
 		// Runs before the new tick is recorded; the state 6 branch runs it again after adding, so
 		// the cap applies as soon as the sixth card is chosen.
 		CheckEatCardCount();
-		CardValue result = null;
+		CardValue cardValue = null;
 		// The ticked checkbox's parent is the entry, whose name is the server index set when it
 		// was built.
 		Transform parent = UICheckbox.current.transform.parent;
-		if (playerValue.GetCardBySeverID(int.Parse(parent.name), ref result))
+		if (playerValue.GetCardBySeverID(int.Parse(parent.name), ref cardValue))
 		{
-			int index = result.index;
+			int index = cardValue.index;
 			if (isCheck)
 			{
 				if (comDate.gCurrBagReturnState == 6)
 				{
 					// In the eat-selection state a repeated tick of a card already in the list is
 					// ignored, so the list holds each server index at most once.
-					foreach (int item in comDate.m_nArrSelectEatCardUID)
+					foreach (int eatCardIndex in comDate.m_nArrSelectEatCardUID)
 					{
-						if (item == index)
+						if (eatCardIndex == index)
 						{
 							return;
 						}
@@ -1257,21 +1255,21 @@ public class BagControl : MonoBehaviour
 			}
 			else if (comDate.gCurrBagReturnState == 6)
 			{
-				foreach (int item2 in comDate.m_nArrSelectEatCardUID)
+				foreach (int eatCardIndex in comDate.m_nArrSelectEatCardUID)
 				{
-					if (item2 == index)
+					if (eatCardIndex == index)
 					{
 						// Removing inside the foreach is only valid because the method returns at
 						// once; continuing the loop after Remove would throw on the changed list.
-						comDate.m_nArrSelectEatCardUID.Remove(item2);
-						foreach (GameObject allCard in allCards)
+						comDate.m_nArrSelectEatCardUID.Remove(eatCardIndex);
+						foreach (GameObject cardEntry in allCards)
 						{
 							// Padding cells keep the prefab clone name and have their checkbox
 							// hidden on purpose, so they are skipped when checkboxes are shown
 							// again below the six-card cap.
-							if (!allCard.name.Equals("carditem(Clone)") && !allCard.transform.FindChild("Checkbox").gameObject.activeSelf)
+							if (!cardEntry.name.Equals("carditem(Clone)") && !cardEntry.transform.FindChild("Checkbox").gameObject.activeSelf)
 							{
-								allCard.transform.FindChild("Checkbox").gameObject.SetActive(true);
+								cardEntry.transform.FindChild("Checkbox").gameObject.SetActive(true);
 							}
 						}
 						return;
@@ -1280,13 +1278,13 @@ public class BagControl : MonoBehaviour
 			}
 			else
 			{
-				foreach (int item3 in sellKaPaiList)
+				foreach (int sellIndex in sellKaPaiList)
 				{
-					if (item3 == index)
+					if (sellIndex == index)
 					{
 						// The break right after Remove is required: a foreach over a List throws
 						// if it carries on after the list has changed.
-						sellKaPaiList.Remove(item3);
+						sellKaPaiList.Remove(sellIndex);
 						break;
 					}
 				}
@@ -1296,11 +1294,11 @@ public class BagControl : MonoBehaviour
 
 	private void CheckDaoJu(bool isCheck)
 	{
-		item result = null;
+		item bagItem = null;
 		Transform parent = UICheckbox.current.transform.parent;
-		if (playerValue.GetDaoJuBySeverID(int.Parse(parent.name), ref result))
+		if (playerValue.GetDaoJuBySeverID(int.Parse(parent.name), ref bagItem))
 		{
-			int index = result.index;
+			int index = bagItem.index;
 			if (isCheck)
 			{
 				sellDaoJuList.Add(index);
@@ -1321,23 +1319,23 @@ public class BagControl : MonoBehaviour
 
 	private void CheckZhuangBei(bool isCheck)
 	{
-		equip result = null;
+		equip bagEquip = null;
 		Transform parent = UICheckbox.current.transform.parent;
-		if (playerValue.GetZhuangBeiBySeverID(int.Parse(parent.name), ref result))
+		if (playerValue.GetZhuangBeiBySeverID(int.Parse(parent.name), ref bagEquip))
 		{
-			int index = result.index;
+			int index = bagEquip.index;
 			if (isCheck)
 			{
 				sellZhuangBeiList.Add(index);
 				return;
 			}
-			foreach (int item in sellZhuangBeiList)
+			foreach (int zhuangBeiIndex in sellZhuangBeiList)
 			{
-				if (item == index)
+				if (zhuangBeiIndex == index)
 				{
 					// Remove is followed by break because continuing a foreach over the changed
 					// list would throw.
-					sellZhuangBeiList.Remove(item);
+					sellZhuangBeiList.Remove(zhuangBeiIndex);
 					break;
 				}
 			}
@@ -1350,49 +1348,49 @@ public class BagControl : MonoBehaviour
 	/// </summary>
 	private void KaPaiSuo(GameObject objGame)
 	{
-		CardValue result = null;
-		if (!playerValue.GetCardBySeverID(int.Parse(objGame.transform.parent.name), ref result))
+		CardValue cardValue = null;
+		if (!playerValue.GetCardBySeverID(int.Parse(objGame.transform.parent.name), ref cardValue))
 		{
 			return;
 		}
 		// msgSendToServer is written here before the null check further down, so a missing sender
 		// fails at this line, not at the send.
-		msgSendToServer.KaPaiLockSeverId = result.index;
-		if (result.locket == 1)
+		msgSendToServer.KaPaiLockSeverId = cardValue.index;
+		if (cardValue.locket == 1)
 		{
 			msgSendToServer.KaPaiIsLock = 0;
-			UIButton[] componentsInChildren = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj in componentsInChildren)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
 				}
 			}
 		}
 		else
 		{
 			msgSendToServer.KaPaiIsLock = 1;
-			UIButton[] componentsInChildren2 = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj2 in componentsInChildren2)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj2.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj2.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj2.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
 				}
 			}
 		}
 		// Every matching entry is updated, not just the first, so duplicate indexes stay in step.
 		for (int j = 0; j < playerValue.myCards.Count; j++)
 		{
-			if (playerValue.myCards[j].index == result.index)
+			if (playerValue.myCards[j].index == cardValue.index)
 			{
 				playerValue.myCards[j].locket = msgSendToServer.KaPaiIsLock;
 			}
 		}
-		if ((bool)msgSendToServer)
+		if (msgSendToServer)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_KaPaiSetLock_C2S);
 		}
@@ -1400,46 +1398,46 @@ public class BagControl : MonoBehaviour
 
 	private void ZhuangBeiSuo(GameObject objGame)
 	{
-		equip result = null;
-		if (!playerValue.GetZhuangBeiBySeverID(int.Parse(objGame.transform.parent.name), ref result))
+		equip bagEquip = null;
+		if (!playerValue.GetZhuangBeiBySeverID(int.Parse(objGame.transform.parent.name), ref bagEquip))
 		{
 			return;
 		}
-		msgSendToServer.ZhuangBeiLockSeverId = result.index;
-		if (result.locket == 1)
+		msgSendToServer.ZhuangBeiLockSeverId = bagEquip.index;
+		if (bagEquip.locket == 1)
 		{
 			msgSendToServer.ZhuangBeiIsLock = 0;
-			UIButton[] componentsInChildren = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj in componentsInChildren)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
 				}
 			}
 		}
 		else
 		{
 			msgSendToServer.ZhuangBeiIsLock = 1;
-			UIButton[] componentsInChildren2 = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj2 in componentsInChildren2)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj2.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj2.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj2.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
 				}
 			}
 		}
 		for (int j = 0; j < playerValue.myEquips.Count; j++)
 		{
-			if (playerValue.myEquips[j].index == result.index)
+			if (playerValue.myEquips[j].index == bagEquip.index)
 			{
 				playerValue.myEquips[j].locket = msgSendToServer.ZhuangBeiIsLock;
 			}
 		}
-		if ((bool)msgSendToServer)
+		if (msgSendToServer)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_ZhuangBeiSetLock_C2S);
 		}
@@ -1447,46 +1445,46 @@ public class BagControl : MonoBehaviour
 
 	private void DaoJuSuo(GameObject objGame)
 	{
-		item result = null;
-		if (!playerValue.GetDaoJuBySeverID(int.Parse(objGame.transform.parent.name), ref result))
+		item bagItem = null;
+		if (!playerValue.GetDaoJuBySeverID(int.Parse(objGame.transform.parent.name), ref bagItem))
 		{
 			return;
 		}
-		msgSendToServer.DaoJuLockSeverId = result.index;
-		if (result.locket == 1)
+		msgSendToServer.DaoJuLockSeverId = bagItem.index;
+		if (bagItem.locket == 1)
 		{
 			msgSendToServer.DaoJuIsLock = 0;
-			UIButton[] componentsInChildren = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj in componentsInChildren)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "kaisuo";
 				}
 			}
 		}
 		else
 		{
 			msgSendToServer.DaoJuIsLock = 1;
-			UIButton[] componentsInChildren2 = objGame.transform.parent.GetComponentsInChildren<UIButton>();
-			foreach (UIButton obj2 in componentsInChildren2)
+			UIButton[] buttons = objGame.transform.parent.GetComponentsInChildren<UIButton>();
+			foreach (UIButton button in buttons)
 			{
-				if (obj2.name == "Button_suo")
+				if (button.name == "Button_suo")
 				{
-					obj2.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
-					obj2.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
+					button.transform.GetComponentInChildren<UISprite>().atlas = uiAtlasPrefab;
+					button.transform.GetComponentInChildren<UISprite>().spriteName = "suo";
 				}
 			}
 		}
 		for (int j = 0; j < playerValue.myItems.Count; j++)
 		{
-			if (playerValue.myItems[j].index == result.index)
+			if (playerValue.myItems[j].index == bagItem.index)
 			{
 				playerValue.myItems[j].locket = msgSendToServer.DaoJuIsLock;
 			}
 		}
-		if ((bool)msgSendToServer)
+		if (msgSendToServer)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_DaoJuSetLock_C2S);
 		}
@@ -1494,18 +1492,18 @@ public class BagControl : MonoBehaviour
 
 	private void UseDaoJu(GameObject objGame)
 	{
-		item result = null;
-		if (!playerValue.GetDaoJuBySeverID(int.Parse(objGame.transform.parent.name), ref result))
+		item bagItem = null;
+		if (!playerValue.GetDaoJuBySeverID(int.Parse(objGame.transform.parent.name), ref bagItem))
 		{
 			return;
 		}
 		// Locked items cannot be used; the player must unlock first.
-		if (result.locket == 1)
+		if (bagItem.locket == 1)
 		{
 			comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.PleaseUnlock].Content);
 			return;
 		}
-		int id = result.id;
+		int id = bagItem.id;
 		// These item ids need a free item slot before use; a full item bag blocks them with a
 		// message.
 		if (id == 49512 || id == 49513 || id == 49514 || id == 49515 || id == 49516 || id == 49517 || id == 49518 || id == 49519)
@@ -1518,8 +1516,8 @@ public class BagControl : MonoBehaviour
 				return;
 			}
 		}
-		msgSendToServer.UseDaoJuSeverId = result.index;
-		if ((bool)msgSendToServer)
+		msgSendToServer.UseDaoJuSeverId = bagItem.index;
+		if (msgSendToServer)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_UseDaoJu_C2S);
 		}
@@ -1531,38 +1529,38 @@ public class BagControl : MonoBehaviour
 	/// </summary>
 	private void ConfirmSellCard()
 	{
-		if ((bool)msgSendToServer && sellKaPaiList.Count > 0)
+		if (msgSendToServer && sellKaPaiList.Count > 0)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_SellCard_C2S);
 		}
 		comDateMsgBox.msgBoxCtr.ExitClick();
-		SpringPanel component = CardFather.parent.GetComponent<SpringPanel>();
-		component.target.y = 0f;
-		component.enabled = true;
+		SpringPanel springPanel = CardFather.parent.GetComponent<SpringPanel>();
+		springPanel.target.y = 0f;
+		springPanel.enabled = true;
 	}
 
 	private void ConfirmSellItem()
 	{
-		if ((bool)msgSendToServer && sellDaoJuList.Count > 0)
+		if (msgSendToServer && sellDaoJuList.Count > 0)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_SellItem_C2S);
 		}
 		comDateMsgBox.msgBoxCtr.ExitClick();
-		SpringPanel component = ItemFather.parent.GetComponent<SpringPanel>();
-		component.target.y = 0f;
-		component.enabled = true;
+		SpringPanel springPanel = ItemFather.parent.GetComponent<SpringPanel>();
+		springPanel.target.y = 0f;
+		springPanel.enabled = true;
 	}
 
 	private void ConfirmSellEquip()
 	{
-		if ((bool)msgSendToServer && sellZhuangBeiList.Count > 0)
+		if (msgSendToServer && sellZhuangBeiList.Count > 0)
 		{
 			msgSendToServer.MsgSendToSever(MessageAll.Bag_SellEquip_C2S);
 		}
 		comDateMsgBox.msgBoxCtr.ExitClick();
-		SpringPanel component = EquipFather.parent.GetComponent<SpringPanel>();
-		component.target.y = 0f;
-		component.enabled = true;
+		SpringPanel springPanel = EquipFather.parent.GetComponent<SpringPanel>();
+		springPanel.target.y = 0f;
+		springPanel.enabled = true;
 	}
 
 	/// <summary>
@@ -1578,8 +1576,8 @@ public class BagControl : MonoBehaviour
 			{
 				for (int j = 0; j < sellKaPaiList.Count; j++)
 				{
-					CardValue result = null;
-					if (playerValue.GetCardBySeverID(sellKaPaiList[j], ref result) && result.locket == 1)
+					CardValue cardValue = null;
+					if (playerValue.GetCardBySeverID(sellKaPaiList[j], ref cardValue) && cardValue.locket == 1)
 					{
 						comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.LockItemCanntSale].Content);
 						return;
@@ -1609,8 +1607,8 @@ public class BagControl : MonoBehaviour
 			{
 				for (int l = 0; l < sellZhuangBeiList.Count; l++)
 				{
-					equip result2 = null;
-					if (playerValue.GetZhuangBeiBySeverID(sellZhuangBeiList[l], ref result2) && result2.locket == 1)
+					equip bagEquip = null;
+					if (playerValue.GetZhuangBeiBySeverID(sellZhuangBeiList[l], ref bagEquip) && bagEquip.locket == 1)
 					{
 						comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.LockItemCanntSale].Content);
 						return;
@@ -1628,8 +1626,8 @@ public class BagControl : MonoBehaviour
 			{
 				for (int i = 0; i < sellDaoJuList.Count; i++)
 				{
-					item result3 = null;
-					if (playerValue.GetDaoJuBySeverID(sellDaoJuList[i], ref result3) && result3.locket == 1)
+					item bagItem = null;
+					if (playerValue.GetDaoJuBySeverID(sellDaoJuList[i], ref bagItem) && bagItem.locket == 1)
 					{
 						comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.LockItemCanntSale].Content);
 						return;
@@ -1647,15 +1645,15 @@ public class BagControl : MonoBehaviour
 
 	private void BtnKaPaiHorizontal(GameObject objGame)
 	{
-		CardValue result = null;
-		CardData result2 = new CardData();
+		CardValue cardValue = null;
+		CardData cardData = new CardData();
 		// The flag is set before the lock check, so it stays set even when a locked card is
 		// rejected.
 		comDate.IsSelectHeroScene = true;
-		if (playerValue.GetCardBySeverID(int.Parse(objGame.name), ref result))
+		if (playerValue.GetCardBySeverID(int.Parse(objGame.name), ref cardValue))
 		{
-			MyData.GetCard(result.id, out result2);
-			if (result.locket == 1)
+			MyData.GetCard(cardValue.id, out cardData);
+			if (cardValue.locket == 1)
 			{
 				comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.ItemLock].Content);
 				return;
@@ -1663,7 +1661,7 @@ public class BagControl : MonoBehaviour
 		}
 		// HeroCardSelected is still assigned when the card was not found, and may then be null;
 		// return state 0 stops here with no scene change.
-		comDate.HeroCardSelected = result;
+		comDate.HeroCardSelected = cardValue;
 		if (comDate.gCurrBagReturnState == 0)
 		{
 			return;
@@ -1674,19 +1672,19 @@ public class BagControl : MonoBehaviour
 			// overwritten by the food card.
 			if (comDate.gCurrBagReturnState != 5)
 			{
-				CardValue result3 = new CardValue();
+				CardValue clickedCard = new CardValue();
 				comDate.gCurrBagClickCardSeverId = int.Parse(objGame.name);
 				comDate.nCrBCardSeverId = int.Parse(objGame.name);
-				if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref result3))
+				if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref clickedCard))
 				{
-					comDate.gCurrBagClickCardId = result3.id;
+					comDate.gCurrBagClickCardId = clickedCard.id;
 				}
 			}
 			switch (comDate.gCurrBagReturnState)
 			{
 			case 1:
 				comDate.gCurHdeployState = 2;
-				comDate.gBagCardPro = result2.nPro;
+				comDate.gBagCardPro = cardData.nPro;
 				Application.LoadLevel("Hdeploy");
 				break;
 			case 2:
@@ -1731,8 +1729,8 @@ public class BagControl : MonoBehaviour
 
 	private void BtnZhuangBeiHorizontal(GameObject objGame)
 	{
-		equip result = null;
-		if (playerValue.GetZhuangBeiBySeverID(int.Parse(objGame.name), ref result) && result.locket == 1)
+		equip bagEquip = null;
+		if (playerValue.GetZhuangBeiBySeverID(int.Parse(objGame.name), ref bagEquip) && bagEquip.locket == 1)
 		{
 			comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.ItemLock].Content);
 		}
@@ -1742,14 +1740,14 @@ public class BagControl : MonoBehaviour
 			{
 				return;
 			}
-			int num = int.Parse(objGame.name);
+			int equipIndex = int.Parse(objGame.name);
 			if (comDate.gCurrBagState == 2)
 			{
-				comDate.gCurrBagClickZhuangBeiId = num;
+				comDate.gCurrBagClickZhuangBeiId = equipIndex;
 				if (comDate.gCurrBagReturnState == 1)
 				{
 					// Equipping is sent to the server directly; no scene is loaded here.
-					if ((bool)msgSendToServer)
+					if (msgSendToServer)
 					{
 						msgSendToServer.MsgSendToSever(MessageAll.Card_AddEquip_C2S);
 					}
@@ -1769,8 +1767,8 @@ public class BagControl : MonoBehaviour
 
 	private void BtnDaoJuHorizontal(GameObject objGame)
 	{
-		item result = null;
-		if (playerValue.GetDaoJuBySeverID(int.Parse(objGame.name), ref result) && result.locket == 1)
+		item bagItem = null;
+		if (playerValue.GetDaoJuBySeverID(int.Parse(objGame.name), ref bagItem) && bagItem.locket == 1)
 		{
 			comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, MyData.MsgBoxInfoList[MsgBoxInfo.ItemLock].Content);
 		}
@@ -1829,8 +1827,8 @@ public class BagControl : MonoBehaviour
 		// The shown maximum is raised to the count when over capacity, so the label reads 12/12
 		// rather than 12/10.
 		nMax = ((nCount > nMax) ? nCount : nMax);
-		string text = string.Empty + nCount.ToString() + "/" + nMax.ToString();
-		ItemSum.GetComponent<UILabel>().text = text;
+		string countText = string.Empty + nCount.ToString() + "/" + nMax.ToString();
+		ItemSum.GetComponent<UILabel>().text = countText;
 		ItemSum.gameObject.SetActive(true);
 	}
 
@@ -1859,18 +1857,18 @@ public class BagControl : MonoBehaviour
 	/// </summary>
 	private int GetActiveBag()
 	{
-		Transform transform = Bagparent.transform.FindChild("Card");
-		if ((bool)transform && transform.gameObject.activeSelf)
+		Transform panel = Bagparent.transform.FindChild("Card");
+		if (panel && panel.gameObject.activeSelf)
 		{
 			return 1;
 		}
-		transform = Bagparent.transform.FindChild("Equipment");
-		if ((bool)transform && transform.gameObject.activeSelf)
+		panel = Bagparent.transform.FindChild("Equipment");
+		if (panel && panel.gameObject.activeSelf)
 		{
 			return 2;
 		}
-		transform = Bagparent.transform.FindChild("daoju");
-		if ((bool)transform && transform.gameObject.activeSelf)
+		panel = Bagparent.transform.FindChild("daoju");
+		if (panel && panel.gameObject.activeSelf)
 		{
 			return 3;
 		}
@@ -1912,33 +1910,33 @@ public class BagControl : MonoBehaviour
 			return;
 		}
 		comDate.m_nCurPage = 1;
-		Transform transform = Bagparent.transform.FindChild("Card");
-		Transform transform2 = Bagparent.transform.FindChild("Equipment");
-		Transform transform3 = Bagparent.transform.FindChild("daoju");
-		Transform transform4 = BagTopPanel.transform.FindChild("Card_B_Button");
-		Transform transform5 = BagTopPanel.transform.FindChild("Item_B_Button");
-		Transform transform6 = BagTopPanel.transform.FindChild("Equip_Button");
+		Transform cardPanel = Bagparent.transform.FindChild("Card");
+		Transform equipPanel = Bagparent.transform.FindChild("Equipment");
+		Transform itemPanel = Bagparent.transform.FindChild("daoju");
+		Transform cardButton = BagTopPanel.transform.FindChild("Card_B_Button");
+		Transform itemButton = BagTopPanel.transform.FindChild("Item_B_Button");
+		Transform equipButton = BagTopPanel.transform.FindChild("Equip_Button");
 		switch (index)
 		{
 		// Index 0 falls through to the card tab, so the initial state 0 opens cards.
 		case 0:
 		case 1:
-			transform.gameObject.SetActive(true);
-			transform2.gameObject.SetActive(false);
-			transform3.gameObject.SetActive(false);
-			transform4.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
-			transform5.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
-			transform6.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			cardPanel.gameObject.SetActive(true);
+			equipPanel.gameObject.SetActive(false);
+			itemPanel.gameObject.SetActive(false);
+			cardButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
+			itemButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			equipButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
 			ReFreshCardBag();
 			SetbagNumShow(showKaPaiCounter, playerValue.cardBagMax);
 			break;
 		case 2:
-			transform.gameObject.SetActive(false);
-			transform2.gameObject.SetActive(true);
-			transform3.gameObject.SetActive(false);
-			transform6.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
-			transform5.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
-			transform4.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			cardPanel.gameObject.SetActive(false);
+			equipPanel.gameObject.SetActive(true);
+			itemPanel.gameObject.SetActive(false);
+			equipButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
+			itemButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			cardButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
 			// A non-zero return state means another screen is picking an entry, so the filtered
 			// selection list is built instead of the full bag.
 			if (comDate.gCurrBagReturnState != 0)
@@ -1952,12 +1950,12 @@ public class BagControl : MonoBehaviour
 			SetbagNumShow(showZhuangBeiCounter, playerValue.equipBagMax);
 			break;
 		case 3:
-			transform.gameObject.SetActive(false);
-			transform2.gameObject.SetActive(false);
-			transform3.gameObject.SetActive(true);
-			transform5.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
-			transform6.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
-			transform4.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			cardPanel.gameObject.SetActive(false);
+			equipPanel.gameObject.SetActive(false);
+			itemPanel.gameObject.SetActive(true);
+			itemButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = true;
+			equipButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
+			cardButton.FindChild("Sprite (kapai1)").GetComponent<UISprite>().enabled = false;
 			if (comDate.gCurrBagReturnState != 0)
 			{
 				ShowSelectProps();
@@ -1981,10 +1979,10 @@ public class BagControl : MonoBehaviour
 		comDate.gCurHdeployState = 2;
 		comDate.gCurrBagClickCardSeverId = int.Parse(objGame.transform.parent.name);
 		comDate.nCrBCardSeverId = comDate.gCurrBagClickCardSeverId;
-		CardValue result = new CardValue();
-		if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref result))
+		CardValue cardValue = new CardValue();
+		if (playerValue.GetCardBySeverID(comDate.gCurrBagClickCardSeverId, ref cardValue))
 		{
-			comDate.gCurrBagClickCardId = result.id;
+			comDate.gCurrBagClickCardId = cardValue.id;
 		}
 		Application.LoadLevel("Hdeploy");
 	}
@@ -2084,10 +2082,10 @@ public class BagControl : MonoBehaviour
 		{
 			return;
 		}
-		int num = int.Parse(obj.transform.parent.name);
+		int itemIndex = int.Parse(obj.transform.parent.name);
 		for (int i = 0; i < playerValue.myItems.Count; i++)
 		{
-			if (num != playerValue.myItems[i].index)
+			if (itemIndex != playerValue.myItems[i].index)
 			{
 				continue;
 			}
@@ -2113,8 +2111,8 @@ public class BagControl : MonoBehaviour
 					// The request is JSON with a trailing carriage return as the message
 					// terminator; the success message is shown at once, without waiting for a
 					// server reply.
-					string text = JsonMapper.ToJson(jsonData) + "\r";
-					gameMain.GetComponent<ConnectServer>().AsyncSend(text);
+					string request = JsonMapper.ToJson(jsonData) + "\r";
+					gameMain.GetComponent<ConnectServer>().AsyncSend(request);
 					comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, "恭喜您兑换成功");
 					return;
 				}
