@@ -68,9 +68,7 @@ public class BattleControl : MonoBehaviour {
 			nFriendIndex = index0;
 		}
 		
-		memberData temp = new memberData();
-		
-		temp = Formation[index0];
+		memberData temp = Formation[index0];
 		Formation[index0]   = Formation[index1];
 		Formation[index1]   = temp;
 		

@@ -346,7 +346,6 @@ public class CommonButton : MonoBehaviour
 
     public void SendDreamEnterMsg()
     {
-        string str = string.Empty;
         JsonData jd = new JsonData();
         jd["Type"] = (int)MessageAll.Dream_Enter_C2S;
         // The JsonData is sent directly, unlike the other sends, which serialize it and append

@@ -73,7 +73,7 @@ public class EquipInfo : MonoBehaviour
 		// type other than 1, 2 or 3, none is shown.
 		PannalPinZhi.instance.xinxifangju.SetActive(false);
 		PannalPinZhi.instance.xinxizuoji.SetActive(false);
-		if( data.nType == 1)
+		if( data.nType == (int)Property.EquipType.Wuqi)
 		{
 			PannalPinZhi.instance.xinxiwuqi.SetActive(true);
 			//武器
@@ -90,7 +90,7 @@ public class EquipInfo : MonoBehaviour
             //物理攻击
 			PannalWuqi.instance.wuligongji.text = data.nPhyAtk.ToString(); 	
 		}
-		else if( data.nType == 2)
+		else if( data.nType == (int)Property.EquipType.Zhuangbei)
 		{
 			PannalPinZhi.instance.xinxifangju.SetActive(true);
 			PannalFangju.instance.wulifangyu.text = data.nPhyDef.ToString();

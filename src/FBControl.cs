@@ -15,7 +15,7 @@ public class FBControl : MonoBehaviour {
 	public GameObject diffuseButton;
 	public GameObject hellDiffuseButton;
 
-	private int SelectStory = 1;
+	private int SelectStory = (int)eStory.Story;
 	private int SelectDifficulty = 1;
 	private List<GameObject> FBList = new List<GameObject>();
 	private LocatValue playerValue;
@@ -52,7 +52,7 @@ public class FBControl : MonoBehaviour {
 			wzButton.transform.FindChild("Sprite (waizhuan1)").GetComponent<UISprite>().enabled = false;
 			fbButton.transform.FindChild("Sprite (zhengzhuan1)").GetComponent<UISlicedSprite>().enabled = true;
 		}
-		SetStory(1);
+		SetStory((int)eStory.Story);
 
 	}
 	void RefreshFB()
@@ -467,7 +467,7 @@ public class FBControl : MonoBehaviour {
 	{
 		switch(nType)
 		{
-		case 1:
+		case (int)eStory.Story:
 		{
 			if(wzButton != null && fbButton != null)
 			{
@@ -480,7 +480,7 @@ public class FBControl : MonoBehaviour {
 			}
 			break;
 		}
-		case 2:
+		case (int)eStory.OutBook:
 		{
 			if(wzButton != null && fbButton != null)
 			{

@@ -745,8 +745,7 @@ public class GateControl : MonoBehaviour
 			}
 			if (MyData.ItemsIDs.Contains(dingdan))
 			{
-				ItemData item = new ItemData();
-				item = MyData.ItemList[dingdan];
+				ItemData item = MyData.ItemList[dingdan];
 				QualityNum [i] = 0;
 				DropList [i] = item.strIcon;
 			}

@@ -386,9 +386,7 @@ public class MessageXmb : MonoBehaviour {
     void RefreshItemCount(int nCount, int nMax)
     {
         nMax = (nCount > nMax ? nCount : nMax);
-        string show = string.Empty;
-        show = show + nCount + "/" + nMax;
-        sumBag.GetComponent<UILabel>().text = show;
+        sumBag.GetComponent<UILabel>().text = nCount + "/" + nMax;
     }
 
     void RefreshPageShow(int nMax)
@@ -396,9 +394,7 @@ public class MessageXmb : MonoBehaviour {
         // Pages of 20 over the capacity, rounded up: capacity 40 gives 2 pages, 41 gives 3.
         nTotalPage = (nMax + 19) / 20;
 
-        string show = string.Empty;
-        show = show + nCurPage + "/" + nTotalPage;
-        SpaceBag.GetComponent<UILabel>().text = show;
+        SpaceBag.GetComponent<UILabel>().text = nCurPage + "/" + nTotalPage;
     }
     /// <summary>
     /// Out of range values, including 0, are ignored and the current page is kept.
