@@ -20,7 +20,7 @@ public class AddFriend : MonoBehaviour {
     public GameObject lblShowPage;
 
     private LocatValue playerValue;
-    private LoadData cardData;
+    private LoadData loadData;
     private UIInput searchInput;
     private GameObject messageMain;
     private MsgSendFriend msgSendToServer;
@@ -54,7 +54,7 @@ public class AddFriend : MonoBehaviour {
         messageMain = GameObject.Find("MessageMain");
         GameObject dontDestroy = GameObject.Find("DontDestory");
         playerValue = dontDestroy.GetComponent<LocatValue>();
-        cardData = dontDestroy.GetComponent<LoadData>();
+        loadData = dontDestroy.GetComponent<LoadData>();
         msgSendToServer = messageMain.GetComponent<MsgSendFriend>();
         comDateMsgBox = dontDestroy.GetComponent<CommonData>();
         comDate = dontDestroy.GetComponent<ComChainingDate>();
@@ -95,12 +95,12 @@ public class AddFriend : MonoBehaviour {
 			// box so it shows only once.
 			if (playerValue.strSearchName != string.Empty  && playerValue.strSearchName != "None")
             {
-                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Sure, string.Format(cardData.MsgBoxInfoList[MsgBoxInfo.GetPlayerAddFriend_1].Content, playerValue.strSearchName), this.gameObject, "AddSearchFriend"); 
+                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Sure, string.Format(loadData.MsgBoxInfoList[MsgBoxInfo.GetPlayerAddFriend_1].Content, playerValue.strSearchName), this.gameObject, "AddSearchFriend"); 
                 playerValue.strSearchName = string.Empty;
             }
             else if (playerValue.strSearchName != string.Empty && playerValue.strSearchName == "None")
             {
-                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.NoPlayerWrongID].Content, null, null);
+                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.NoPlayerWrongID].Content, null, null);
                 playerValue.strSearchName = string.Empty;
             }
         }
@@ -148,7 +148,7 @@ public class AddFriend : MonoBehaviour {
             CardData mainCardData = new CardData();
 
             int nMainCardId = applyFriemdsValue.mainCardID;
-            if (!cardData.GetCard(nMainCardId, out mainCardData))
+            if (!loadData.GetCard(nMainCardId, out mainCardData))
             {
                 continue;
             }
@@ -181,7 +181,7 @@ public class AddFriend : MonoBehaviour {
 				
 				// The frame sprite comes from the main card's star level, 1 to 5. Any other value
 				// keeps the prefab's default frame.
-				int iCardStar = cardData.CardList[nMainCardId].nStar;
+				int iCardStar = loadData.CardList[nMainCardId].nStar;
 				switch (iCardStar)
 				{
 					case 1:
@@ -293,7 +293,7 @@ public class AddFriend : MonoBehaviour {
         // The check reads searchInput.text directly, since an empty name shows the "enter ID" box.
         if ((searchInput.text == null) || (searchFriendName.Length == 0))
         {
-            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.PutFriendID].Content, null, null);
+            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.PutFriendID].Content, null, null);
             return;
         }
 
@@ -303,7 +303,7 @@ public class AddFriend : MonoBehaviour {
         // request is sent.
         if (pidTemp == playerValue.myName)
         {
-            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.AddFriendWithoutMySelf].Content, null, null);
+            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.AddFriendWithoutMySelf].Content, null, null);
             return;
         }
 
@@ -311,7 +311,7 @@ public class AddFriend : MonoBehaviour {
         {
             if (playerValue.myFriends[i].friendName == pidTemp)
             {
-                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.AlreadyYourFriend].Content, null, null);
+                comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.AlreadyYourFriend].Content, null, null);
                 return;
             }
         }

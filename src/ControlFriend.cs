@@ -16,7 +16,7 @@ public class ControlFriend : MonoBehaviour {
     public GameObject objShowMsg;
     public GameObject managerFace;
     LocatValue playerValue;
-    LoadData cardData;
+    LoadData loadData;
     MsgReceipt msgReceiptMgr;
     MsgSendFriend msgSendToServer;
     GameObject messageMain;
@@ -38,7 +38,7 @@ public class ControlFriend : MonoBehaviour {
         messageMain = GameObject.Find("MessageMain");
         GameObject temp = GameObject.Find("DontDestory");
         playerValue = temp.GetComponent<LocatValue>();
-        cardData = temp.GetComponent<LoadData>();
+        loadData = temp.GetComponent<LoadData>();
         msgReceiptMgr = temp.GetComponent<MsgReceipt>();
         comDate = temp.GetComponent<ComChainingDate>();
         comDateMsgBox = temp.GetComponent<CommonData>();
@@ -55,8 +55,8 @@ public class ControlFriend : MonoBehaviour {
             int mainCId = searchFri.mainCardID;
             // CardList is indexed before GetCard checks the id, so a main card id missing from
             // CardList fails here, not in the else branch.
-            int cardStarLv = cardData.CardList[mainCId].nStar;
-            if (cardData.GetCard(mainCId, out tCard))
+            int cardStarLv = loadData.CardList[mainCId].nStar;
+            if (loadData.GetCard(mainCId, out tCard))
             {
                 if (searchFri.isOnLine)
                 {
@@ -174,7 +174,7 @@ public class ControlFriend : MonoBehaviour {
     {
         if (playerValue.gJQEnrowNum > JuanZengMax)
         {
-            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.MaxJuanZengTimes].Content, null, null);
+            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MaxJuanZengTimes].Content, null, null);
             jzBtn.isEnabled = false;
             return;
         }
@@ -186,7 +186,7 @@ public class ControlFriend : MonoBehaviour {
     {
         if (playerValue.gJQEnrolNum > XiNaMax)
         {
-            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, cardData.MsgBoxInfoList[MsgBoxInfo.MaxXiNaTimes].Content, null, null);
+            comDateMsgBox.msgBoxCtr.ShowMessageBox(MessageBoxEnum.Type_Error, loadData.MsgBoxInfoList[MsgBoxInfo.MaxXiNaTimes].Content, null, null);
             xnBtn.isEnabled = false;
             return;
         }

@@ -149,11 +149,11 @@ public class FightControl : MonoBehaviour {
             if (Id > 0)
             {
                 Transform EnemyFormation = BattleParent.transform.FindChild(Enemy[i].ToString());
-                GameObject prefab = Instantiate(FightCardPre, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject cardObj = Instantiate(FightCardPre, Vector3.zero, Quaternion.identity) as GameObject;
                 string strtmp = "job_";
                 string strResource = string.Empty;
 
-                Transform touxiangsprite = prefab.transform.FindChild("Sprite_touxiang");
+                Transform touxiangsprite = cardObj.transform.FindChild("Sprite_touxiang");
 				UISprite OutSprite = null;
                 if (touxiangsprite != null)
 				{
@@ -178,7 +178,7 @@ public class FightControl : MonoBehaviour {
                             }
                             if (data == null) break;
 
-                            Transform xing = prefab.transform.FindChild("PanelXing/xingxing");
+                            Transform xing = cardObj.transform.FindChild("PanelXing/xingxing");
                             for (int tt = 0; tt < data.nStar; tt++)
                             {
                                 string strSprite = "Sprite_" + (tt + 1);
@@ -230,7 +230,7 @@ public class FightControl : MonoBehaviour {
                                 OutSprite.atlas = atlas;
                             }
 
-                            prefab.transform.FindChild("PanelXing").gameObject.SetActive(false);
+                            cardObj.transform.FindChild("PanelXing").gameObject.SetActive(false);
                            
                             break;
                         }
@@ -240,16 +240,16 @@ public class FightControl : MonoBehaviour {
                 // sprite.
                 strtmp = string.Empty;
                 strtmp = "dikuang_00" + Star.ToString();
-                prefab.transform.FindChild("Sprite_pinzhi").GetComponent<UISprite>().spriteName = strtmp;
+                cardObj.transform.FindChild("Sprite_pinzhi").GetComponent<UISprite>().spriteName = strtmp;
 
                 // Cards of four stars or more show the extra gaojikapai decoration.
                 if (Star >= 4)
                 {
-                    prefab.transform.FindChild("gaojikapai").gameObject.SetActive(true);
+                    cardObj.transform.FindChild("gaojikapai").gameObject.SetActive(true);
                 }
                 else
                 {
-                    prefab.transform.FindChild("gaojikapai").gameObject.SetActive(false);
+                    cardObj.transform.FindChild("gaojikapai").gameObject.SetActive(false);
                 }
                 
                 if (touxiangsprite != null)
@@ -258,11 +258,11 @@ public class FightControl : MonoBehaviour {
 
                     Rect rtmp = touxiangsprite.GetComponent<UISprite>().GetAtlasSprite().outer;
                 }
-                prefab.transform.localPosition = EnemyFormation.position;
-                prefab.transform.parent = EnemyFormation;
-                prefab.transform.localScale = vec;
-                prefab.SetActive(true);
-                memberlist.Add(Enemy[i], prefab);
+                cardObj.transform.localPosition = EnemyFormation.position;
+                cardObj.transform.parent = EnemyFormation;
+                cardObj.transform.localScale = vec;
+                cardObj.SetActive(true);
+                memberlist.Add(Enemy[i], cardObj);
             }
 
             int MyId = common.GetMyFormationIndex(i);
@@ -289,14 +289,14 @@ public class FightControl : MonoBehaviour {
                 {
                     
                     Transform SelfFormation = BattleParent.transform.FindChild(Self[i].ToString());
-                    GameObject prefab = Instantiate(FightCardPre, Vector3.zero, Quaternion.identity) as GameObject;
-                    if (prefab == null)
+                    GameObject cardObj = Instantiate(FightCardPre, Vector3.zero, Quaternion.identity) as GameObject;
+                    if (cardObj == null)
                     {
                         continue;
                     }
                     if (i == Index)
                     {
-                        UISprite Source = prefab.transform.FindChild("Sprite_laiyuan").GetComponent<UISprite>();
+                        UISprite Source = cardObj.transform.FindChild("Sprite_laiyuan").GetComponent<UISprite>();
                         if (Source != null)
                         {
                             Source.spriteName = "duizhang";
@@ -308,17 +308,17 @@ public class FightControl : MonoBehaviour {
                     // Only the frame name is kept; the job string is overwritten.
                     strtmp = "dikuang_00" + data.nStar.ToString();
 
-                    prefab.transform.FindChild("Sprite_pinzhi").GetComponent<UISprite>().spriteName = strtmp;
+                    cardObj.transform.FindChild("Sprite_pinzhi").GetComponent<UISprite>().spriteName = strtmp;
                     if (data.nStar >= 4)
                     {
-                        prefab.transform.FindChild("gaojikapai").gameObject.SetActive(true);
+                        cardObj.transform.FindChild("gaojikapai").gameObject.SetActive(true);
                     }
                     else
                     {
-                        prefab.transform.FindChild("gaojikapai").gameObject.SetActive(false);
+                        cardObj.transform.FindChild("gaojikapai").gameObject.SetActive(false);
                     }
 
-                    Transform touxiangsprite = prefab.transform.FindChild("Sprite_touxiang");
+                    Transform touxiangsprite = cardObj.transform.FindChild("Sprite_touxiang");
                     if (touxiangsprite != null)
                     {
                         UIAtlas atlas = null;
@@ -333,18 +333,18 @@ public class FightControl : MonoBehaviour {
                     }
                    
 
-                    Transform xing = prefab.transform.FindChild("PanelXing/xingxing");
+                    Transform xing = cardObj.transform.FindChild("PanelXing/xingxing");
                     for(int tt = 0; tt < data.nStar; tt++)
                     {
                         string strSprite = "Sprite_" + (tt + 1);
                         xing.FindChild(strSprite).gameObject.SetActive(true);
                     }
                     
-                    prefab.transform.localPosition = SelfFormation.position;
-                    prefab.transform.parent = SelfFormation;
-                    prefab.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
-                    prefab.SetActive(true);
-                    memberlist.Add(Self[i], prefab);
+                    cardObj.transform.localPosition = SelfFormation.position;
+                    cardObj.transform.parent = SelfFormation;
+                    cardObj.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
+                    cardObj.SetActive(true);
+                    memberlist.Add(Self[i], cardObj);
                 }
             }
         }

@@ -30,7 +30,7 @@ public class Friend : MonoBehaviour {
     public GameObject lblShowPage;          //显示第几页数
 
     private LocatValue playerValue;
-    private LoadData cardData;
+    private LoadData loadData;
     private MsgReceipt msgReceiptMgr;
     private GameObject messageMain;
     private ComChainingDate comDate;
@@ -55,7 +55,7 @@ public class Friend : MonoBehaviour {
         messageMain = GameObject.Find("MessageMain");
         GameObject temp = GameObject.Find("DontDestory");
         playerValue = temp.GetComponent<LocatValue>();
-        cardData = temp.GetComponent<LoadData>();
+        loadData = temp.GetComponent<LoadData>();
         msgReceiptMgr = temp.GetComponent<MsgReceipt>();
         comDate = temp.GetComponent<ComChainingDate>();
 
@@ -123,12 +123,12 @@ public class Friend : MonoBehaviour {
 
             int mainCId = searchFri.mainCardID;
 
-            if (!cardData.GetCard(mainCId, out tCard))
+            if (!loadData.GetCard(mainCId, out tCard))
             {
                 continue;
             }
 
-            int cardStarLv = cardData.CardList[mainCId].nStar;
+            int cardStarLv = loadData.CardList[mainCId].nStar;
 
             GameObject copyPrefab = Instantiate(playerFriend, Vector3.zero, Quaternion.identity) as GameObject;
             // The row name holds the friend's pid; ClickCardFace parses it back with int.Parse, so

@@ -16,10 +16,10 @@ public class InitZhuYe : MonoBehaviour
 	
 	void Awake()
 	{
-		GameObject MyData = GameObject.Find("DontDestory");
-		playerValue = MyData.GetComponent<LocatValue>();
-		cardData = MyData.GetComponent<LoadData>();
-		ComDate = MyData.GetComponent<ComChainingDate>();
+		GameObject dontDestroy = GameObject.Find("DontDestory");
+		playerValue = dontDestroy.GetComponent<LocatValue>();
+		loadData = dontDestroy.GetComponent<LoadData>();
+		ComDate = dontDestroy.GetComponent<ComChainingDate>();
 
 		string path = "UI Root (2D)/Camera/Anchor/PanelXMB/Homepage";
 		string path2 = path + "/TopPanel";
@@ -44,7 +44,7 @@ public class InitZhuYe : MonoBehaviour
 	}
 
 	LocatValue playerValue = null;
-	LoadData cardData = null;
+	LoadData loadData = null;
 
 	/// <summary>
 	/// Shows the VIP tier badge as the VIP page does: "vip" + tier, with tiers outside 1-7 as "vip0".
@@ -75,7 +75,7 @@ public class InitZhuYe : MonoBehaviour
 			
 			CardData cardData1 = new CardData();
 			int nCardId = card.id;
-			if (!cardData.GetCard(nCardId, out cardData1))
+			if (!loadData.GetCard(nCardId, out cardData1))
 			{
 				continue;
 			}

@@ -6,9 +6,9 @@ public class LoadingLogin : MonoBehaviour
 	private LoadData loadData = new LoadData();
 	private void Start()
 	{
-		GameObject gameObject = GameObject.Find("DontDestory");
-		this.loadData = gameObject.GetComponent<LoadData>();
-		this.connectServer = gameObject.GetComponent<ConnectServer>();
+		GameObject dontDestroy = GameObject.Find("DontDestory");
+		this.loadData = dontDestroy.GetComponent<LoadData>();
+		this.connectServer = dontDestroy.GetComponent<ConnectServer>();
 	}
 	private void Update()
 	{

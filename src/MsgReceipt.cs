@@ -137,14 +137,14 @@ public class MsgReceipt : MonoBehaviour
         // Type must be an integer string. A non-numeric Type throws here, before the try block, so
         // the exception leaves this method. A number with no matching MessageAll case falls
         // through to default and does nothing.
-        MessageAll flag = (MessageAll)(int.Parse(jdCounduct["Type"].ToString()));
-        Debug.Log("MsgType" + flag.ToString() + jdCounduct["Type"].ToString());
+        MessageAll msgType = (MessageAll)(int.Parse(jdCounduct["Type"].ToString()));
+        Debug.Log("MsgType" + msgType.ToString() + jdCounduct["Type"].ToString());
         // Battle and sweep results are routed here only while something subscribes to
         // ReciveFightMsg. The return below then skips the main switch entirely, so the
         // Battle_R_S2C case further down runs only when there is no subscriber.
         if (ReciveFightMsg != null)
         {
-            if (flag == MessageAll.Battle_R_S2C || flag == MessageAll.Battle_Result_ShaoDang)
+            if (msgType == MessageAll.Battle_R_S2C || msgType == MessageAll.Battle_Result_ShaoDang)
             {
                 // isOk is compared as text. "0" forwards the whole message to the fight handler
                 // and "1" is dropped. Any value not listed is also dropped silently.
@@ -174,7 +174,7 @@ public class MsgReceipt : MonoBehaviour
         // applied only partly.
         try
         {
-            switch (flag)
+            switch (msgType)
             {
                //帐号
                 case MessageAll.Login_ACK_Return:
@@ -1267,8 +1267,8 @@ public class MsgReceipt : MonoBehaviour
                     {
                         for (int j = 0; j < playerValue.myItems.Count; j++)
                         {
-                            int g = int.Parse(delItem[i]["SID"].ToString());
-                            if (playerValue.myItems[j].index == int.Parse(delItem[i]["SID"].ToString()))
+                            int sid = int.Parse(delItem[i]["SID"].ToString());
+                            if (playerValue.myItems[j].index == sid)
                             {
                                 // NUM is the count left after the deletion. Above zero only
                                 // updates the stack; zero or below removes the slot.
@@ -1908,7 +1908,7 @@ public class MsgReceipt : MonoBehaviour
         }
         catch
         {
-              Debug.Log("jie shou cuo wu -----------------" + flag.ToString());
+              Debug.Log("jie shou cuo wu -----------------" + msgType.ToString());
         }
     }
     void OnDestroy()

@@ -22,7 +22,7 @@ public class RecommendFriend : MonoBehaviour {
     //初始化表格的值
     #region 逻辑变量
     LocatValue playerValue;
-    LoadData cardData;
+    LoadData loadData;
     GameObject messageMain;
     ComChainingDate comDate;
     private MsgSendFriend msgSendToServer;
@@ -41,7 +41,7 @@ public class RecommendFriend : MonoBehaviour {
         messageMain = GameObject.Find("MessageMain");
         GameObject temp = GameObject.Find("DontDestory");
         playerValue = temp.GetComponent<LocatValue>();
-        cardData = temp.GetComponent<LoadData>();
+        loadData = temp.GetComponent<LoadData>();
         comDate = temp.GetComponent<ComChainingDate>();
         msgSendToServer = messageMain.GetComponent<MsgSendFriend>();
         currPageCounter = 1;
@@ -112,12 +112,12 @@ public class RecommendFriend : MonoBehaviour {
 
             int mainCId = searchFri.mainCardID;
 
-            if (!cardData.GetCard(mainCId, out tCard))
+            if (!loadData.GetCard(mainCId, out tCard))
             {
                 continue;
             }
 
-            int cardStarLv = cardData.CardList[mainCId].nStar;
+            int cardStarLv = loadData.CardList[mainCId].nStar;
 
             //节点z轴位置
             refreshFriendPos.z += -(i + 1);

@@ -75,7 +75,7 @@ public class RonglianCtoSMsg : MonoBehaviour
                 jsonLianHua["Type"] = (int)MessageAll.Ronglian_LianHua_C2S;
                 JsonData jsonItem = new JsonData();
                 // Becomes true once any slot is not -1; an all -1 selection sends nothing.
-                Boolean b = false;
+                Boolean anySmeltSelected = false;
 
                 // Every slot is added, including the -1 entries, so the server always receives six
                 // values in slot order.
@@ -86,11 +86,11 @@ public class RonglianCtoSMsg : MonoBehaviour
 
                     if (temp != -1)
                     {//是否有数据.
-                        b = true;
+                        anySmeltSelected = true;
                     }
                 }
 
-                if (!b)
+                if (!anySmeltSelected)
                 {
                     return;//如果没有融炼,不进行发送
                 }
@@ -113,8 +113,8 @@ public class RonglianCtoSMsg : MonoBehaviour
 
                 jsonShengXing["Type"] = (int)MessageAll.Ronglian_ShengXing_C2S;
                 JsonData jsonShengXingItem = new JsonData();
-                // Despite its name, this turns true when at least one material slot is filled.
-                bool bIsEmpty = false;
+                // Turns true when at least one material slot is filled.
+                bool anySelected = false;
                
                 for (int i = 0; i < ShengXingSelectItem.Length; i++)
                 {
@@ -123,11 +123,11 @@ public class RonglianCtoSMsg : MonoBehaviour
 
                     if (temp != -1)
                     {//是否有数据.
-                        bIsEmpty = true;
+                        anySelected = true;
                     }
                 }
 
-                if (!bIsEmpty)
+                if (!anySelected)
                 {
                     return;//如果没有升星素材,不进行发送
                 }

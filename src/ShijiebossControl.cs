@@ -217,9 +217,9 @@ public class ShijiebossControl : MonoBehaviour {
 			return;
 		}
 		
-		float population = (float)playerValue.BossLocalValue.CurHP/(float)playerValue.BossLocalValue.MaxHP ;
+		float hpRatio = (float)playerValue.BossLocalValue.CurHP/(float)playerValue.BossLocalValue.MaxHP ;
 		
-		BloodSprite.fillAmount = population;
+		BloodSprite.fillAmount = hpRatio;
 		BloodLab.text = playerValue.BossLocalValue.CurHP.ToString() + "/" + playerValue.BossLocalValue.MaxHP.ToString();
 	}
 	
