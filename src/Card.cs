@@ -40,7 +40,7 @@ public class Card : CardAttribute
                 //物理伤害
                 if (cardData.nPro > 0 && cardData.nPro <= 11)
                 {
-                    m_nAtk_w = (int)((int.Parse(CardAbilityData.m_lStarData[cardData.nStar - 1].m_nAtk.ToString())
+                    m_nAtk_w = (int)((CardAbilityData.m_lStarData[cardData.nStar - 1].m_nAtk
                                * GetProfession(cardValue.level, CardJobCoefData, 4))
                                * LoadData.Instance.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                     m_nAtk_f = cardData.nMagAtk;
@@ -48,21 +48,21 @@ public class Card : CardAttribute
                 //法术伤害
                 else if (cardData.nPro > 11 && cardData.nPro <= 22)
                 {
-                    m_nAtk_f = (int)((int.Parse(CardAbilityData.m_lStarData[cardData.nStar - 1].m_nAtk.ToString())
+                    m_nAtk_f = (int)((CardAbilityData.m_lStarData[cardData.nStar - 1].m_nAtk
                                * GetProfession(cardValue.level, CardJobCoefData, 3))
                                * LoadData.Instance.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                     m_nAtk_w = cardData.nPhyAtk;
                 }
                 //生命
-                m_nLife = (int)((int.Parse(CardAbilityData.m_lStarData[cardData.nStar - 1].m_nHp.ToString())
+                m_nLife = (int)((CardAbilityData.m_lStarData[cardData.nStar - 1].m_nHp
                                 * GetProfession(cardValue.level, CardJobCoefData, 0))
                                 * LoadData.Instance.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                 //物理防守
-                m_nDef_w = (int)((int.Parse(CardAbilityData.m_lStarData[cardData.nStar - 1].m_nDef.ToString())
+                m_nDef_w = (int)((CardAbilityData.m_lStarData[cardData.nStar - 1].m_nDef
                                  * GetProfession(cardValue.level, CardJobCoefData, 2))
                                  * LoadData.Instance.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                 //法术防守
-                m_nDef_f = (int)((int.Parse(CardAbilityData.m_lStarData[cardData.nStar - 1].m_nDef.ToString())
+                m_nDef_f = (int)((CardAbilityData.m_lStarData[cardData.nStar - 1].m_nDef
                                  * GetProfession(cardValue.level, CardJobCoefData, 1))
                                  * LoadData.Instance.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
             }

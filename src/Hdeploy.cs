@@ -129,7 +129,7 @@ public class Hdeploy : MonoBehaviour
                                     case 5: FNumSpace_wuqi_TS.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "ICON_05"; break;
                                     default: break;
                                 }
-                                if ((UnityEngine.Object)FNumSpace_wuqi_TS.GetComponent<Press>() != null)
+                                if (FNumSpace_wuqi_TS.GetComponent<Press>() != null)
                                 {
                                     FNumSpace_wuqi_TS.GetComponent<Press>().target = messageMain;
                                 }
@@ -147,7 +147,7 @@ public class Hdeploy : MonoBehaviour
                                     case 5: FNumSpace_zhuangbei_TS.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "ICON_05"; break;
                                     default: break;
                                 }
-                                if ((UnityEngine.Object)FNumSpace_zhuangbei_TS.GetComponent<Press>() != null)
+                                if (FNumSpace_zhuangbei_TS.GetComponent<Press>() != null)
                                 {
                                     FNumSpace_zhuangbei_TS.GetComponent<Press>().target = messageMain;
                                 }
@@ -165,7 +165,7 @@ public class Hdeploy : MonoBehaviour
 									case 5: FNumSpace_zuoqi_TS.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "ICON_05"; break;
 									default: break;
 								}
-								if ((UnityEngine.Object)FNumSpace_zuoqi_TS.GetComponent<Press>() != null)
+								if (FNumSpace_zuoqi_TS.GetComponent<Press>() != null)
 								{
 									FNumSpace_zuoqi_TS.GetComponent<Press>().target = messageMain;
 								}
@@ -216,7 +216,7 @@ public class Hdeploy : MonoBehaviour
                         starSpace_TS.FindChild(spriteName).gameObject.SetActive(true);
                     }
 
-                    if ((UnityEngine.Object)card_TS.GetComponent<Press>() != null)
+                    if (card_TS.GetComponent<Press>() != null)
                     {
                         card_TS.GetComponent<Press>().target = messageMain;
                     }
@@ -431,7 +431,7 @@ public class Hdeploy : MonoBehaviour
                                     case 5: FNumSpace_wuqi_TS.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "ICON_05"; break;
                                     default: break;
                                 }
-                                if ((UnityEngine.Object)FNumSpace_wuqi_TS.GetComponent<Press>() != null)
+                                if (FNumSpace_wuqi_TS.GetComponent<Press>() != null)
                                 {
                                     FNumSpace_wuqi_TS.GetComponent<Press>().target = messageMain;
                                 }
@@ -452,7 +452,7 @@ public class Hdeploy : MonoBehaviour
                                     case 5: FNumSpace_zhuangbei_TS.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "ICON_05"; break;
                                     default: break;
                                 }
-                                if ((UnityEngine.Object)FNumSpace_zhuangbei_TS.GetComponent<Press>() != null)
+                                if (FNumSpace_zhuangbei_TS.GetComponent<Press>() != null)
                                 {
                                     FNumSpace_zhuangbei_TS.GetComponent<Press>().target = messageMain;
                                 }
@@ -790,13 +790,13 @@ public class Hdeploy : MonoBehaviour
                         // Stat rows are indexed by star count minus one and rarity coefficients by
                         // rarity minus one, so a card with nStar or nXiYouDu of 0 would index out
                         // of range here.
-                        shengMing = (int)(int.Parse(data.m_lStarData[cardData.nStar - 1].m_nHp.ToString()) *
+                        shengMing = (int)(data.m_lStarData[cardData.nStar - 1].m_nHp *
                             playerValue.GetProfession(CV.level, coefData, 0) * loadData.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
 
-                        fangFa = (int)(int.Parse(data.m_lStarData[cardData.nStar - 1].m_nDef.ToString()) *
+                        fangFa = (int)(data.m_lStarData[cardData.nStar - 1].m_nDef *
                             playerValue.GetProfession(CV.level, coefData, 1) * loadData.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
 
-                        fangWu = (int)(int.Parse(data.m_lStarData[cardData.nStar - 1].m_nDef.ToString()) *
+                        fangWu = (int)(data.m_lStarData[cardData.nStar - 1].m_nDef *
                             playerValue.GetProfession(CV.level, coefData, 2) * loadData.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
 
                         // Professions 1 to 11 take magic attack straight from card data and scale
@@ -805,14 +805,14 @@ public class Hdeploy : MonoBehaviour
                         // bonuses below.
                         if (cardData.nPro > 0 && cardData.nPro <= 11)
                         {
-                            faGong = int.Parse(cardData.nMagAtk.ToString());
-                            wuGong = (int)(int.Parse(data.m_lStarData[cardData.nStar - 1].m_nAtk.ToString()) *
+                            faGong = cardData.nMagAtk;
+                            wuGong = (int)(data.m_lStarData[cardData.nStar - 1].m_nAtk *
                                 playerValue.GetProfession(CV.level, coefData, 4) * loadData.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                         }
                         else if (cardData.nPro > 11 && cardData.nPro <= 22)
                         {
-                            wuGong = int.Parse(cardData.nPhyAtk.ToString());
-                            faGong = (int)(int.Parse(data.m_lStarData[cardData.nStar - 1].m_nAtk.ToString()) *
+                            wuGong = cardData.nPhyAtk;
+                            faGong = (int)(data.m_lStarData[cardData.nStar - 1].m_nAtk *
                                 playerValue.GetProfession(CV.level, coefData, 3) * loadData.m_CardRareCoefData.m_fArrRareCoef[cardData.nXiYouDu - 1]);
                         }
                     }

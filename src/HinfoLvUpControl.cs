@@ -241,14 +241,14 @@ public class HinfoLvUpControl : MonoBehaviour {
         // Professions 1-11 scale physical attack and 12-22 scale magic attack; the other attack
         // keeps its table base.
         if(m_CardData.nPro > 0 && m_CardData.nPro <= 11) {
-            w_atk = (int)(int.Parse(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nAtk.ToString())
+            w_atk = (int)(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nAtk
                           * playerValue.GetProfession(level, tempJobCoefData, 4) * MyData.m_CardRareCoefData.m_fArrRareCoef[m_CardData.nXiYouDu - 1]);
         }
         else if(m_CardData.nPro > 11 && m_CardData.nPro <= 22) {
-            m_atk = (int)(int.Parse(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nAtk.ToString())
+            m_atk = (int)(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nAtk
                           * playerValue.GetProfession(level, tempJobCoefData, 3) * MyData.m_CardRareCoefData.m_fArrRareCoef[m_CardData.nXiYouDu - 1]);
         }
-        hp = (int)(int.Parse(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nHp.ToString())
+        hp = (int)(tempCardAbility.m_lStarData[m_CardData.nStar - 1].m_nHp
                    * playerValue.GetProfession(level, tempJobCoefData, 0) * MyData.m_CardRareCoefData.m_fArrRareCoef[m_CardData.nXiYouDu - 1]);
 
 
@@ -313,8 +313,7 @@ public class HinfoLvUpControl : MonoBehaviour {
     /// max.
     /// </summary>
     private int GetMaxLvNeedExp(CardData cardData, int lv, int currentExp) {
-        int CardExp = 0;
-        CardExp = playerValue.GetLvExpByAttr(lv, cardData.nXiYouDu) - currentExp;
+        int CardExp = playerValue.GetLvExpByAttr(lv, cardData.nXiYouDu) - currentExp;
         for(int i = lv + 1; i < cardData.nLvMax; ++i) {
             CardExp += playerValue.GetLvExpByAttr(i, cardData.nXiYouDu);
         }

@@ -157,28 +157,28 @@ public class HinfoPreviewControl : MonoBehaviour
                     // for that stat slot, times the rarity factor. The table rows and rarity
                     // factors are indexed from 0, so nStar and nXiYouDu are taken as 1-based. If
                     // either lookup fails, the card's base stats from CardData are kept unchanged.
-                    life = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nHp.ToString()) 
+                    life = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nHp 
                                 * playerValue.GetProfession(playerValue.myCards[i].level, Job, 0) 
                                 * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
-                    md = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef.ToString()) 
+                    md = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef 
                                * playerValue.GetProfession(playerValue.myCards[i].level, Job, 1) 
                                * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
-                    pd = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef.ToString()) 
+                    pd = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef 
                               * playerValue.GetProfession(playerValue.myCards[i].level, Job, 2) 
                               * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
 
                     // 这只是检查当前等级下，根据美女的职业来看它读的哪一个数值
                     if (carditem.nPro > 0 && carditem.nPro <= 11)
                     {
-                        ma = int.Parse(carditem.nMagAtk.ToString());
-                        pa = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk.ToString()) 
+                        ma = carditem.nMagAtk;
+                        pa = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk 
                                    * playerValue.GetProfession(playerValue.myCards[i].level, Job, 4) 
                                    * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
                     }
                     else if (carditem.nPro > 11 && carditem.nPro <= 22)
                     {
-                        pa = int.Parse(carditem.nPhyAtk.ToString());
-                        ma = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk.ToString())
+                        pa = carditem.nPhyAtk;
+                        ma = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk
                                    * playerValue.GetProfession(playerValue.myCards[i].level, Job, 3) 
                                    * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
                     }
@@ -224,7 +224,7 @@ public class HinfoPreviewControl : MonoBehaviour
 
                 HinfoLvUpGstiao.GetComponent<UIFilledSprite>().fillAmount = (float)playerValue.myCards[i].experience / (float)needExp; //01改
              
-                int newLv = 0;                
+                int previewExp = 0;                
                 int cardLv = playerValue.myCards[i].level;
                 int AddExp = 0;                
                 // AddExp is always 0 here, so the preview only spends the experience the card
@@ -247,7 +247,7 @@ public class HinfoPreviewControl : MonoBehaviour
                
                 // When the loop stops, exp holds only the experience left over inside the reached
                 // level. This remainder fills the second bar unless a star cap below overrides it.
-                newLv = exp;
+                previewExp = exp;
                 // The star rank caps the preview level: 1 star at 20, 2 at 35, 3 at 50, 4 at 65, 5
                 // at 80. When the cap is hit, the leftover is replaced by that level's full
                 // requirement, so the bar shows full. For example, a 1-star card that would reach
@@ -257,7 +257,7 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (cardLv >= 20)
                     {
                         cardLv = 20;
-                        newLv = playerValue.GetLvExpByAttr(cardLv,carditem.nXiYouDu);                        
+                        previewExp = playerValue.GetLvExpByAttr(cardLv,carditem.nXiYouDu);                        
                     }                   
                 }
                 else if (carditem.nStar == 2)
@@ -265,7 +265,7 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (cardLv >= 35)
                     {
                         cardLv = 35;
-                        newLv = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
+                        previewExp = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
                     }
                 }
                 else if (carditem.nStar == 3)
@@ -273,7 +273,7 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (cardLv >= 50)
                     {
                         cardLv = 50;
-                        newLv = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
+                        previewExp = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
                     }
                 }
                 else if (carditem.nStar == 4)
@@ -281,7 +281,7 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (cardLv >= 65)
                     {
                         cardLv = 65;
-                        newLv = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
+                        previewExp = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
                     }
                 }
                 else if (carditem.nStar == 5)
@@ -289,14 +289,14 @@ public class HinfoPreviewControl : MonoBehaviour
                     if (cardLv >= 80)
                     {
                         cardLv = 80;
-                        newLv = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
+                        previewExp = playerValue.GetLvExpByAttr(cardLv, carditem.nXiYouDu);
                     }
                 }
 
                 // Requirement of the previewed level, clamped to at least 1 like needExp, and used
                 // as the denominator of the second bar.
-                int newExp = playerValue.GetLvExpByAttr(cardLv,carditem.nXiYouDu);
-                newExp = newExp <= 0 ? 1 : newExp;        
+                int previewNeedExp = playerValue.GetLvExpByAttr(cardLv,carditem.nXiYouDu);
+                previewNeedExp = previewNeedExp <= 0 ? 1 : previewNeedExp;        
 
                 int preLife = carditem.nLife;
                 int prePa = carditem.nPhyAtk;
@@ -311,28 +311,28 @@ public class HinfoPreviewControl : MonoBehaviour
                     MyData.GetCardJobCoef(carditem.nPro, out Job))
                 {
                    
-                    preLife = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nHp.ToString())
+                    preLife = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nHp
                                     * playerValue.GetProfession(cardLv, Job, 0) 
                                     * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
-                    preMdef = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef.ToString()) 
+                    preMdef = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef 
                                     * playerValue.GetProfession(cardLv, Job, 1) 
                                     * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
-                    preDef = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef.ToString()) 
+                    preDef = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nDef 
                                    * playerValue.GetProfession(cardLv, Job, 2) 
                                    * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
 
                     // ^这只是检查当前等级下，根据美女的职业来看它读的哪一个数值
                     if (carditem.nPro > 0 && carditem.nPro <= 11)
                     {
-                        preMa = int.Parse(carditem.nMagAtk.ToString());
-                        prePa = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk.ToString())
+                        preMa = carditem.nMagAtk;
+                        prePa = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk
                                       * playerValue.GetProfession(cardLv, Job, 4) 
                                       * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
                     }
                     else if (carditem.nPro > 11 && carditem.nPro <= 22)
                     {
-                        prePa = int.Parse(carditem.nPhyAtk.ToString());
-                        preMa = (int)(int.Parse(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk.ToString())
+                        prePa = carditem.nPhyAtk;
+                        preMa = (int)(Abilitydata.m_lStarData[carditem.nStar - 1].m_nAtk
                                       * playerValue.GetProfession(cardLv, Job, 3)
                                       * MyData.m_CardRareCoefData.m_fArrRareCoef[carditem.nXiYouDu - 1]);
                     }
@@ -402,7 +402,7 @@ public class HinfoPreviewControl : MonoBehaviour
                 }
                 HinfoLvUpKaPai2.GetComponent<UISprite>().spriteName = carditem.strImg;
                
-                HinfoLvUpGstiao2.GetComponent<UIFilledSprite>().fillAmount = (float)newLv / (float)newExp;          
+                HinfoLvUpGstiao2.GetComponent<UIFilledSprite>().fillAmount = (float)previewExp / (float)previewNeedExp;          
                 path = string.Empty;
                 for (int a = 1; a < (star + 1); a++)
                 {                   

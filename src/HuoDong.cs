@@ -168,8 +168,7 @@ public class HuoDong : MonoBehaviour
 			}
 			if (this.MyData.ItemsIDs.Contains(num))
 			{
-				ItemData itemData = new ItemData();
-				itemData = (ItemData)this.MyData.ItemList[num];
+				ItemData itemData = this.MyData.ItemList[num];
 				this.QualityNum[i] = 0;
 				this.DropList[i] = itemData.strIcon;
 			}

@@ -467,7 +467,7 @@ public class LoadData : MonoBehaviour
             bool bCanUnlock = true;
             for(int i=0;i<fbtmp.ResFBID.Count;++i)
             {
-                int prefb = (int)fbtmp.ResFBID[i];
+                int prefb = fbtmp.ResFBID[i];
                 // A prerequisite ID of 0 means no requirement, so an instance whose only
                 // prerequisite is 0 is always unlocked.
                 if (prefb == 0) continue;
@@ -782,8 +782,7 @@ public class LoadData : MonoBehaviour
         // The whole response body is treated as a JSON array of server entries; there is no
         // wrapping object key here, unlike the bundled tables.
         JsonData baseInfo = JsonMapper.ToObject(txt_Address);
-        JsonData ServerInfo = baseInfo;
-        AddAddress(ref ServerInfo);
+        AddAddress(ref baseInfo);
 
     }
 

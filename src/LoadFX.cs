@@ -31,8 +31,8 @@ public class LoadFX : MonoBehaviour
 		{
 			// Moves m_nSpeed units per frame, not scaled by time. At 10, a half goes from 750 to
 			// 240 in 51 frames.
-			this.m_gUp.transform.localPosition = Vector3.MoveTowards(this.m_gUp.transform.localPosition, this.m_nUpOffset, (float)this.m_nSpeed);
-			this.m_gDown.transform.localPosition = Vector3.MoveTowards(this.m_gDown.transform.localPosition, this.m_nDownOffset, (float)this.m_nSpeed);
+			this.m_gUp.transform.localPosition = Vector3.MoveTowards(this.m_gUp.transform.localPosition, this.m_nUpOffset, this.m_nSpeed);
+			this.m_gDown.transform.localPosition = Vector3.MoveTowards(this.m_gDown.transform.localPosition, this.m_nDownOffset, this.m_nSpeed);
 			// With an empty scene name, m_bStart stays true and the curtain simply holds shut.
 			if (this.m_gUp.transform.localPosition.y <= this.m_nUpOffset.y + 0.1f && !string.IsNullOrEmpty(this.m_strFunName))
 			{
@@ -45,8 +45,8 @@ public class LoadFX : MonoBehaviour
 		}
 		if (this.m_bEnd)
 		{
-			this.m_gUp.transform.localPosition = Vector3.MoveTowards(this.m_gUp.transform.localPosition, this.m_nUpOffset2, (float)this.m_nSpeed);
-			this.m_gDown.transform.localPosition = Vector3.MoveTowards(this.m_gDown.transform.localPosition, this.m_nDownOffset2, (float)this.m_nSpeed);
+			this.m_gUp.transform.localPosition = Vector3.MoveTowards(this.m_gUp.transform.localPosition, this.m_nUpOffset2, this.m_nSpeed);
+			this.m_gDown.transform.localPosition = Vector3.MoveTowards(this.m_gDown.transform.localPosition, this.m_nDownOffset2, this.m_nSpeed);
 			if (this.m_gUp.transform.localPosition.y >= this.m_nUpOffset2.y - 0.1f)
 			{
 				this.m_bEnd = false;

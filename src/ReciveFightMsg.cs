@@ -209,7 +209,7 @@ public class ReciveFightMsg : MonoBehaviour {
 								{
 									int nPer = int.Parse(bufData["Per"].ToString());
 									// Per is a whole percent, so 75 becomes 0.75.
-									Data.fLifePer = ((float)nPer/100.0f);
+									Data.fLifePer = (nPer/100.0f);
 									Data.nValue = int.Parse(bufData["HP"].ToString());
 									
 									nDel = int.Parse(bufData["Die"].ToString());
@@ -240,7 +240,7 @@ public class ReciveFightMsg : MonoBehaviour {
 							if(aActionData.nSelfValue > 0)
 							{
 								int nLifePer = int.Parse(action["Per"].ToString());
-								aActionData.fSelfLifePer = ((float)nLifePer/100.0f);
+								aActionData.fSelfLifePer = (nLifePer/100.0f);
 								
 								int nDie = int.Parse(action["Die"].ToString());
 								aActionData.bDie = (nDie == 0? false : true);
@@ -267,7 +267,7 @@ public class ReciveFightMsg : MonoBehaviour {
 									else
 									{
 										int nLifePer = int.Parse(tar["Per"].ToString());
-										targetData.fLifePer = ((float)nLifePer/100.0f);
+										targetData.fLifePer = (nLifePer/100.0f);
 										targetData.nValue = int.Parse(tar["HP"].ToString());
 									
 										nMiss = int.Parse(tar["Die"].ToString());

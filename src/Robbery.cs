@@ -156,7 +156,7 @@ public class Robbery:MonoBehaviour
             if (playerValue.RobDataList.Count != 0 && (playerValue.RobDataList[i].CardID>0 ))
             {
 
-                int curRobCardID = (int)playerValue.RobDataList[i].CardID;
+                int curRobCardID = playerValue.RobDataList[i].CardID;
 
 
 

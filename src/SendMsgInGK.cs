@@ -71,8 +71,8 @@ public class SendMsgInGK : MonoBehaviour {
 			case MessageAll.Battle_ShaoDang:
 			{
 				_DataJson["Type"] = (int)TCPTYPE.C2S_Battle_ShaoDang;
-				_DataJson["FB"] = (int)FBID;
-				_DataJson["Mission"] = (int)nGkID;
+				_DataJson["FB"] = FBID;
+				_DataJson["Mission"] = nGkID;
 	
 				_sendStr = JsonMapper.ToJson(_DataJson)+"\r";	
 			}
