@@ -546,14 +546,14 @@ public class FightControl : MonoBehaviour {
         GameObject tmp = common.GetCurSeceneEFfect();
         if (tmp != null)
         {
-            GameObject prefab = Instantiate(tmp, new Vector3(0, 0, 443f), Quaternion.identity) as GameObject;
-            if (prefab != null)
+            GameObject sceneEffect = Instantiate(tmp, new Vector3(0, 0, 443f), Quaternion.identity) as GameObject;
+            if (sceneEffect != null)
             {
-                prefab.transform.parent = battleobj.transform;
-                prefab.transform.localScale = new Vector3(0.00119f, 0.00053f, 1);
-                prefab.SetActive(true);
+                sceneEffect.transform.parent = battleobj.transform;
+                sceneEffect.transform.localScale = new Vector3(0.00119f, 0.00053f, 1);
+                sceneEffect.SetActive(true);
                 // The effect object is also used as the object shaken when player cards land.
-                shake = prefab;
+                shake = sceneEffect;
             }
         }
         common.SetCurSeceneEffect(null);
