@@ -1328,7 +1328,7 @@ public class LoadData : MonoBehaviour
 
         ChuMoList.Clear();
 
-        for (int i = 0; i < chumo.Count && i < 1; i++)
+        if (chumo.Count > 0)
         {
             JsonData wbArr = chumo["worldboss"];
 
