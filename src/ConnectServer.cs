@@ -34,6 +34,11 @@ public class ConnectServer : MonoBehaviour, IDisposable
 	public string IP = "192.168.1.64"; // 连接服务器 ip
 	public int Port = 53000; // 端口号
 	private bool isConnected = false;
+	/// <summary>
+	/// Set where a link error meets a socket or timer thread; Update then shows the disconnect box
+	/// on the main thread.
+	/// </summary>
+	private bool netLost = false;
 
 	public MsgReceipt myReceipt;
 
@@ -136,6 +141,11 @@ public class ConnectServer : MonoBehaviour, IDisposable
 		if (Application.loadedLevelName.Equals("LOGO2"))
 		{
 			return;
+		}
+		if (netLost)
+		{
+			netLost = false;
+			NetNotGood();
 		}
 		if (clientThread == null)
 		{
@@ -254,7 +264,7 @@ public class ConnectServer : MonoBehaviour, IDisposable
 		catch (Exception exc)
 		{
 			isConnected = false;
-			NetNotGood();
+			netLost = true;
 			Debug.Log("AsyncConnect ：" + exc.Message);
 		}
 	}
@@ -290,7 +300,7 @@ public class ConnectServer : MonoBehaviour, IDisposable
 		catch (Exception exc)
 		{
 			isConnected = false;
-			NetNotGood();
+			netLost = true;
 			Debug.Log("ConnectCallback " + exc.ToString());
 		}
 		finally 
@@ -334,7 +344,7 @@ public class ConnectServer : MonoBehaviour, IDisposable
 		{
 			Debug.Log("receiveCallback Error:" + exc.Message + exc.Data);
 			isConnected = false;
-			NetNotGood();
+			netLost = true;
 		}
 
 	}
@@ -374,7 +384,7 @@ public class ConnectServer : MonoBehaviour, IDisposable
         }
         else
         {
-            NetNotGood();
+            netLost = true;
         }
     }
 

@@ -58,4 +58,26 @@ public class LinkTests
 			Assert.False(game.Get<ConnectServer>().IsConnected);
 		}
 	}
+
+	[Fact]
+	public void RefusedConnectShowsTheDisconnectBoxFromTheMainThread()
+	{
+		using (Game game = new Game())
+		{
+			Application.LoadLevel("denglu");
+			Player.Frame(0.05f);
+			TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+			closed.Start();
+			ConnectServer con = game.Get<ConnectServer>();
+			con.IP = "127.0.0.1";
+			con.Port = ((IPEndPoint)closed.LocalEndpoint).Port;
+			closed.Stop();
+			con.ChangeServerInfo();
+			System.Threading.Thread.Sleep(500);
+			// the connect fails on a socket thread, which leaves the box to the next frame
+			GameObject box = game.Get<CommonData>().msgBoxCtr.ConnectNetMsgBox.MsgBoxMainObj;
+			Assert.False(box.activeSelf);
+			game.RunUntil(() => box.activeSelf);
+		}
+	}
 }
