@@ -254,7 +254,9 @@ public class FightIng : MonoBehaviour
                         EffectList.TryGetValue(skill.strHit, out EffectHit);
                     }
 
-                    if (EffectHit)    // 挂在自己身上
+                    // Only one passive effect per owner is kept: SetDieEffectShow and EndFight look it
+                    // up by that owner id, so a later passive with a hit effect shows none.
+                    if (EffectHit && !PassiveList.ContainsKey(Passive.nOwnerID))    // 挂在自己身上
                     {
                         GameObject CurEffect = Instantiate(EffectHit, new Vector3(Member.transform.position.x, Member.transform.position.y, Member.transform.position.z - 20f), Quaternion.identity) as GameObject;
                         if (CurEffect)
@@ -262,10 +264,6 @@ public class FightIng : MonoBehaviour
                             CurEffect.name = skill.strHit;
                             CurEffect.transform.parent = Member.transform;
                             CurEffect.SetActive(true);
-                            // Dictionary.Add throws on a duplicate key, so a second passive skill
-                            // with a hit effect for the same owner throws here. Only one passive
-                            // effect per owner is kept, and SetDieEffectShow and EndFight look it
-                            // up by that owner id.
                             PassiveList.Add(Passive.nOwnerID, CurEffect);
                         }
                     }

@@ -463,7 +463,7 @@ public class DungeonBattleTests
 		Play(g =>
 		{
 			Resources.Add("xiyoudou_tx/zhandoutexiao/fx_aura", new GameObject("fx_aura"));
-			FightControl f = ToFight(g, 2, Rx101(0, "{'OID':10,'SID':[401]}"));
+			FightControl f = ToFight(g, 2, Rx101(0, "{'OID':10,'SID':[401,402]}"));
 			GameObject enemy;
 			f.GetMemberById(10, out enemy);
 			Assert.Equal("card_10002", Sprite(enemy, "Sprite_touxiang"));
