@@ -176,7 +176,7 @@ public class HuoDong : MonoBehaviour
 	}
 	private void BtnReturnZhuye()
 	{
-		// Reloads the event scene from scratch.
+		// This stage screen is huodong3; the button goes back to the event list.
 		Application.LoadLevel("huodong");
 	}
 	private void ToPuTong()

@@ -196,6 +196,7 @@ public class Mail : MonoBehaviour {
 					{
 						mailContent.transform.FindChild("Label(fajianren)").GetComponent<UILabel>().text = mail.m_strSender;
 						currReplyName = mail.m_strSender;
+						currReplyId = -1;
 						mailContent.transform.FindChild("Label(zhuti)").GetComponent<UILabel>().text = mail.m_strTopic;							
 						mailContent.transform.FindChild("Label(neirong)").GetComponent<UILabel>().text = mail.m_strContent;																																										
 					}
@@ -205,8 +206,7 @@ public class Mail : MonoBehaviour {
 						currReplyName = playerValue.myMailValue[i].senderName;
 						mailContent.transform.FindChild("Label(zhuti)").GetComponent<UILabel>().text = playerValue.myMailValue[i].title;							
 						mailContent.transform.FindChild("Label(neirong)").GetComponent<UILabel>().text = playerValue.myMailContent[0].mailContent;							
-						// Only player mail sets a reply id; system mail keeps the previous
-						// currReplyId.
+						// Only player mail sets a reply id; system mail clears it above.
 						currReplyId = playerValue.myMailContent[0].senderPID;
 					}
 					break;
@@ -239,6 +239,7 @@ public class Mail : MonoBehaviour {
 				UILabel lable3 = obj6.GetComponent<UILabel>();
 				// Slots with id 0 are empty. The claim button shows when any slot is filled.
 				lingquButton.SetActive (false);
+				huifuButton.SetActive (false);
 				for(int i=0;i<3;i++)
 				{
 					eType[i] = playerValue.myMailContent[0].mailItem[i].type;

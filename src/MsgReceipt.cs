@@ -410,7 +410,7 @@ public class MsgReceipt : MonoBehaviour
                         playerValue.school_data.job_id = int.Parse(jdCounduct["ZW"].ToString());
                         playerValue.school_data.cur_num = int.Parse(jdCounduct["CurNum"].ToString());
                         playerValue.school_data.max_num = int.Parse(jdCounduct["MaxNum"].ToString());
-                        playerValue.school_data.contribute = int.Parse(jdCounduct["MaxNum"].ToString());
+                        playerValue.school_data.contribute = int.Parse(jdCounduct["GX"].ToString());
                         playerValue.school_data.fight_num = int.Parse(jdCounduct["FA"].ToString());
                         commondata.SetUpdateSchoolMain(true);
                     }

@@ -102,6 +102,7 @@ public class FriendTests : Screens
 		Click(first, "Button_tianjia");
 		Sent(402, "'PlyName':'P40001'");
 		Push("{'Type':410,'PID':40003}");
+		Await(() => player.myRecommendFriends.Count == 1);    // removed between frames, as Update reads the list
 		Until(() => Names(rec.allFriends).Length == 0);
 		Do(rec, "ClickRefreshBtn");
 		Sent(408);
@@ -219,6 +220,17 @@ public class MailTests : Screens
 		Answer(Read("m2", 10002, 21, 0, 0));
 		Until(() => Text(mail.mailContent, "Label(neirong)") == "hello");
 		Assert.True(mail.huifuButton.activeSelf && !mail.lingquButton.activeSelf);
+		// a system mail read next leaves nobody to reply to
+		Click(Row(mail.allMails, "Label_name", SystemSender));
+		Sent(506, "'ID':'m1'");
+		Answer(Read("m1", 0, 1, 30001, 3));
+		Until(() => Text(mail.wupin1, "Label(zhuliang)") == "X3");
+		Do(mail, "MailContentReply");
+		Assert.False(mail.huifuButton.activeSelf || mail.objReplyMail.activeSelf);
+		Click(Row(mail.allMails, "Label_name", "Friend"));
+		Sent(506, "'ID':'m2'");
+		Answer(Read("m2", 10002, 21, 0, 0));
+		Until(() => Text(mail.mailContent, "Label(neirong)") == "hello");
 		Do(mail, "MailContentReply");
 		Assert.Equal("Friend", Text(mail.mailReply, "Input_shoujianren"));
 		Reply(501, "{'Type':509,'Result':0}");
@@ -346,7 +358,7 @@ public class SectTests : Screens
 		Sent(1408);
 		GameObject home = sect.SchoolMainPanel.transform.Find("shouye").gameObject;
 		Until(() => Text(home, "Label_menpaiming") == "Gamma");
-		Assert.Equal(new[] { "门主", "5/20" }, new[] { Text(home, "Label_zhiwei"), Text(home, "Label_chengyuanshu") });
+		Assert.Equal(new[] { "门主", "5/20", "35" }, new[] { Text(home, "Label_zhiwei"), Text(home, "Label_chengyuanshu"), Text(home, "Label_gerengongxian") });
 		Assert.True(sect.SchoolMainPanel.activeSelf && !sect.AddToSchoolPanel.activeSelf);
 		Reply(1411, Member(10001, "Tester", 0), Member(10002, "Friend", 3));
 		Do(sect, "OnClickSchoolMgr");
@@ -404,7 +416,7 @@ public class SectTests : Screens
 
 	static string Sect(int id, string name) { return "{'Type':1401,'MPs':{'ID':" + id + "},'Name':'" + name + "','MZ':'Boss','CurNum':5,'MaxNum':20,'FA':3000,'LV':2}"; }
 
-	static string Home(string name, int job) { return "{'Type':1409,'Name':'" + name + "','LV':2,'Exp':0,'MZ':'Boss','ZW':" + job + ",'CurNum':5,'MaxNum':20,'FA':3000}"; }
+	static string Home(string name, int job) { return "{'Type':1409,'Name':'" + name + "','LV':2,'Exp':0,'MZ':'Boss','ZW':" + job + ",'CurNum':5,'MaxNum':20,'GX':35,'FA':3000}"; }
 
 	static string Member(long pid, string name, int job) { return "{'Type':1412,'Members':{'PID':" + pid + ",'Name':'" + name + "','LV':10,'FA':1800,'ZW':" + job + ",'GX':50}}"; }
 
